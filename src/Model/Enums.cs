@@ -43,7 +43,7 @@ namespace ProLEED.Model
     {
         public enum PNGunits
         {
-            px, mm, cm, inch
+            pixel, mm, cm, inch
         }
     }
 

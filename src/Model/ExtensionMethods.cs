@@ -122,29 +122,29 @@ namespace ProLEED.Model
             return new Point(p.X - canvas.Width / 2, p.Y - canvas.Height / 2);
         }
 
-        public static IEnumerable GetRealEllipses(this Canvas canvas)
+        public static IEnumerable<RealEllipse> GetRealEllipses(this Canvas canvas)
         {
             return canvas.Children.OfType<RealEllipse>();
         }
 
-        public static IEnumerable GetReciprocalSubstrateEllipses(this Canvas canvas)
+        public static IEnumerable<ReciprocalSubstrate> GetReciprocalSubstrateEllipses(this Canvas canvas)
         {
             return canvas.Children.OfType<ReciprocalSubstrate>();
         }
 
-        public static IEnumerable GetReciprocalEllipses(this Canvas canvas, Domain domain)
+        public static IEnumerable<ReciprocalEllipseSquare> GetReciprocalEllipses(this Canvas canvas, Domain domain)
         {
             // Only spots of the given domain are returned, because each domain adds its own copy
             // of the pattern to the same canvas.
             return canvas.Children.OfType<ReciprocalEllipseSquare>().Where(reciprocalEllipse => reciprocalEllipse.SelectedDomain == domain);
         }
 
-        public static IEnumerable GetReciprocalEllipsesHex(this Canvas canvas, Domain domain)
+        public static IEnumerable<ReciprocalEllipseHex> GetReciprocalEllipsesHex(this Canvas canvas, Domain domain)
         {
             return canvas.Children.OfType<ReciprocalEllipseHex>().Where(reciprocalEllipse => reciprocalEllipse.SelectedDomain == domain);
         }
 
-        public static IEnumerable GetAllMirroredEllipses(this Canvas canvas, ReciprocalEllipseSquare selectedReciprocalEllipse)
+        public static IEnumerable<ReciprocalEllipseSquare> GetAllMirroredEllipses(this Canvas canvas, ReciprocalEllipseSquare selectedReciprocalEllipse)
         {
             // Matches the spot and its inversion partner (-I, -J) across every domain. A (0, 0)
             // spot matches only itself.
@@ -153,21 +153,21 @@ namespace ProLEED.Model
                 (reciprocalEllipse.I == -selectedReciprocalEllipse.I && reciprocalEllipse.J == -selectedReciprocalEllipse.J));
         }
                 
-        public static IEnumerable GetAllMirroredEllipses(this Canvas canvas, ReciprocalEllipseHex selectedReciprocalEllipse)
+        public static IEnumerable<ReciprocalEllipseHex> GetAllMirroredEllipses(this Canvas canvas, ReciprocalEllipseHex selectedReciprocalEllipse)
         {
             return canvas.Children.OfType<ReciprocalEllipseHex>().Where(reciprocalEllipse =>
                 (reciprocalEllipse.I == selectedReciprocalEllipse.I && reciprocalEllipse.J == selectedReciprocalEllipse.J) ||
                 (reciprocalEllipse.I == -selectedReciprocalEllipse.I && reciprocalEllipse.J == -selectedReciprocalEllipse.J));
         }
 
-        public static IEnumerable GetMirroredSubstrateEllipses(this Canvas canvas, ReciprocalSubstrate selectedReciprocalSubstrate)
+        public static IEnumerable<ReciprocalSubstrate> GetMirroredSubstrateEllipses(this Canvas canvas, ReciprocalSubstrate selectedReciprocalSubstrate)
         {
             return canvas.Children.OfType<ReciprocalSubstrate>().Where(reciprocalEllipse =>
                 (reciprocalEllipse.I == selectedReciprocalSubstrate.I && reciprocalEllipse.J == selectedReciprocalSubstrate.J) ||
                 (reciprocalEllipse.I == -selectedReciprocalSubstrate.I && reciprocalEllipse.J == -selectedReciprocalSubstrate.J));
         }
 
-        public static IEnumerable GetDomainMirroredEllipses(this Canvas canvas, ReciprocalEllipseSquare selectedReciprocalEllipse)
+        public static IEnumerable<ReciprocalEllipseSquare> GetDomainMirroredEllipses(this Canvas canvas, ReciprocalEllipseSquare selectedReciprocalEllipse)
         {
             // Same as GetAllMirroredEllipses, but restricted to the selected spot's domain.
             return canvas.Children.OfType<ReciprocalEllipseSquare>()
@@ -178,14 +178,14 @@ namespace ProLEED.Model
                     (reciprocalEllipse.I == -selectedReciprocalEllipse.I && reciprocalEllipse.J == -selectedReciprocalEllipse.J)); // filter mirrored positions
         }
 
-        public static IEnumerable GetAllIndividualEllipses(this Canvas canvas, ReciprocalEllipseSquare selectedReciprocalEllipse)
+        public static IEnumerable<ReciprocalEllipseSquare> GetAllIndividualEllipses(this Canvas canvas, ReciprocalEllipseSquare selectedReciprocalEllipse)
         {
             // Matches the same (I, J) in every domain, without its inversion partner.
             return canvas.Children.OfType<ReciprocalEllipseSquare>().Where(reciprocalEllipse =>
                 (reciprocalEllipse.I == selectedReciprocalEllipse.I && reciprocalEllipse.J == selectedReciprocalEllipse.J));
         }
 
-        public static IEnumerable GetDomainMirroredEllipses(this Canvas canvas, ReciprocalEllipseHex selectedReciprocalEllipse)
+        public static IEnumerable<ReciprocalEllipseHex> GetDomainMirroredEllipses(this Canvas canvas, ReciprocalEllipseHex selectedReciprocalEllipse)
         {
             return canvas.Children.OfType<ReciprocalEllipseHex>()
                 .Where(reciprocalEllipse =>
@@ -195,7 +195,7 @@ namespace ProLEED.Model
                     (reciprocalEllipse.I == -selectedReciprocalEllipse.I && reciprocalEllipse.J == -selectedReciprocalEllipse.J)); // filter mirrored positions
         }
 
-        public static IEnumerable GetAllIndividualEllipses(this Canvas canvas, ReciprocalEllipseHex selectedReciprocalEllipse)
+        public static IEnumerable<ReciprocalEllipseHex> GetAllIndividualEllipses(this Canvas canvas, ReciprocalEllipseHex selectedReciprocalEllipse)
         {
             return canvas.Children.OfType<ReciprocalEllipseHex>().Where(reciprocalEllipse =>
                 (reciprocalEllipse.I == selectedReciprocalEllipse.I && reciprocalEllipse.J == selectedReciprocalEllipse.J));

@@ -20,7 +20,7 @@ namespace ProLEED.Model
             }
         }
 
-        public static void HideSquare(Canvas reciprocalCanvas, Domain domain, bool showDomain)
+        public static void HideSquare(this Canvas reciprocalCanvas, Domain domain, bool showDomain)
         {
             var reciprocalEllipsesSquare = reciprocalCanvas.GetReciprocalEllipses(domain);
             Visibility visible = VisibleOrHidden(showDomain);

@@ -9,7 +9,7 @@ namespace ProLEED.Model
     /// Manages the zoom selection rectangle on the real-space canvas. Mouse points are measured
     /// relative to the canvas centre.
     /// </summary>
-    internal class RealRectangle
+    internal static class RealRectangle
     {
         public static void Initialize(Rectangle selectRealRectangle)
         {
@@ -22,7 +22,7 @@ namespace ProLEED.Model
             selectRealRectangle.Visibility = Visibility.Hidden;
         }
 
-        public static void Update(Rectangle selectRealRectangle, Canvas realCanvas, Point mousePosition, Point mousePreviewPosition)
+        public static void Update(this Rectangle selectRealRectangle, Canvas realCanvas, Point mousePosition, Point mousePreviewPosition)
         {
             selectRealRectangle.Visibility = Visibility.Visible;
             var canvasCenterX = realCanvas.Width / 2;

@@ -1,5 +1,4 @@
 using ProLEED.Model;
-using ProLEED.Model.Handler;
 using ProLEED.Model.Rectangles;
 using ProLEED.View;
 using ProLEED.ViewModel.Commands;
@@ -11,12 +10,7 @@ using System.Windows.Input;
 using System.Windows.Interop;
 using System.Windows.Media;
 using System.Windows.Shapes;
-using static ProLEED.View.CommandWindow;
 using ProLEED.Model.DiffractionImage;
-using static ProLEED.View.DiffractionImageUploadWindow;
-using static ProLEED.View.LatticeScaleWindow;
-using static ProLEED.View.DiffractionScaleWindow;
-using static ProLEED.View.AboutWindow;
 using static ProLEED.View.HowToCiteWindow;
 
 namespace ProLEED.ViewModel

@@ -7,8 +7,6 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using Microsoft.Win32;
 using ProLEED.Model;
-using ProLEED.Commands;
-using ProLEED.Interfaces;
 using ProLEED.View;
 using System.Xml;
 using System.Xml.Serialization;

@@ -1,6 +1,4 @@
 using ProLEED.Model;
-using ProLEED.Model.Export;
-using ProLEED.Model.ObliqueLattice;
 using ProLEED.Model.Rectangles;
 using ProLEED.ViewModel.Commands;
 using System.Collections.Generic;
@@ -12,7 +10,6 @@ using Microsoft.Win32;
 using System.Windows.Controls;
 using System;
 using System.Windows.Input;
-using ProLEED.Model.DataBase;
 using ProLEED.View;
 
 

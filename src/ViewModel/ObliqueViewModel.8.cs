@@ -1,5 +1,3 @@
-using ProLEED.Mathematics;
-using ProLEED.Mathematics.MatrixOperations;
 using ProLEED.Model;
 using ProLEED.Model.DiffractionImage;
 using ProLEED.Model.Rectangles;

@@ -20,7 +20,6 @@ using Matrix = System.Windows.Media.Matrix;
 using Rectangle = System.Windows.Shapes.Rectangle;
 using Transform = System.Windows.Media.Transform;
 using MaterialDesignThemes.Wpf;
-using ProLEED.Utils;
 using System.Windows.Media.Imaging;
 using System.Windows.Media.Media3D;
 

@@ -2,7 +2,6 @@ using MaterialDesignColors;
 using MaterialDesignThemes.Wpf;
 using Microsoft.Win32;
 using ProLEED.Model;
-using ProLEED.Model.ObservableModels;
 using ProLEED.Model.Rectangles;
 using ProLEED.Properties;
 using System;

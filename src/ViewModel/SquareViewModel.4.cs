@@ -1,4 +1,3 @@
-using LEED_LEEM___POLEEM_simulation_v3;
 using MaterialDesignThemes.Wpf;
 using ProLEED.Model;
 using ProLEED.Model.Rectangles;

@@ -7,11 +7,7 @@ using System.Windows.Media;
 using System.Windows.Shapes;
 using Microsoft.Win32;
 using ProLEED.Model;
-using ProLEED.Model.Ellipses;
-using ProLEED.Model.Hexagons;
-using ProLEED.Model.Lines;
 using ProLEED.Model.Rectangles;
-using ProLEED.Model.UnitCells;
 
 #endregion
 

@@ -2,13 +2,11 @@ using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using ProLEED.Model.LEED;
 using ProLEED.Model;
 using IOPath = System.IO.Path;
 using Point = System.Windows.Point;
 using System.Windows.Shapes;
 using ProLEED.View;
-using static ProLEED.Model.DisplayGrid;
 using ProLEED.ViewModel.Commands;
 using Microsoft.Win32;
 

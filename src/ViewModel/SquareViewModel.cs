@@ -5,7 +5,6 @@ using System.Timers;
 using System.Windows.Controls;
 using ProLEED.Model;
 using MaterialDesignThemes.Wpf;
-using ProLEED.Views;
 using ProLEED.View;
 using System.ComponentModel.DataAnnotations;
 using System.Windows.Threading;

@@ -5,7 +5,7 @@ using System.Windows;
 
 namespace ProLEED.Model.Rectangles
 {
-    class RealSelectedRectangle
+    static class RealSelectedRectangle
     {
 
         /// <summary>
@@ -44,7 +44,7 @@ namespace ProLEED.Model.Rectangles
         /// The highlight is 20% larger than the spot, stroke included. For example, width 20 with
         /// stroke 2 gives (20+2)*1.2 = 26.4.
         /// </summary>
-        public static void UpdateSubstrate(Rectangle realSelectedRectangle, RealSubstrate realSubstrate)
+        public static void UpdateSubstrate(this Rectangle realSelectedRectangle, RealSubstrate realSubstrate)
         {
             double rectWidth = (realSubstrate.Width + realSubstrate.StrokeThickness) * 1.2;
             double rectHeight = (realSubstrate.Height + realSubstrate.StrokeThickness) * 1.2;
@@ -61,7 +61,7 @@ namespace ProLEED.Model.Rectangles
         /// Same sizing and centring as UpdateSubstrate, but measured from the selected overlayer
         /// ellipse.
         /// </summary>
-        public static void UpdateSuperlattice(Rectangle realSelectedRectangle, RealEllipse realEllipse)
+        public static void UpdateSuperlattice(this Rectangle realSelectedRectangle, RealEllipse realEllipse)
         {
             double rectWidth = (realEllipse.Width + realEllipse.StrokeThickness) * 1.2;
             double rectHeight = (realEllipse.Height + realEllipse.StrokeThickness) * 1.2;

@@ -9,7 +9,7 @@ namespace ProLEED.Model.Rectangles
   /// Draws the rounded frame that marks the selected reciprocal-lattice spot. There is one shared
   /// frame, which is moved and resized to whichever spot is selected.
   /// </summary>
-  class ReciprocalSelectedRectangleSquare
+  static class ReciprocalSelectedRectangleSquare
   {
     /// <summary>
     /// The stroke thickness and corner radii are both 200, so the frame reads as a rounded band.
@@ -54,7 +54,7 @@ namespace ProLEED.Model.Rectangles
     /// its own. The spot's Canvas Left/Top is treated as its centre. For example, a spot of width
     /// 10 with stroke 2 gives a frame width of (10+2)*1.4 = 16.8, placed 8.4 left of the centre.
     /// </summary>
-    public static void UpdateSubstrate(Rectangle reciprocalSelectedRectangleSquare, ReciprocalSubstrate reciprocalSubstrate)
+    public static void UpdateSubstrate(this Rectangle reciprocalSelectedRectangleSquare, ReciprocalSubstrate reciprocalSubstrate)
     {
       double width = (reciprocalSubstrate.Width + reciprocalSubstrate.StrokeThickness) * 1.4;
       double height = (reciprocalSubstrate.Height + reciprocalSubstrate.StrokeThickness) * 1.4;
@@ -67,7 +67,7 @@ namespace ProLEED.Model.Rectangles
     /// <summary>
     /// Uses the same sizing rule as UpdateSubstrate, applied to a square-lattice superlattice spot.
     /// </summary>
-    public static void UpdateSuperlattice(Rectangle reciprocalSelectedRectangleSquare, ReciprocalEllipseSquare reciprocalEllipseSquare)
+    public static void UpdateSuperlattice(this Rectangle reciprocalSelectedRectangleSquare, ReciprocalEllipseSquare reciprocalEllipseSquare)
     {
       double width = (reciprocalEllipseSquare.Width + reciprocalEllipseSquare.StrokeThickness) * 1.4;
       double height = (reciprocalEllipseSquare.Height + reciprocalEllipseSquare.StrokeThickness) * 1.4;
