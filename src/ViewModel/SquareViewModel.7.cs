@@ -15,7 +15,6 @@ namespace ProLEED.ViewModel
     internal partial class SquareViewModel : ViewModelBase
     {
         // variables that help to show/hide arrow labels 
-        private bool showRecSubstrateArrowsLabel;
         /// <summary>
         /// Labels are shown only while the reciprocal substrate arrows are also shown. Otherwise
         /// they are hidden, so a true value here can still leave them invisible.
@@ -38,7 +37,6 @@ namespace ProLEED.ViewModel
             }
         }
 
-        private bool showRecSuperlatticeArrowsLabel;
         /// <summary>
         /// Stores the flag even when the labels stay hidden, so the ShowRecSuperlatticeArrows
         /// setter can read it later when the arrows are turned on.
@@ -56,6 +54,43 @@ namespace ProLEED.ViewModel
                     RealArrow.HideArrowsLabel(s1ArrowRecLabel, s2ArrowRecLabel);
                 }
                 OnPropertyChanged("ShowRecSuperlatticeArrowsLabel");
+            }
+        }
+        /// <summary>
+        /// A label is shown only while its arrows are shown; otherwise it stays hidden.
+        /// </summary>
+        public bool ShowRealSubstrateArrowsLabel
+        {
+            get { return showRealSubstrateArrowsLabel; }
+            set
+            {
+                showRealSubstrateArrowsLabel = value;
+                if (value && ShowRealSubstrateArrows)
+                {
+                    RealArrow.ShowArrowsLabel(a1ArrowLabel, a2ArrowLabel);
+                }
+                else
+                {
+                    RealArrow.HideArrowsLabel(a1ArrowLabel, a2ArrowLabel);
+                }
+                OnPropertyChanged("ShowRealSubstrateArrowsLabel");
+            }
+        }
+        public bool ShowRealSuperlatticeArrowsLabel
+        {
+            get { return showRealSuperlatticeArrowsLabel; }
+            set
+            {
+                showRealSuperlatticeArrowsLabel = value;
+                if (value && ShowRealSuperlatticeArrows)
+                {
+                    RealArrow.ShowArrowsLabel(s1ArrowLabel, s2ArrowLabel);
+                }
+                else
+                {
+                    RealArrow.HideArrowsLabel(s1ArrowLabel, s2ArrowLabel);
+                }
+                OnPropertyChanged("ShowRealSuperlatticeArrowsLabel");
             }
         }
         /// <summary>
@@ -340,7 +375,349 @@ namespace ProLEED.ViewModel
             }
         }
 
-        private bool isImageOnTop;
+        /// <summary>
+        /// Sets both arrow groups through their own setters.
+        /// </summary>
+        public bool ShowBothSubstrateArrows
+        {
+            get { return showBothSubstrateArrows; }
+            set
+            {
+                showBothSubstrateArrows = value;
+                ShowRealSubstrateArrows = value;
+                ShowReciprocalSubstrateArrows = value;
+                OnPropertyChanged("ShowBothSubstrateArrows");
+            }
+        }
+        /// <summary>
+        /// Only the domain A reciprocal arrows are linked to this switch.
+        /// </summary>
+        public bool ShowBothSuperlatticeArrows
+        {
+            get { return showBothSuperlatticeArrows; }
+            set
+            {
+                showBothSuperlatticeArrows = value;
+                ShowRealSuperlatticeArrows = value;
+                ShowReciprocalSuperlatticeArrowsA = value;
+                OnPropertyChanged("ShowBothSuperlatticeArrows");
+            }
+        }
+
+        /// <summary>
+        /// Sets both substrate cells through their own setters.
+        /// </summary>
+        public bool ShowBothSubstrateUnitCells
+        {
+            get { return showBothSubstrateUnitCells; }
+            set
+            {
+                showBothSubstrateUnitCells = value;
+                ShowRealSubstrateUnitCell = value;
+                ShowReciprocalSubstrateUnitCell = value;
+                OnPropertyChanged("ShowBothSubstrateUnitCells");
+            }
+        }
+        /// <summary>
+        /// Only the domain A reciprocal cell is linked to this switch.
+        /// </summary>
+        public bool ShowBothSuperlatticeUnitCells
+        {
+            get { return showBothSuperlatticeUnitCells; }
+            set
+            {
+                showBothSuperlatticeUnitCells = value;
+                ShowRealSuperlatticeUnitCell = value;
+                ShowReciprocalSuperlatticeAUnitCell = value;
+                OnPropertyChanged("ShowBothSuperlatticeUnitCells");
+            }
+        }
+        /// <summary>
+        /// The cell is redrawn from the current vectors before it is shown. The shared "both" flag
+        /// is written through its field and drops to false only when the other cell is hidden too.
+        /// </summary>
+        public bool ShowRealSubstrateUnitCell
+        {
+            get { return showRealSubstrateUnitCell; }
+            set
+            {
+                showRealSubstrateUnitCell = value;
+                if (value)
+                {
+                    RealSubstrateUnitCell.Update(realSubstrateUnitCell, realCanvas, A1s, A2s);
+                    realSubstrateUnitCell.Visibility = Visibility.Visible;
+                    showBothSubstrateUnitCells = true;
+                }
+                else
+                {
+                    realSubstrateUnitCell.Visibility = Visibility.Hidden;
+                    if (!ShowReciprocalSubstrateUnitCell)
+                    {
+                        showBothSubstrateUnitCells = false;
+                    }
+                }
+                OnPropertyChanged("ShowBothSubstrateUnitCells");
+                OnPropertyChanged("ShowRealSubstrateUnitCell");
+            }
+        }
+        public bool ShowReciprocalSubstrateUnitCell
+        {
+            get { return showReciprocalSubstrateUnitCell; }
+            set
+            {
+                showReciprocalSubstrateUnitCell = value;
+                if (value)
+                {
+                    ReciprocalSubstrateUnitCell.Update(reciprocalSubstrateUnitCell, reciprocalCanvas, B1s, B2s);
+                    reciprocalSubstrateUnitCell.Visibility = Visibility.Visible;
+                    showBothSubstrateUnitCells = true;
+                }
+                else
+                {
+                    reciprocalSubstrateUnitCell.Visibility = Visibility.Hidden;
+                    if (!ShowRealSubstrateUnitCell)
+                    {
+                        showBothSubstrateUnitCells = false;
+                    }
+                }
+                OnPropertyChanged("ShowBothSubstrateUnitCells");
+                OnPropertyChanged("ShowReciprocalSubstrateUnitCell");
+            }
+        }
+        public bool ShowRealSuperlatticeUnitCell
+        {
+            get { return showRealSuperlatticeUnitCell; }
+            set
+            {
+                showRealSuperlatticeUnitCell = value;
+                if (value)
+                {
+                    RealSuperlatticeUnitCell.Update(realSuperlatticeUnitCell, realCanvas, A1, A2);
+                    realSuperlatticeUnitCell.Visibility = Visibility.Visible;
+                    showBothSuperlatticeUnitCells = true;
+                }
+                else
+                {
+                    realSuperlatticeUnitCell.Visibility = Visibility.Hidden;
+                    if (!ShowReciprocalSuperlatticeAUnitCell)
+                    {
+                        showBothSuperlatticeUnitCells = false;
+                    }
+                }
+                OnPropertyChanged("ShowBothSuperlatticeUnitCells");
+                OnPropertyChanged("ShowRealSuperlatticeUnitCell");
+            }
+        }
+        public bool ShowReciprocalSuperlatticeAUnitCell
+        {
+            get { return showReciprocalSuperlatticeAUnitCell; }
+            set
+            {
+                showReciprocalSuperlatticeAUnitCell = value;
+                if (value)
+                {
+                    ReciprocalSuperlatticeAUnitCell.Update(reciprocalSuperlatticeAUnitCell, reciprocalCanvas, B1, B2);
+                    reciprocalSuperlatticeAUnitCell.Visibility = Visibility.Visible;
+                    showBothSuperlatticeUnitCells = true;
+                }
+                else
+                {
+                    reciprocalSuperlatticeAUnitCell.Visibility = Visibility.Hidden;
+                    if (!ShowRealSuperlatticeUnitCell)
+                    {
+                        showBothSuperlatticeUnitCells = false;
+                    }
+                }
+                OnPropertyChanged("ShowBothSuperlatticeUnitCells");
+                OnPropertyChanged("ShowReciprocalSuperlatticeAUnitCell");
+            }
+        }
+        /// <summary>
+        /// Cells B to D have no shared flag; each is redrawn before it is shown.
+        /// </summary>
+        public bool ShowReciprocalSuperlatticeBUnitCell
+        {
+            get { return showReciprocalSuperlatticeBUnitCell; }
+            set
+            {
+                showReciprocalSuperlatticeBUnitCell = value;
+                if (value)
+                {
+                    ReciprocalSuperlatticeBUnitCell.Update(reciprocalSuperlatticeBUnitCell, reciprocalCanvas, B1, B2);
+                    reciprocalSuperlatticeBUnitCell.Visibility = Visibility.Visible;
+                }
+                else
+                {
+                    reciprocalSuperlatticeBUnitCell.Visibility = Visibility.Hidden;
+                }
+                OnPropertyChanged("ShowReciprocalSuperlatticeBUnitCell");
+            }
+        }
+        public bool ShowReciprocalSuperlatticeCUnitCell
+        {
+            get { return showReciprocalSuperlatticeCUnitCell; }
+            set
+            {
+                showReciprocalSuperlatticeCUnitCell = value;
+                if (value)
+                {
+                    ReciprocalSuperlatticeCUnitCell.Update(reciprocalSuperlatticeCUnitCell, reciprocalCanvas, B1, B2);
+                    reciprocalSuperlatticeCUnitCell.Visibility = Visibility.Visible;
+                }
+                else
+                {
+                    reciprocalSuperlatticeCUnitCell.Visibility = Visibility.Hidden;
+                }
+                OnPropertyChanged("ShowReciprocalSuperlatticeCUnitCell");
+            }
+        }
+        public bool ShowReciprocalSuperlatticeDUnitCell
+        {
+            get { return showReciprocalSuperlatticeDUnitCell; }
+            set
+            {
+                showReciprocalSuperlatticeDUnitCell = value;
+                if (value)
+                {
+                    ReciprocalSuperlatticeDUnitCell.Update(reciprocalSuperlatticeDUnitCell, reciprocalCanvas, B1, B2);
+                    reciprocalSuperlatticeDUnitCell.Visibility = Visibility.Visible;
+                }
+                else
+                {
+                    reciprocalSuperlatticeDUnitCell.Visibility = Visibility.Hidden;
+                }
+                OnPropertyChanged("ShowReciprocalSuperlatticeDUnitCell");
+            }
+        }
+
+        /// <summary>
+        /// Sets all four domains through their own setters.
+        /// </summary>
+        public bool ShowAllDomains
+        {
+            get { return showAllDomains; }
+            set
+            {
+                showAllDomains = value;
+                ShowDomainA = value;
+                ShowDomainB = value;
+                ShowDomainC = value;
+                ShowDomainD = value;
+                OnPropertyChanged("ShowAllDomains");
+            }
+        }
+        /// <summary>
+        /// Shows or hides the spots of domain A. The "all" flag is written through its field: it
+        /// is set once all four domains are on and cleared when any is turned off.
+        /// </summary>
+        public bool ShowDomainA
+        {
+            get { return showDomainA; }
+            set
+            {
+                showDomainA = value;
+                HideSuperlattice.HideSquare(reciprocalCanvas, Domain.A, ShowDomainA);
+                if (value && ShowDomainB && ShowDomainC && ShowDomainD)
+                {
+                    showAllDomains = true;
+                }
+                else if (!value)
+                {
+                    showAllDomains = false;
+                }
+                OnPropertyChanged("ShowAllDomains");
+                OnPropertyChanged("ShowDomainA");
+            }
+        }
+        public bool ShowDomainB
+        {
+            get { return showDomainB; }
+            set
+            {
+                showDomainB = value;
+                HideSuperlattice.HideSquare(reciprocalCanvas, Domain.B, ShowDomainB);
+                if (value && ShowDomainA && ShowDomainC && ShowDomainD)
+                {
+                    showAllDomains = true;
+                }
+                else if (!value)
+                {
+                    showAllDomains = false;
+                }
+                OnPropertyChanged("ShowAllDomains");
+                OnPropertyChanged("ShowDomainB");
+            }
+        }
+        public bool ShowDomainC
+        {
+            get { return showDomainC; }
+            set
+            {
+                showDomainC = value;
+                HideSuperlattice.HideSquare(reciprocalCanvas, Domain.C, ShowDomainC);
+                if (value && ShowDomainA && ShowDomainB && ShowDomainD)
+                {
+                    showAllDomains = true;
+                }
+                else if (!value)
+                {
+                    showAllDomains = false;
+                }
+                OnPropertyChanged("ShowAllDomains");
+                OnPropertyChanged("ShowDomainC");
+            }
+        }
+        public bool ShowDomainD
+        {
+            get { return showDomainD; }
+            set
+            {
+                showDomainD = value;
+                HideSuperlattice.HideSquare(reciprocalCanvas, Domain.D, ShowDomainD);
+                if (value && ShowDomainA && ShowDomainB && ShowDomainC)
+                {
+                    showAllDomains = true;
+                }
+                else if (!value)
+                {
+                    showAllDomains = false;
+                }
+                OnPropertyChanged("ShowAllDomains");
+                OnPropertyChanged("ShowDomainD");
+            }
+        }
+
+        /// <summary>
+        /// These switches only store their flag; the size setters and the drag handlers read them.
+        /// </summary>
+        public bool IsRatioFixed
+        {
+            get { return isRatioFixed; }
+            set
+            {
+                isRatioFixed = value;
+                OnPropertyChanged("IsRatioFixed");
+            }
+        }
+        public bool IsA1Fixed
+        {
+            get { return isA1Fixed; }
+            set
+            {
+                isA1Fixed = value;
+                OnPropertyChanged("IsA1Fixed");
+            }
+        }
+        public bool IsCommensurate
+        {
+            get { return isCommensurate; }
+            set
+            {
+                isCommensurate = value;
+                OnPropertyChanged("IsCommensurate");
+            }
+        }
+
         public bool IsImageOnTop
         {
             get
@@ -364,7 +741,6 @@ namespace ProLEED.ViewModel
                 OnPropertyChanged("IsImageOnTop");
             }
         }
-        private bool isImageVisible;
         public bool IsImageVisible
         {
             get

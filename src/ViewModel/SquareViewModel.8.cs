@@ -7,6 +7,7 @@ using System.Windows.Shapes;
 using System.Linq;
 
 using ProLEED.Model;
+using ProLEED.Model.Rectangles;
 
 using ProLEED.ViewModel.Commands;
 

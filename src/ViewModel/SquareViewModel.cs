@@ -146,7 +146,7 @@ namespace ProLEED.ViewModel
         private ReciprocalEllipseSquare? selectedReciprocalEllipse;
 
         private Canvas? selectedCanvas;
-        private SelectMenu? selectedMenu;
+        private SelectMenu selectedMenu;
 
         private Cursor actualCursor;
 
