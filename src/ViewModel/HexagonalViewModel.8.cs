@@ -680,8 +680,8 @@ namespace ProLEED.ViewModel
                     RealSelectedRectangle.UpdateSuperlattice(realSelectedRectangle, ellipse);
                 }
 
-                // Only ReciprocalEllipseSquare selections refresh the reciprocal frame here.
-                if (SelectedObject is ReciprocalEllipseSquare square)
+                // Only ReciprocalEllipseHex selections refresh the reciprocal frame here.
+                if (SelectedObject is ReciprocalEllipseHex square)
                 {
                     ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, square);
                 }
@@ -717,7 +717,7 @@ namespace ProLEED.ViewModel
                     RealSelectedRectangle.UpdateSuperlattice(realSelectedRectangle, ellipse);
                 }
 
-                if (SelectedObject is ReciprocalEllipseSquare square)
+                if (SelectedObject is ReciprocalEllipseHex square)
                 {
                     ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, square);
                 }
@@ -752,7 +752,7 @@ namespace ProLEED.ViewModel
                     RealSelectedRectangle.UpdateSuperlattice(realSelectedRectangle, ellipse);
                 }
 
-                if (SelectedObject is ReciprocalEllipseSquare square)
+                if (SelectedObject is ReciprocalEllipseHex square)
                 {
                     ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, square);
                 }
@@ -786,7 +786,7 @@ namespace ProLEED.ViewModel
                     RealSelectedRectangle.UpdateSuperlattice(realSelectedRectangle, ellipse);
                 }
 
-                if (SelectedObject is ReciprocalEllipseSquare square)
+                if (SelectedObject is ReciprocalEllipseHex square)
                 {
                     ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, square);
                 }
@@ -985,7 +985,7 @@ namespace ProLEED.ViewModel
                             RealSelectedRectangle.UpdateSuperlattice(realSelectedRectangle, ellipse);
                         }
 
-                        if (SelectedObject is ReciprocalEllipseSquare square)
+                        if (SelectedObject is ReciprocalEllipseHex square)
                         {
                             ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, square);
                         }

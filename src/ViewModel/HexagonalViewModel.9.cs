@@ -50,7 +50,7 @@ namespace ProLEED.ViewModel
                 {
                     RealSelectedRectangle.UpdateSuperlattice(realSelectedRectangle, realEllipse);
                 }
-                ReciprocalEllipseSquare reciprocalEllipseSquare = SelectedObject as ReciprocalEllipseSquare;
+                ReciprocalEllipseHex reciprocalEllipseSquare = SelectedObject as ReciprocalEllipseHex;
                 if (reciprocalEllipseSquare != null)
                 {
                     ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, reciprocalEllipseSquare);
@@ -89,7 +89,7 @@ namespace ProLEED.ViewModel
                 {
                     RealSelectedRectangle.UpdateSuperlattice(realSelectedRectangle, realEllipse);
                 }
-                ReciprocalEllipseSquare reciprocalEllipseSquare = SelectedObject as ReciprocalEllipseSquare;
+                ReciprocalEllipseHex reciprocalEllipseSquare = SelectedObject as ReciprocalEllipseHex;
                 if (reciprocalEllipseSquare != null)
                 {
                     ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, reciprocalEllipseSquare);
@@ -122,7 +122,7 @@ namespace ProLEED.ViewModel
                 {
                     RealSelectedRectangle.UpdateSuperlattice(realSelectedRectangle, realEllipse);
                 }
-                ReciprocalEllipseSquare reciprocalEllipseSquare = SelectedObject as ReciprocalEllipseSquare;
+                ReciprocalEllipseHex reciprocalEllipseSquare = SelectedObject as ReciprocalEllipseHex;
                 if (reciprocalEllipseSquare != null)
                 {
                     ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, reciprocalEllipseSquare);
@@ -158,7 +158,7 @@ namespace ProLEED.ViewModel
                 {
                     RealSelectedRectangle.UpdateSuperlattice(realSelectedRectangle, realEllipse);
                 }
-                ReciprocalEllipseSquare reciprocalEllipseSquare = SelectedObject as ReciprocalEllipseSquare;
+                ReciprocalEllipseHex reciprocalEllipseSquare = SelectedObject as ReciprocalEllipseHex;
                 if (reciprocalEllipseSquare != null)
                 {
                     ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, reciprocalEllipseSquare);
@@ -195,7 +195,7 @@ namespace ProLEED.ViewModel
                 {
                     RealSelectedRectangle.UpdateSuperlattice(realSelectedRectangle, realEllipse);
                 }
-                ReciprocalEllipseSquare reciprocalEllipseSquare = SelectedObject as ReciprocalEllipseSquare;
+                ReciprocalEllipseHex reciprocalEllipseSquare = SelectedObject as ReciprocalEllipseHex;
                 if (reciprocalEllipseSquare != null)
                 {
                     ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, reciprocalEllipseSquare);
@@ -228,7 +228,7 @@ namespace ProLEED.ViewModel
                 {
                     RealSelectedRectangle.UpdateSuperlattice(realSelectedRectangle, realEllipse);
                 }
-                ReciprocalEllipseSquare reciprocalEllipseSquare = SelectedObject as ReciprocalEllipseSquare;
+                ReciprocalEllipseHex reciprocalEllipseSquare = SelectedObject as ReciprocalEllipseHex;
                 if (reciprocalEllipseSquare != null)
                 {
                     ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, reciprocalEllipseSquare);
@@ -262,7 +262,7 @@ namespace ProLEED.ViewModel
                 {
                     RealSelectedRectangle.UpdateSuperlattice(realSelectedRectangle, realEllipse);
                 }
-                ReciprocalEllipseSquare reciprocalEllipseSquare = SelectedObject as ReciprocalEllipseSquare;
+                ReciprocalEllipseHex reciprocalEllipseSquare = SelectedObject as ReciprocalEllipseHex;
                 if (reciprocalEllipseSquare != null)
                 {
                     ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, reciprocalEllipseSquare);
@@ -295,7 +295,7 @@ namespace ProLEED.ViewModel
                 {
                     RealSelectedRectangle.UpdateSuperlattice(realSelectedRectangle, realEllipse);
                 }
-                ReciprocalEllipseSquare reciprocalEllipseSquare = SelectedObject as ReciprocalEllipseSquare;
+                ReciprocalEllipseHex reciprocalEllipseSquare = SelectedObject as ReciprocalEllipseHex;
                 if (reciprocalEllipseSquare != null)
                 {
                     ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, reciprocalEllipseSquare);
@@ -331,7 +331,7 @@ namespace ProLEED.ViewModel
                 {
                     RealSelectedRectangle.UpdateSuperlattice(realSelectedRectangle, realEllipse);
                 }
-                ReciprocalEllipseSquare reciprocalEllipseSquare = SelectedObject as ReciprocalEllipseSquare;
+                ReciprocalEllipseHex reciprocalEllipseSquare = SelectedObject as ReciprocalEllipseHex;
                 if (reciprocalEllipseSquare != null)
                 {
                     ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, reciprocalEllipseSquare);
@@ -367,7 +367,7 @@ namespace ProLEED.ViewModel
                 {
                     RealSelectedRectangle.UpdateSuperlattice(realSelectedRectangle, realEllipse);
                 }
-                ReciprocalEllipseSquare reciprocalEllipseSquare = SelectedObject as ReciprocalEllipseSquare;
+                ReciprocalEllipseHex reciprocalEllipseSquare = SelectedObject as ReciprocalEllipseHex;
                 if (reciprocalEllipseSquare != null)
                 {
                     ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, reciprocalEllipseSquare);
@@ -398,7 +398,7 @@ namespace ProLEED.ViewModel
                 {
                     RealSelectedRectangle.UpdateSuperlattice(realSelectedRectangle, realEllipse);
                 }
-                ReciprocalEllipseSquare reciprocalEllipseSquare = SelectedObject as ReciprocalEllipseSquare;
+                ReciprocalEllipseHex reciprocalEllipseSquare = SelectedObject as ReciprocalEllipseHex;
                 if (reciprocalEllipseSquare != null)
                 {
                     ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, reciprocalEllipseSquare);
@@ -430,7 +430,7 @@ namespace ProLEED.ViewModel
                 {
                     RealSelectedRectangle.UpdateSuperlattice(realSelectedRectangle, realEllipse);
                 }
-                ReciprocalEllipseSquare reciprocalEllipseSquare = SelectedObject as ReciprocalEllipseSquare;
+                ReciprocalEllipseHex reciprocalEllipseSquare = SelectedObject as ReciprocalEllipseHex;
                 if (reciprocalEllipseSquare != null)
                 {
                     ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, reciprocalEllipseSquare);
@@ -460,7 +460,7 @@ namespace ProLEED.ViewModel
                 {
                     RealSelectedRectangle.UpdateSuperlattice(realSelectedRectangle, realEllipse);
                 }
-                ReciprocalEllipseSquare reciprocalEllipseSquare = SelectedObject as ReciprocalEllipseSquare;
+                ReciprocalEllipseHex reciprocalEllipseSquare = SelectedObject as ReciprocalEllipseHex;
                 if (reciprocalEllipseSquare != null)
                 {
                     ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, reciprocalEllipseSquare);
