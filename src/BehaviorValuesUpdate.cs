@@ -234,7 +234,8 @@ namespace ProLEED
 
             if (thisTextBox != null)
             {
-                thisTextBox.Text = thisTextBox.Text.Replace(',', '.');
+                // SetCurrentValue keeps the box's one-way binding, which a local value would replace.
+                thisTextBox.SetCurrentValue(TextBox.TextProperty, thisTextBox.Text.Replace(',', '.'));
             }
         }
     }
