@@ -20,7 +20,7 @@ namespace ProLEED.Converters
                     return $"Real, domain {re.SelectedDomain}, ({re.I} {re.J})";
                 case ReciprocalSubstrate rsr:
                     return $"Real, domain {rsr.SelectedDomain}, ({rsr.I} {rsr.J})";
-                case ReciprocalEllipse reir:
+                case ReciprocalEllipseBase reir:
                     return $"Reciprocal, domain {reir.SelectedDomain}, ({reir.I} {reir.J})";
                 case null:
                 default:

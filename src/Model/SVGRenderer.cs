@@ -87,12 +87,12 @@ namespace ProLEED.Model
 
         /// <summary>
         /// WriteEndDocument closes every element still open, including an unclosed group. The
-        /// writer is flushed here but not closed, so the file handle stays open.
+        /// writer is then closed, which flushes it and releases the file.
         /// </summary>
         public void End()
         {
             Writer.WriteEndDocument();
-            Writer.Flush();
+            Writer.Close();
         }
 
         /// <summary>
@@ -135,7 +135,7 @@ namespace ProLEED.Model
             m_writer.WriteAttributeString("x", "0");
             m_writer.WriteAttributeString("y", "0");
             m_writer.WriteAttributeString("width", (Scale * Width).ToString());
-            m_writer.WriteAttributeString("height", (Scale * Width).ToString());
+            m_writer.WriteAttributeString("height", (Scale * Height).ToString());
             // The RGB channels and the alpha are written separately. ScA is the alpha as a value
             // from 0 to 1, which is the range SVG opacity expects.
             m_writer.WriteAttributeString("fill", $"rgb({background.R},{background.G},{background.B})");
@@ -943,7 +943,7 @@ namespace ProLEED.Model
             m_writer.WriteStartElement("line");
             m_writer.WriteAttributeString("id", "Line");
             m_writer.WriteAttributeString("x1", (Scale * diffractionScaleBar.X1).ToString());
-            m_writer.WriteAttributeString("y1", (-Scale * diffractionScaleBar.Y1 + Scale * Width).ToString());
+            m_writer.WriteAttributeString("y1", (-Scale * diffractionScaleBar.Y1 + Scale * Height).ToString());
             m_writer.WriteAttributeString("x2", (Scale * diffractionScaleBar.X2).ToString());
             m_writer.WriteAttributeString("y2", (-Scale * diffractionScaleBar.Y2 + Scale * Height).ToString());
             m_writer.WriteAttributeString("stroke", $"rgb({scaleBarDiffractionColor.R},{scaleBarDiffractionColor.G},{scaleBarDiffractionColor.B})");
@@ -1045,7 +1045,7 @@ namespace ProLEED.Model
             m_writer.WriteAttributeString("x", "0");
             m_writer.WriteAttributeString("y", "0");
             m_writer.WriteAttributeString("width", $"{Scale * Width}");
-            m_writer.WriteAttributeString("height", $"{Scale * Width}");
+            m_writer.WriteAttributeString("height", $"{Scale * Height}");
             m_writer.WriteAttributeString("fill", $"rgb({background.R},{background.G},{background.B})");
             m_writer.WriteAttributeString("fill-opacity", $"{background.ScA}");
             m_writer.WriteAttributeString("id", "Background");
@@ -1385,7 +1385,7 @@ namespace ProLEED.Model
             m_writer.WriteStartElement("line");
             m_writer.WriteAttributeString("id", "Line");
             m_writer.WriteAttributeString("x1", (Scale * latticeScaleBar.X1).ToString());
-            m_writer.WriteAttributeString("y1", (-Scale * latticeScaleBar.Y1 + Scale * Width).ToString());
+            m_writer.WriteAttributeString("y1", (-Scale * latticeScaleBar.Y1 + Scale * Height).ToString());
             m_writer.WriteAttributeString("x2", (Scale * latticeScaleBar.X2).ToString());
             m_writer.WriteAttributeString("y2", (-Scale * latticeScaleBar.Y2 + Scale * Height).ToString());
             m_writer.WriteAttributeString("stroke", $"rgb({scaleBarLatticeColor.R},{scaleBarLatticeColor.G},{scaleBarLatticeColor.B})");
