@@ -49,8 +49,6 @@ namespace Microsoft.Xaml.Behaviors
     {
         public static readonly DependencyProperty CommandProperty =
             DependencyProperty.Register(nameof(Command), typeof(ICommand), typeof(InvokeCommandAction));
-        public static readonly DependencyProperty CommandParameterProperty =
-            DependencyProperty.Register(nameof(CommandParameter), typeof(object), typeof(InvokeCommandAction));
 
         public ICommand Command
         {
@@ -58,18 +56,12 @@ namespace Microsoft.Xaml.Behaviors
             set { SetValue(CommandProperty, value); }
         }
 
-        public object CommandParameter
-        {
-            get { return GetValue(CommandParameterProperty); }
-            set { SetValue(CommandParameterProperty, value); }
-        }
-
-        /// <summary>When no CommandParameter is given, the event's arguments are the parameter.</summary>
+        /// <summary>When set, the event's arguments are the command's parameter.</summary>
         public bool PassEventArgsToCommand { get; set; }
 
         internal void Invoke(object eventArgs)
         {
-            object parameter = CommandParameter ?? (PassEventArgsToCommand ? eventArgs : null);
+            object parameter = PassEventArgsToCommand ? eventArgs : null;
             if (Command != null && Command.CanExecute(parameter))
             {
                 Command.Execute(parameter);

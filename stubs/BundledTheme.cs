@@ -1,5 +1,5 @@
 // Stand-in for MaterialDesignThemes.Wpf.BundledTheme and BaseTheme (package not served here):
-// a resource dictionary whose brushes follow the chosen base theme and primary colour.
+// a resource dictionary whose brushes follow the chosen base theme, with a blue primary colour.
 using System.Windows;
 using System.Windows.Media;
 using MaterialDesignColors;
@@ -8,19 +8,17 @@ namespace MaterialDesignThemes.Wpf
 {
     public enum BaseTheme
     {
-        Inherit,
         Light,
         Dark
     }
 
     /// <summary>
     /// Holds the brushes the views take as dynamic resources: "BackgroundBrush", "ForegroundBrush",
-    /// "PanelBrush" and "PrimaryBrush". Setting BaseTheme or PrimaryColor replaces them.
+    /// "PanelBrush" and "PrimaryBrush". Setting BaseTheme replaces them.
     /// </summary>
     public class BundledTheme : ResourceDictionary
     {
         private BaseTheme baseTheme = BaseTheme.Light;
-        private PrimaryColor primaryColor = PrimaryColor.Blue;
 
         public BundledTheme()
         {
@@ -33,11 +31,7 @@ namespace MaterialDesignThemes.Wpf
             set { baseTheme = value; Apply(); }
         }
 
-        public PrimaryColor PrimaryColor
-        {
-            get { return primaryColor; }
-            set { primaryColor = value; Apply(); }
-        }
+        public PrimaryColor PrimaryColor { get; set; } = PrimaryColor.Blue;
 
         private void Apply()
         {
@@ -45,7 +39,7 @@ namespace MaterialDesignThemes.Wpf
             this["BackgroundBrush"] = new SolidColorBrush(dark ? Color.FromRgb(0x30, 0x30, 0x30) : Colors.White);
             this["PanelBrush"] = new SolidColorBrush(dark ? Color.FromRgb(0x42, 0x42, 0x42) : Color.FromRgb(0xEE, 0xEE, 0xEE));
             this["ForegroundBrush"] = new SolidColorBrush(dark ? Color.FromRgb(0xEE, 0xEE, 0xEE) : Color.FromRgb(0x21, 0x21, 0x21));
-            this["PrimaryBrush"] = new SolidColorBrush(primaryColor.ToColor());
+            this["PrimaryBrush"] = new SolidColorBrush(Color.FromRgb(0x1E, 0x88, 0xE5));
         }
     }
 }
