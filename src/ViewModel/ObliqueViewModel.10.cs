@@ -567,8 +567,12 @@ namespace ProLEED.ViewModel
                 undoStack.Push(next);
                 UndoCount = undoStack.Count;
             }
-            // This second pop assumes redo still holds an entry after the skip above. It throws if
-            // the skipped entry was the last one.
+            // When the skipped entry was the last one, there is no further state to redo.
+            if (redoStack.Count == 0)
+            {
+                RedoCount = redoStack.Count;
+                return;
+            }
             next = redoStack.Pop();
             A1s = next.A1sUndo;
             A2s = next.A2sUndo;
