@@ -198,8 +198,13 @@ namespace ProLEED.ViewModel
                 double y;
                 bool success = double.TryParse(textBox.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out y);
 
-                // The same no-change test as for X, on A1.Y over 1000. Here there is no NaN or
-                // zero guard before it, so the parsed value goes straight to this test.
+                if (!success || Double.IsNaN(y))
+                {
+                    return;
+                }
+
+                // The same no-change test as for X, on A1.Y over 1000. Here there is no zero
+                // guard before it, so a parsed zero goes straight to this test.
                 if ((Math.Round(y * 100, 8) % 1 == 0) && (y == Math.Round(A1.Y / 1000, 2)))
                 {
                     return;
@@ -229,6 +234,11 @@ namespace ProLEED.ViewModel
                 TextBox textBox = e.OriginalSource as TextBox;
                 double x;
                 bool success = double.TryParse(textBox.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out x);
+
+                if (!success || Double.IsNaN(x))
+                {
+                    return;
+                }
 
                 // The no-change test compares the text with A2.X over 1000, rounded to the two
                 // decimals shown.
@@ -261,6 +271,11 @@ namespace ProLEED.ViewModel
                 TextBox textBox = e.OriginalSource as TextBox;
                 double y;
                 bool success = double.TryParse(textBox.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out y);
+
+                if (!success || Double.IsNaN(y))
+                {
+                    return;
+                }
 
                 // The no-change test compares the text with A2.Y over 1000, rounded to the two
                 // decimals shown.
@@ -859,6 +874,11 @@ namespace ProLEED.ViewModel
                 double x;
                 bool success = double.TryParse(textBox.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out x);
 
+                if (!success || Double.IsNaN(x))
+                {
+                    return;
+                }
+
                 // Matrix entries are compared unscaled, at the two decimals shown.
                 if ((Math.Round(x * 100, 8) % 1 == 0) && (x == Math.Round(M1, 2)))
                 {
@@ -894,6 +914,11 @@ namespace ProLEED.ViewModel
                 TextBox textBox = e.OriginalSource as TextBox;
                 double x;
                 bool success = double.TryParse(textBox.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out x);
+
+                if (!success || Double.IsNaN(x))
+                {
+                    return;
+                }
 
                 if ((Math.Round(x * 100, 8) % 1 == 0) && (x == Math.Round(M2, 2)))
                 {
