@@ -592,6 +592,13 @@ namespace ProLEED.ViewModel
                 UndoCount = undoStack.Count;
             }
 
+            // When the skipped entry was the last one, there is no further state to redo.
+            if (redoStack.Count == 0)
+            {
+                RedoCount = redoStack.Count;
+                return;
+            }
+
             UndoVectorModel redo = redoStack.Pop();
 
             A1s = redo.A1sUndo;

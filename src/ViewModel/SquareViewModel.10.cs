@@ -209,6 +209,13 @@ namespace ProLEED.ViewModel
                 UndoCount = undoStack.Count;
             }
 
+            // When the skipped entry was the last one, there is no further state to redo.
+            if (redoStack.Count == 0)
+            {
+                RedoCount = redoStack.Count;
+                return;
+            }
+
             // The popped entry is applied and then pushed onto undo, so the two stacks together
             // keep every recorded state.
             var swap = redoStack.Pop();
