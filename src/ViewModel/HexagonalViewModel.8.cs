@@ -612,9 +612,9 @@ namespace ProLEED.ViewModel
                 // TryParse uses the invariant culture, so the decimal separator is always a point.
                 // Text that fails to parse leaves ai at 0.
                 double.TryParse((e.OriginalSource as TextBox).Text, NumberStyles.Float, CultureInfo.InvariantCulture, out ai);
-                // A zero or unparsable entry changes nothing, so the substrate never gets a zero
+                // A zero, NaN or unparsable entry changes nothing, so the substrate never gets a zero
                 // length.
-                if (ai != 0)                                                                                //To Cover up the problem with the changes of textbins while the model is in one of the workflow
+                if (ai != 0 && !double.IsNaN(ai))                                                           //To Cover up the problem with the changes of textbins while the model is in one of the workflow
                 {                                                                          //is done on initizing the substrate in the other methods that handle
                     // The model stores values ×1000, while the box shows them ÷1000, rounded to
                     // two decimals. If the text has no more than two decimals and equals the shown
@@ -660,10 +660,9 @@ namespace ProLEED.ViewModel
             RoutedEventArgs e = obj as RoutedEventArgs;
             if (e != null)
             {
-                double.TryParse((e.OriginalSource as TextBox).Text, NumberStyles.Float, CultureInfo.InvariantCulture, out ai);
-                // Unlike the substrate handler, this has no zero check. Text that fails to parse
-                // therefore sets the component to 0, unless the current value already shows as
-                // 0.00.
+                if (!double.TryParse((e.OriginalSource as TextBox).Text, NumberStyles.Float, CultureInfo.InvariantCulture, out ai) || double.IsNaN(ai))
+                    return;
+                // Unlike the substrate handler, this has no zero check, so 0 is a valid component.
                 if (Math.Round(ai * 100, 8) % 1 == 0)                           //To Cover up the problem with the changes of textbins while the model is in one of the workflow
                 {                                                                                           //is done on initizing the substrate in the other methods that handle
                     if (ai == Math.Round(A1.X / 1000, 2))                            //that exact workflow
@@ -697,7 +696,8 @@ namespace ProLEED.ViewModel
             RoutedEventArgs e = obj as RoutedEventArgs;
             if (e != null)
             {
-                double.TryParse((e.OriginalSource as TextBox).Text, NumberStyles.Float, CultureInfo.InvariantCulture, out ai);
+                if (!double.TryParse((e.OriginalSource as TextBox).Text, NumberStyles.Float, CultureInfo.InvariantCulture, out ai) || double.IsNaN(ai))
+                    return;
                 // The same rule as for x applies: two-decimal text equal to the shown value of
                 // A1.Y is taken as coming from the display and ignored.
                 if (Math.Round(ai * 100, 8) % 1 == 0)                           //To Cover up the problem with the changes of textbins while the model is in one of the workflow
@@ -733,7 +733,8 @@ namespace ProLEED.ViewModel
             RoutedEventArgs e = obj as RoutedEventArgs;
             if (e != null)
             {
-                double.TryParse((e.OriginalSource as TextBox).Text, NumberStyles.Float, CultureInfo.InvariantCulture, out ai);
+                if (!double.TryParse((e.OriginalSource as TextBox).Text, NumberStyles.Float, CultureInfo.InvariantCulture, out ai) || double.IsNaN(ai))
+                    return;
                 // Text equal to the shown A2.X at two decimals is ignored, as for A1.
                 if (Math.Round(ai * 100, 8) % 1 == 0)                           //To Cover up the problem with the changes of textbins while the model is in one of the workflow
                 {                                                                                           //is done on initizing the substrate in the other methods that handle
@@ -767,7 +768,8 @@ namespace ProLEED.ViewModel
             RoutedEventArgs e = obj as RoutedEventArgs;
             if (e != null)
             {
-                double.TryParse((e.OriginalSource as TextBox).Text, NumberStyles.Float, CultureInfo.InvariantCulture, out ai);
+                if (!double.TryParse((e.OriginalSource as TextBox).Text, NumberStyles.Float, CultureInfo.InvariantCulture, out ai) || double.IsNaN(ai))
+                    return;
                 // Text equal to the shown A2.Y at two decimals is ignored, as for the other
                 // components.
                 if (Math.Round(ai * 100, 8) % 1 == 0)                           //To Cover up the problem with the changes of textbins while the model is in one of the workflow

@@ -64,13 +64,11 @@ namespace ProLEED.ViewModel
             if (e != null)
             {
                 double angle;
-                double.TryParse((e.OriginalSource as TextBox).Text, System.Globalization.NumberStyles.Float, CultureInfo.InvariantCulture, out angle);
-                if (double.IsNaN(angle))
+                if (!double.TryParse((e.OriginalSource as TextBox).Text, System.Globalization.NumberStyles.Float, CultureInfo.InvariantCulture, out angle) || double.IsNaN(angle))
                     return;
 
                 // An angle equal to A2's would make A1 and A2 parallel, so the cell they span
-                // would be degenerate. For angles, a failed parse yields 0 and goes on through
-                // these checks.
+                // would be degenerate.
                 if (angle == A2Angle)
                     return;
 
@@ -103,8 +101,7 @@ namespace ProLEED.ViewModel
             if (e != null)
             {
                 double angle;
-                double.TryParse((e.OriginalSource as TextBox).Text, System.Globalization.NumberStyles.Float, CultureInfo.InvariantCulture, out angle);
-                if (double.IsNaN(angle))
+                if (!double.TryParse((e.OriginalSource as TextBox).Text, System.Globalization.NumberStyles.Float, CultureInfo.InvariantCulture, out angle) || double.IsNaN(angle))
                     return;
 
                 if (angle == A1Angle)
@@ -242,8 +239,7 @@ namespace ProLEED.ViewModel
             if (e != null)
             {
                 double angle;
-                double.TryParse((e.OriginalSource as TextBox).Text, System.Globalization.NumberStyles.Float, CultureInfo.InvariantCulture, out angle);
-                if (double.IsNaN(angle))
+                if (!double.TryParse((e.OriginalSource as TextBox).Text, System.Globalization.NumberStyles.Float, CultureInfo.InvariantCulture, out angle) || double.IsNaN(angle))
                     return;
 
                 // Rejecting B2's angle keeps B1 and B2 from becoming parallel.
@@ -276,8 +272,7 @@ namespace ProLEED.ViewModel
             if (e != null)
             {
                 double angle;
-                double.TryParse((e.OriginalSource as TextBox).Text, System.Globalization.NumberStyles.Float, CultureInfo.InvariantCulture, out angle);
-                if (double.IsNaN(angle))
+                if (!double.TryParse((e.OriginalSource as TextBox).Text, System.Globalization.NumberStyles.Float, CultureInfo.InvariantCulture, out angle) || double.IsNaN(angle))
                     return;
 
                 if (angle == B1Angle)
@@ -345,9 +340,9 @@ namespace ProLEED.ViewModel
             if (e != null)
             {
                 double m1;
-                // A failed parse leaves m1 at 0. No zero check follows, so the 0 is applied to the
-                // matrix.
-                double.TryParse((e.OriginalSource as TextBox).Text, System.Globalization.NumberStyles.Float, CultureInfo.InvariantCulture, out m1);
+                // Text that cannot be read is ignored. No zero check follows, so 0 is a valid entry.
+                if (!double.TryParse((e.OriginalSource as TextBox).Text, System.Globalization.NumberStyles.Float, CultureInfo.InvariantCulture, out m1) || double.IsNaN(m1))
+                    return;
 
                 // Skips an entry with at most two decimals that equals M1 as displayed to 2
                 // places.
@@ -381,7 +376,8 @@ namespace ProLEED.ViewModel
             if (e != null)
             {
                 double m2;
-                double.TryParse((e.OriginalSource as TextBox).Text, System.Globalization.NumberStyles.Float, CultureInfo.InvariantCulture, out m2);
+                if (!double.TryParse((e.OriginalSource as TextBox).Text, System.Globalization.NumberStyles.Float, CultureInfo.InvariantCulture, out m2) || double.IsNaN(m2))
+                    return;
                 
                 if (((Math.Round(m2 * 100, 8) % 1) == 0) && (m2 == Math.Round(M2, 2)))
                     return;
@@ -412,7 +408,8 @@ namespace ProLEED.ViewModel
             if (e != null)
             {
                 double m3;
-                double.TryParse((e.OriginalSource as TextBox).Text, System.Globalization.NumberStyles.Float, CultureInfo.InvariantCulture, out m3);
+                if (!double.TryParse((e.OriginalSource as TextBox).Text, System.Globalization.NumberStyles.Float, CultureInfo.InvariantCulture, out m3) || double.IsNaN(m3))
+                    return;
 
                 if (((Math.Round(m3 * 100, 8) % 1) == 0) && (m3 == Math.Round(M3, 2)))
                     return;
@@ -444,7 +441,8 @@ namespace ProLEED.ViewModel
             if (e != null)
             {
                 double m4;
-                double.TryParse((e.OriginalSource as TextBox).Text, System.Globalization.NumberStyles.Float, CultureInfo.InvariantCulture, out m4);
+                if (!double.TryParse((e.OriginalSource as TextBox).Text, System.Globalization.NumberStyles.Float, CultureInfo.InvariantCulture, out m4) || double.IsNaN(m4))
+                    return;
 
                 if (((Math.Round(m4 * 100, 8) % 1) == 0) && (m4 == Math.Round(M4, 2)))
                     return;

@@ -20,15 +20,14 @@ namespace ProLEED.ViewModel
             double d = 0;
             if (obj is RoutedEventArgs)
             {
-                // A failed parse leaves d at 0, so text that is not a number is handled as an
-                // angle of 0 degrees rather than being rejected.
-                Double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
+                // Text that is not a number is ignored, while an angle of 0 degrees is valid.
+                bool success = Double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
                                     System.Globalization.NumberStyles.Float,
                                     System.Globalization.CultureInfo.InvariantCulture,
                                     out d);
                 // TryParse with NumberStyles.Float accepts "NaN" in the invariant culture, so this
                 // guard keeps NaN out of the vector components.
-                if (Double.IsNaN(d))
+                if (!success || Double.IsNaN(d))
                 {
                     return;
                 }
@@ -72,11 +71,11 @@ namespace ProLEED.ViewModel
             double d = 0;
             if (obj is RoutedEventArgs)
             {
-                Double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
+                bool success = Double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
                                     System.Globalization.NumberStyles.Float,
                                     System.Globalization.CultureInfo.InvariantCulture,
                                     out d);
-                if (Double.IsNaN(d))
+                if (!success || Double.IsNaN(d))
                 {
                     return;
                 }
@@ -238,11 +237,11 @@ namespace ProLEED.ViewModel
             double d = 0;
             if (obj is RoutedEventArgs)
             {
-                Double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
+                bool success = Double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
                                     System.Globalization.NumberStyles.Float,
                                     System.Globalization.CultureInfo.InvariantCulture,
                                     out d);
-                if (Double.IsNaN(d))
+                if (!success || Double.IsNaN(d))
                 {
                     return;
                 }
@@ -277,11 +276,11 @@ namespace ProLEED.ViewModel
             double d = 0;
             if (obj is RoutedEventArgs)
             {
-                Double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
+                bool success = Double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
                                     System.Globalization.NumberStyles.Float,
                                     System.Globalization.CultureInfo.InvariantCulture,
                                     out d);
-                if (Double.IsNaN(d))
+                if (!success || Double.IsNaN(d))
                 {
                     return;
                 }
@@ -354,12 +353,16 @@ namespace ProLEED.ViewModel
             double d = 0;
             if (obj is RoutedEventArgs)
             {
-                Double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
+                bool success = Double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
                                     System.Globalization.NumberStyles.Float,
                                     System.Globalization.CultureInfo.InvariantCulture,
                                     out d);
+                if (!success || Double.IsNaN(d))
+                {
+                    return;
+                }
                 // Matrix entries are shown to two decimals. An entry with at most two decimals
-                // that equals the shown M1 is an echo and is skipped. NaN is not filtered here.
+                // that equals the shown M1 is an echo and is skipped.
                 if (Math.Round(d*100, 8) % 1 == 0 && d == Math.Round(M1, 2))
                 {
                     return;
@@ -388,10 +391,14 @@ namespace ProLEED.ViewModel
             double d = 0;
             if (obj is RoutedEventArgs)
             {
-                Double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
+                bool success = Double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
                                     System.Globalization.NumberStyles.Float,
                                     System.Globalization.CultureInfo.InvariantCulture,
                                     out d);
+                if (!success || Double.IsNaN(d))
+                {
+                    return;
+                }
                 if (Math.Round(d * 100, 8) % 1 == 0 && d == Math.Round(M2, 2))
                 {
                     return;
@@ -419,10 +426,14 @@ namespace ProLEED.ViewModel
             double d = 0;
             if (obj is RoutedEventArgs)
             {
-                Double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
+                bool success = Double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
                                     System.Globalization.NumberStyles.Float,
                                     System.Globalization.CultureInfo.InvariantCulture,
                                     out d);
+                if (!success || Double.IsNaN(d))
+                {
+                    return;
+                }
                 if (Math.Round(d * 100, 8) % 1 == 0 && d == Math.Round(M3, 2))
                 {
                     return;
@@ -450,10 +461,14 @@ namespace ProLEED.ViewModel
             double d = 0;
             if (obj is RoutedEventArgs)
             {
-                Double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
+                bool success = Double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
                                     System.Globalization.NumberStyles.Float,
                                     System.Globalization.CultureInfo.InvariantCulture,
                                     out d);
+                if (!success || Double.IsNaN(d))
+                {
+                    return;
+                }
                 if (Math.Round(d * 100, 8) % 1 == 0 && d == Math.Round(M4, 2))
                 {
                     return;

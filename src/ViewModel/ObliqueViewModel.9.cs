@@ -96,14 +96,14 @@ namespace ProLEED.ViewModel
             {
                 double newValue;
                 // The text is parsed with the invariant culture, so "2.5" is read the same on
-                // every system locale. On failure TryParse leaves newValue at 0.
-                double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
+                // every system locale. Text that cannot be read is ignored.
+                bool success = double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
                     NumberStyles.Float,
                     CultureInfo.InvariantCulture,
                     out newValue);
                 // "NaN" parses successfully with NumberStyles.Float, so it has to be rejected here
                 // or it would enter the vector.
-                if (double.IsNaN(newValue)) { return; }
+                if (!success || double.IsNaN(newValue)) { return; }
                 // This skips the update when the box still holds the displayed value, so leaving
                 // an unchanged box adds no undo step. The first test holds only for inputs with at
                 // most two decimals. Rounding to 8 places absorbs float error, as 2.53 * 100 gives
@@ -133,11 +133,11 @@ namespace ProLEED.ViewModel
             if (obj is RoutedEventArgs)
             {
                 double newValue;
-                double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
+                bool success = double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
                     NumberStyles.Float,
                     CultureInfo.InvariantCulture,
                     out newValue);
-                if (double.IsNaN(newValue)) { return; }
+                if (!success || double.IsNaN(newValue)) { return; }
                 if ((Math.Round(newValue * 100, 8) % 1 == 0) && (newValue == Math.Round(A1s.Y / 1000, 2))) { return; }
                 A1s = new Vector(A1s.X, newValue * 1000);
                 UndoCount = undoStack.Peek().Insert(undoStack, new UndoVectorModel(A1s, A2s, A1, A2));
@@ -157,11 +157,11 @@ namespace ProLEED.ViewModel
             if (obj is RoutedEventArgs)
             {
                 double newValue;
-                double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
+                bool success = double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
                     NumberStyles.Float,
                     CultureInfo.InvariantCulture,
                     out newValue);
-                if (double.IsNaN(newValue)) { return; }
+                if (!success || double.IsNaN(newValue)) { return; }
                 if ((Math.Round(newValue * 100, 8) % 1 == 0) && (newValue == Math.Round(A2s.X / 1000, 2))) { return; }
                 A2s = new Vector(newValue * 1000, A2s.Y);
                 UndoCount = undoStack.Peek().Insert(undoStack, new UndoVectorModel(A1s, A2s, A1, A2));
@@ -181,11 +181,11 @@ namespace ProLEED.ViewModel
             if (obj is RoutedEventArgs)
             {
                 double newValue;
-                double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
+                bool success = double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
                     NumberStyles.Float,
                     CultureInfo.InvariantCulture,
                     out newValue);
-                if (double.IsNaN(newValue)) { return; }
+                if (!success || double.IsNaN(newValue)) { return; }
                 if ((Math.Round(newValue * 100, 8) % 1 == 0) && (newValue == Math.Round(A2s.Y / 1000, 2))) { return; }
                 A2s = new Vector(A2s.X, newValue * 1000);
                 UndoCount = undoStack.Peek().Insert(undoStack, new UndoVectorModel(A1s, A2s, A1, A2));
@@ -232,10 +232,11 @@ namespace ProLEED.ViewModel
             if (obj is RoutedEventArgs)
             {
                 double newValue;
-                double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
+                bool success = double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
                     NumberStyles.Float,
                     CultureInfo.InvariantCulture,
                     out newValue);
+                if (!success || double.IsNaN(newValue)) { return; }
                 if ((Math.Round(newValue * 100, 8) % 1 == 0) && (newValue == Math.Round(A1.Y / 1000, 2))) { return; }
                 A1 = new Vector(A1.X, newValue * 1000);
                 UndoCount = undoStack.Peek().Insert(undoStack, new UndoVectorModel(A1s, A2s, A1, A2));
@@ -255,10 +256,11 @@ namespace ProLEED.ViewModel
             if (obj is RoutedEventArgs)
             {
                 double newValue;
-                double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
+                bool success = double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
                     NumberStyles.Float,
                     CultureInfo.InvariantCulture,
                     out newValue);
+                if (!success || double.IsNaN(newValue)) { return; }
                 if ((Math.Round(newValue * 100, 8) % 1 == 0) && (newValue == Math.Round(A2.X / 1000, 2))) { return; }
                 A2 = new Vector(newValue * 1000, A2.Y);
                 UndoCount = undoStack.Peek().Insert(undoStack, new UndoVectorModel(A1s, A2s, A1, A2));
@@ -278,10 +280,11 @@ namespace ProLEED.ViewModel
             if (obj is RoutedEventArgs)
             {
                 double newValue;
-                double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
+                bool success = double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
                     NumberStyles.Float,
                     CultureInfo.InvariantCulture,
                     out newValue);
+                if (!success || double.IsNaN(newValue)) { return; }
                 if ((Math.Round(newValue * 100, 8) % 1 == 0) && (newValue == Math.Round(A2.Y / 1000, 2))) { return; }
                 A2 = new Vector(A2.X, newValue * 1000);
                 UndoCount = undoStack.Peek().Insert(undoStack, new UndoVectorModel(A1s, A2s, A1, A2));
@@ -363,11 +366,11 @@ namespace ProLEED.ViewModel
             if (obj is RoutedEventArgs)
             {
                 double newValue;
-                double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
+                bool success = double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
                     NumberStyles.Float,
                     CultureInfo.InvariantCulture,
                     out newValue);
-                if (double.IsNaN(newValue)) { return; }
+                if (!success || double.IsNaN(newValue)) { return; }
                 // Giving A1s the same angle as A2s would make the two vectors parallel and the
                 // cell flat, so that input is refused.
                 if (newValue == A2sAngle) { return; }
@@ -395,11 +398,11 @@ namespace ProLEED.ViewModel
             if (obj is RoutedEventArgs)
             {
                 double newValue;
-                double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
+                bool success = double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
                     NumberStyles.Float,
                     CultureInfo.InvariantCulture,
                     out newValue);
-                if (double.IsNaN(newValue)) { return; }
+                if (!success || double.IsNaN(newValue)) { return; }
                 // This keeps A2s from lying on A1s, as in the A1s angle handler.
                 if (newValue == A1sAngle) { return; }
                 if ((Math.Round(newValue, 8) % 1 == 0) && (newValue == Math.Round(A2sAngle, 2))) { return; }
@@ -512,11 +515,11 @@ namespace ProLEED.ViewModel
             if (obj is RoutedEventArgs)
             {
                 double newValue;
-                double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
+                bool success = double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
                     NumberStyles.Float,
                     CultureInfo.InvariantCulture,
                     out newValue);
-                if (double.IsNaN(newValue)) { return; }
+                if (!success || double.IsNaN(newValue)) { return; }
                 // This refuses an angle equal to B2s, so the two vectors cannot become parallel.
                 if (newValue == B2sAngle) { return; }
                 if ((Math.Round(newValue, 8) % 1 == 0) && (newValue == Math.Round(B1sAngle, 2))) { return; }
@@ -538,11 +541,11 @@ namespace ProLEED.ViewModel
             if (obj is RoutedEventArgs)
             {
                 double newValue;
-                double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
+                bool success = double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
                     NumberStyles.Float,
                     CultureInfo.InvariantCulture,
                     out newValue);
-                if (double.IsNaN(newValue)) { return; }
+                if (!success || double.IsNaN(newValue)) { return; }
                 // This refuses an angle equal to B1s, so B2s cannot lie along it.
                 if (newValue == B1sAngle) { return; }
                 if ((Math.Round(newValue, 8) % 1 == 0) && (newValue == Math.Round(B2sAngle, 2))) { return; }

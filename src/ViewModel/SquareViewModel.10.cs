@@ -40,7 +40,7 @@ namespace ProLEED.ViewModel
             {
                 var value = e.OriginalSource as TextBox;
                 double result;
-                double.TryParse(value.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out result);
+                if (!double.TryParse(value.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out result) || double.IsNaN(result)) return;
 
                 // Returns early only when the typed value has at most two decimals and equals M3
                 // rounded to two places. This keeps a repeated commit of the same text from adding
@@ -85,7 +85,7 @@ namespace ProLEED.ViewModel
             {
                 var value = e.OriginalSource as TextBox;
                 double result;
-                double.TryParse(value.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out result);
+                if (!double.TryParse(value.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out result) || double.IsNaN(result)) return;
 
                 // Same early return as for M3. A value with at most two decimals that equals M4
                 // rounded to two places adds no undo entry.

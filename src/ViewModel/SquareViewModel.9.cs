@@ -522,7 +522,7 @@ namespace ProLEED.ViewModel
                 double x;
                 bool success = double.TryParse(textBox.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out x);
 
-                if (Double.IsNaN(x))
+                if (!success || Double.IsNaN(x))
                 {
                     return;
                 }
@@ -571,7 +571,7 @@ namespace ProLEED.ViewModel
                 double x;
                 bool success = double.TryParse(textBox.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out x);
 
-                if (Double.IsNaN(x))
+                if (!success || Double.IsNaN(x))
                 {
                     return;
                 }
@@ -746,7 +746,7 @@ namespace ProLEED.ViewModel
                 double x;
                 bool success = double.TryParse(textBox.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out x);
 
-                if (Double.IsNaN(x))
+                if (!success || Double.IsNaN(x))
                 {
                     return;
                 }
@@ -789,7 +789,7 @@ namespace ProLEED.ViewModel
                 double x;
                 bool success = double.TryParse(textBox.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out x);
 
-                if (Double.IsNaN(x))
+                if (!success || Double.IsNaN(x))
                 {
                     return;
                 }
