@@ -30,10 +30,10 @@ namespace ProLEED.Converters
                         return $"Spot {(reh.I, reh.J)}, domain: {reh.SelectedDomain}";
                     case System.Windows.Controls.Canvas _:
                         return "Background";
-                    case Polygon bx:
-                        return bx.Tag;
-                    case System.Windows.Shapes.Polyline cb:
-                        return cb.Tag;
+                    case Polygon polygon:
+                        return polygon.Tag;
+                    case System.Windows.Shapes.Polyline polyline:
+                        return polyline.Tag;
                     case System.Windows.Shapes.Line l:
                         return l.Tag;
                     case System.Windows.Controls.Label lb:

@@ -86,29 +86,29 @@ namespace ProLEED.Model
             }
         }
 
-        public static bool UpdateB1(this ReciprocalEllipse selectedRealEllipse, bool isA1Fixed)
+        public static bool UpdateB1(this ReciprocalEllipse selectedReciprocalEllipse, bool isA1Fixed)
         {
             // update A1 if any of these conditions are satisfied
-            if (selectedRealEllipse.J == 0) return true;
-            if (!isA1Fixed && selectedRealEllipse.I != 0) return true;
+            if (selectedReciprocalEllipse.J == 0) return true;
+            if (!isA1Fixed && selectedReciprocalEllipse.I != 0) return true;
             // else return false;
             return false;
         }
 
-        public static bool UpdateB1(this ReciprocalEllipseBase selectedRealEllipse, bool isA1Fixed)
+        public static bool UpdateB1(this ReciprocalEllipseBase selectedReciprocalEllipse, bool isA1Fixed)
         {
             // update A1 if any of these conditions are satisfied
-            if (selectedRealEllipse.J == 0) return true;
-            if (!isA1Fixed && selectedRealEllipse.I != 0) return true;
+            if (selectedReciprocalEllipse.J == 0) return true;
+            if (!isA1Fixed && selectedReciprocalEllipse.I != 0) return true;
             // else return false;
             return false;
         }
 
-        public static bool UpdateB1s(this ReciprocalSubstrate selectedRealSubstrate, bool isA1Fixed)
+        public static bool UpdateB1s(this ReciprocalSubstrate selectedReciprocalSubstrate, bool isA1Fixed)
         {
             // update A1 if any of these conditions are satisfied
-            if (selectedRealSubstrate.J == 0) return true;
-            if (!isA1Fixed && selectedRealSubstrate.I != 0) return true;
+            if (selectedReciprocalSubstrate.J == 0) return true;
+            if (!isA1Fixed && selectedReciprocalSubstrate.I != 0) return true;
             // else return false;
             return false;
         }

@@ -77,7 +77,7 @@ namespace ProLEED.Model
                     // The transparent letter takes up the width of the base letter. That pushes
                     // the "*" right so it sits after the letter, while the subscripted text below
                     // it in the grid shows through.
-                    supscriptTextBlock.Foreground = (Brush)Brushes.Transparent;
+                    supscriptTextBlock.Foreground = Brushes.Transparent;
                     gridContent.Children.Add(subscriptTextBlock);
                     stackpanelContent.Children.Add(supscriptTextBlock);
                     stackpanelContent.Children.Add(symbolTextBlock);
@@ -97,7 +97,7 @@ namespace ProLEED.Model
                     subscriptTextBlock1.Text = "a₂";
                     supscriptTextBlock3.Text = "a";
                     symbolTextBlock1.Text = "*";
-                    supscriptTextBlock3.Foreground = (Brush)Brushes.Transparent;
+                    supscriptTextBlock3.Foreground = Brushes.Transparent;
                     gridContent1.Children.Add(subscriptTextBlock1);
                     stackpanelContent1.Children.Add(supscriptTextBlock3);
                     stackpanelContent1.Children.Add(symbolTextBlock1);
@@ -117,7 +117,7 @@ namespace ProLEED.Model
                     subscriptTextBlock2.Text = "s₁";
                     supscriptTextBlock4.Text = "s";
                     symbolTextBlock2.Text = "*";
-                    supscriptTextBlock4.Foreground = (Brush)Brushes.Transparent;
+                    supscriptTextBlock4.Foreground = Brushes.Transparent;
                     gridContent2.Children.Add(subscriptTextBlock2);
                     stackpanelContent2.Children.Add(supscriptTextBlock4);
                     stackpanelContent2.Children.Add(symbolTextBlock2);
@@ -137,7 +137,7 @@ namespace ProLEED.Model
                     subscriptTextBlock3.Text = "s₂";
                     supscriptTextBlock5.Text = "s";
                     symbolTextBlock3.Text = "*";
-                    supscriptTextBlock5.Foreground = (Brush)Brushes.Transparent;
+                    supscriptTextBlock5.Foreground = Brushes.Transparent;
                     gridContent3.Children.Add(subscriptTextBlock3);
                     stackpanelContent3.Children.Add(supscriptTextBlock5);
                     stackpanelContent3.Children.Add(symbolTextBlock3);
@@ -163,13 +163,13 @@ namespace ProLEED.Model
             double cx = reciprocalCanvas.Width / 2;
             double cy = reciprocalCanvas.Height / 2;
 
-            double angle11 = Math.Atan2(specifiedVector.Y, specifiedVector.X);
+            double arrowAngle = Math.Atan2(specifiedVector.Y, specifiedVector.X);
             // Each barb is 2500 canvas units long and lies 30° off the shaft. For a vector along
             // +X (angle 0) the barbs end at (X − 2165, Y − 1250) and (X − 2165, Y + 1250).
-            double x1 = specifiedVector.X - 2500 * Math.Sin(Math.PI / 3 - angle11);
-            double y1 = specifiedVector.Y - 2500 * Math.Cos(Math.PI / 3 - angle11);
-            double x2 = specifiedVector.X - 2500 * Math.Sin((2 * Math.PI) / 3 - angle11);
-            double y2 = specifiedVector.Y - 2500 * Math.Cos((2 * Math.PI) / 3 - angle11);
+            double x1 = specifiedVector.X - 2500 * Math.Sin(Math.PI / 3 - arrowAngle);
+            double y1 = specifiedVector.Y - 2500 * Math.Cos(Math.PI / 3 - arrowAngle);
+            double x2 = specifiedVector.X - 2500 * Math.Sin((2 * Math.PI) / 3 - arrowAngle);
+            double y2 = specifiedVector.Y - 2500 * Math.Cos((2 * Math.PI) / 3 - arrowAngle);
             arrowPolyline.Points[0] = new Point(cx, cy);
             arrowPolyline.Points[1] = new Point(cx + specifiedVector.X, cy + specifiedVector.Y);
             arrowPolyline.Points[2] = new Point(cx + x1, cy + y1);
@@ -198,10 +198,10 @@ namespace ProLEED.Model
             // The label is centred on the arrow's midpoint and moved by R perpendicular to the
             // shaft. Since cos(π/2 − θ) = sin θ and sin(π/2 − θ) = cos θ, the offset is (R·sin θ,
             // −R·cos θ), which is at right angles to (cos θ, sin θ).
-            Canvas.SetLeft(arrowRecLabel, (double)(cx + (specifiedVector.X / 2.0) + (R * Math.Cos(Math.PI / 2 - angle11)) - halfWidth));
+            Canvas.SetLeft(arrowRecLabel, cx + (specifiedVector.X / 2.0) + (R * Math.Cos(Math.PI / 2 - arrowAngle)) - halfWidth);
             // The extra 1.3 × halfHeight is applied together with the vertical flip of the label's
             // RenderTransform.
-            Canvas.SetTop(arrowRecLabel, (double)(cy + (specifiedVector.Y / 2.0) - (R * Math.Sin(Math.PI / 2 - angle11)) + (1.3 * halfHeight)));
+            Canvas.SetTop(arrowRecLabel, cy + (specifiedVector.Y / 2.0) - (R * Math.Sin(Math.PI / 2 - arrowAngle)) + (1.3 * halfHeight));
         }
 
         /// <summary>
@@ -217,11 +217,11 @@ namespace ProLEED.Model
         {
             double cx = reciprocalCanvas.Width / 2;
             double cy = reciprocalCanvas.Height / 2;
-            double angle11 = Math.Atan2(specifiedVector.Y, specifiedVector.X);
-            double x1 = specifiedVector.X - 2500 * Math.Sin(Math.PI / 3 - angle11);
-            double y1 = specifiedVector.Y - 2500 * Math.Cos(Math.PI / 3 - angle11);
-            double x2 = specifiedVector.X - 2500 * Math.Sin((2 * Math.PI) / 3 - angle11);
-            double y2 = specifiedVector.Y - 2500 * Math.Cos((2 * Math.PI) / 3 - angle11);
+            double arrowAngle = Math.Atan2(specifiedVector.Y, specifiedVector.X);
+            double x1 = specifiedVector.X - 2500 * Math.Sin(Math.PI / 3 - arrowAngle);
+            double y1 = specifiedVector.Y - 2500 * Math.Cos(Math.PI / 3 - arrowAngle);
+            double x2 = specifiedVector.X - 2500 * Math.Sin((2 * Math.PI) / 3 - arrowAngle);
+            double y2 = specifiedVector.Y - 2500 * Math.Cos((2 * Math.PI) / 3 - arrowAngle);
             arrowPolyline.Points[0] = new Point(cx, cy);
             arrowPolyline.Points[1] = new Point(cx + specifiedVector.X, cy + specifiedVector.Y);
             arrowPolyline.Points[2] = new Point(cx + x1, cy + y1);
@@ -237,8 +237,8 @@ namespace ProLEED.Model
             double halfWidth = arrowRecLabel.ActualWidth / 2.0;
             double halfHeight = arrowRecLabel.ActualHeight / 2.0;
             double R = 0.95 * Math.Sqrt((halfWidth * halfWidth) + (halfHeight * halfHeight));
-            Canvas.SetLeft(arrowRecLabel, (double)(cx + (specifiedVector.X / 2.0) + (R * Math.Cos(Math.PI / 2 - angle11)) - halfWidth));
-            Canvas.SetTop(arrowRecLabel, (double)(cy + (specifiedVector.Y / 2.0) - (R * Math.Sin(Math.PI / 2 - angle11)) + (1.3 * halfHeight)));
+            Canvas.SetLeft(arrowRecLabel, cx + (specifiedVector.X / 2.0) + (R * Math.Cos(Math.PI / 2 - arrowAngle)) - halfWidth);
+            Canvas.SetTop(arrowRecLabel, cy + (specifiedVector.Y / 2.0) - (R * Math.Sin(Math.PI / 2 - arrowAngle)) + (1.3 * halfHeight));
         }
 
         /// <summary>
@@ -368,11 +368,11 @@ namespace ProLEED.Model
         {
             // Atan2 gives the screen angle of the vector. For a zero vector it returns 0, so the
             // barbs still point in a fixed direction around the centre.
-            double angle11 = Math.Atan2(specifiedVector.Y, specifiedVector.X);
-            double x1 = specifiedVector.X - 2500 * Math.Sin(Math.PI / 3 - angle11);
-            double y1 = specifiedVector.Y - 2500 * Math.Cos(Math.PI / 3 - angle11);
-            double x2 = specifiedVector.X - 2500 * Math.Sin((2 * Math.PI) / 3 - angle11);
-            double y2 = specifiedVector.Y - 2500 * Math.Cos((2 * Math.PI) / 3 - angle11);
+            double arrowAngle = Math.Atan2(specifiedVector.Y, specifiedVector.X);
+            double x1 = specifiedVector.X - 2500 * Math.Sin(Math.PI / 3 - arrowAngle);
+            double y1 = specifiedVector.Y - 2500 * Math.Cos(Math.PI / 3 - arrowAngle);
+            double x2 = specifiedVector.X - 2500 * Math.Sin((2 * Math.PI) / 3 - arrowAngle);
+            double y2 = specifiedVector.Y - 2500 * Math.Cos((2 * Math.PI) / 3 - arrowAngle);
             // Point 3 repeats the tip so the open polyline can retrace to the tip and draw the
             // second barb from there.
             arrowPolyline.Points[0] = new Point(cx, cy);

@@ -149,15 +149,15 @@ namespace ProLEED.Model
     {
       // a1x = Sqrt(3) * a / (2 * b1x - b2x)
       // a1y = 0
-      double I, J;
+      double b1X, b1Y;
       
       /* For beams with J = 0, no b2 contribution is present. 
        * Create a correct b1 vector by rotating mousePosition
        * before calculating the correct vector as defined above. */
       if (this.J == 0)
       {
-        I = mousePosition.X / this.I;
-        J = mousePosition.Y / this.I;
+        b1X = mousePosition.X / this.I;
+        b1Y = mousePosition.Y / this.I;
 
         // Each case applies the inverse of that domain's SetPosition transform, so dragging moves
         // the spot back under the pointer. Domain B uses the -120 degree matrix to undo its +120,
@@ -165,31 +165,31 @@ namespace ProLEED.Model
         switch (SelectedDomain)
         {
           case Domain.A:
-            return new Vector(I, J);
+            return new Vector(b1X, b1Y);
           case Domain.B:
-            return new Vector(-1 / 2.0 * I + Math.Sqrt(3) / 2.0 * J,
-                              -Math.Sqrt(3) / 2.0 * I - 1 / 2.0 * J);
+            return new Vector(-1 / 2.0 * b1X + Math.Sqrt(3) / 2.0 * b1Y,
+                              -Math.Sqrt(3) / 2.0 * b1X - 1 / 2.0 * b1Y);
           case Domain.C:
-            return new Vector(-1 / 2.0 * I - Math.Sqrt(3) / 2.0 * J,
-                              Math.Sqrt(3) / 2.0 * I - 1 / 2.0 * J);
+            return new Vector(-1 / 2.0 * b1X - Math.Sqrt(3) / 2.0 * b1Y,
+                              Math.Sqrt(3) / 2.0 * b1X - 1 / 2.0 * b1Y);
           case Domain.D:
-            return new Vector(1 / 2.0 * I + Math.Sqrt(3) / 2.0 * J,
-                              Math.Sqrt(3) / 2.0 * I - 1 / 2.0 * J);
+            return new Vector(1 / 2.0 * b1X + Math.Sqrt(3) / 2.0 * b1Y,
+                              Math.Sqrt(3) / 2.0 * b1X - 1 / 2.0 * b1Y);
           case Domain.E:
             // Domain E undoes its two steps in reverse order: first the mirror, then the -120
             // degree rotation.
-            var aux = new Vector(+1 / 2.0 * I - Math.Sqrt(3) / 2.0 * J,
-                                 -Math.Sqrt(3) / 2.0 * I - 1 / 2.0 * J);
+            var aux = new Vector(+1 / 2.0 * b1X - Math.Sqrt(3) / 2.0 * b1Y,
+                                 -Math.Sqrt(3) / 2.0 * b1X - 1 / 2.0 * b1Y);
             return new Vector
             {
               X = -1 / 2.0 * aux.X + Math.Sqrt(3) / 2.0 * aux.Y,
               Y = -Math.Sqrt(3) / 2.0 * aux.X - 1 / 2.0 * aux.Y
             };
           case Domain.F:
-            return new Vector(1 / 2.0 * I - Math.Sqrt(3) / 2.0 * J,
-                              -Math.Sqrt(3) / 2.0 * I - 1 / 2.0 * J);
+            return new Vector(1 / 2.0 * b1X - Math.Sqrt(3) / 2.0 * b1Y,
+                              -Math.Sqrt(3) / 2.0 * b1X - 1 / 2.0 * b1Y);
           default:
-            return new Vector(I, J);
+            return new Vector(b1X, b1Y);
         }
       }
 
@@ -198,25 +198,25 @@ namespace ProLEED.Model
       switch (SelectedDomain)
       {
         case Domain.A:
-          I = (mousePosition.X - this.J * b2.X) / this.I;
-          J = (mousePosition.Y - this.J * b2.Y) / this.I;
+          b1X = (mousePosition.X - this.J * b2.X) / this.I;
+          b1Y = (mousePosition.Y - this.J * b2.Y) / this.I;
           break;
         case Domain.B:
-          I = (-1 / 2.0 * mousePosition.X +
+          b1X = (-1 / 2.0 * mousePosition.X +
                Math.Sqrt(3) / 2.0 * mousePosition.Y - this.J * b2.X) / this.I;
-          J = (-Math.Sqrt(3) / 2.0 * mousePosition.X -
+          b1Y = (-Math.Sqrt(3) / 2.0 * mousePosition.X -
                1 / 2.0 * mousePosition.Y - this.J * b2.Y) / this.I;
           break;
         case Domain.C:
-          I = (-1 / 2.0 * mousePosition.X -
+          b1X = (-1 / 2.0 * mousePosition.X -
                Math.Sqrt(3) / 2.0 * mousePosition.Y - this.J * b2.X) / this.I;
-          J = (Math.Sqrt(3) / 2.0 * mousePosition.X -
+          b1Y = (Math.Sqrt(3) / 2.0 * mousePosition.X -
                1 / 2.0 * mousePosition.Y - this.J * b2.Y) / this.I;
           break;
         case Domain.D:
-          I = (1 / 2.0 * mousePosition.X +
+          b1X = (1 / 2.0 * mousePosition.X +
                Math.Sqrt(3) / 2.0 * mousePosition.Y - this.J * b2.X) / this.I;
-          J = (Math.Sqrt(3) / 2.0 * mousePosition.X -
+          b1Y = (Math.Sqrt(3) / 2.0 * mousePosition.X -
                1 / 2.0 * mousePosition.Y - this.J * b2.Y) / this.I;
           break;
         case Domain.E:
@@ -225,24 +225,24 @@ namespace ProLEED.Model
           var auxImageB1 = new Vector(
               +1 / 2.0 * mousePosition.X - Math.Sqrt(3) / 2.0 * mousePosition.Y,
               -Math.Sqrt(3) / 2.0 * mousePosition.X - 1 / 2.0 * mousePosition.Y);
-          I = (-1 / 2.0 * auxImageB1.X + Math.Sqrt(3) / 2.0 * auxImageB1.Y -
+          b1X = (-1 / 2.0 * auxImageB1.X + Math.Sqrt(3) / 2.0 * auxImageB1.Y -
                this.J * b2.X) / this.I;
-          J = (-Math.Sqrt(3) / 2.0 * auxImageB1.X - 1 / 2.0 * auxImageB1.Y -
+          b1Y = (-Math.Sqrt(3) / 2.0 * auxImageB1.X - 1 / 2.0 * auxImageB1.Y -
                this.J * b2.Y) / this.I;
           break;
         case Domain.F:
-          I = (1 / 2.0 * mousePosition.X -
+          b1X = (1 / 2.0 * mousePosition.X -
                Math.Sqrt(3) / 2.0 * mousePosition.Y - this.J * b2.X) / this.I;
-          J = (-Math.Sqrt(3) / 2.0 * mousePosition.X -
+          b1Y = (-Math.Sqrt(3) / 2.0 * mousePosition.X -
                1 / 2.0 * mousePosition.Y - this.J * b2.Y) / this.I;
           break;
         default:
           // Unknown domains yield a zero vector.
-          I = 0;
-          J = 0;
+          b1X = 0;
+          b1Y = 0;
           break;
       }
-      return new Vector(I, J);
+      return new Vector(b1X, b1Y);
     }
 
     /*The a1 and a2 vectors of direct space with ¦a1¦ = ¦a2¦=a
@@ -267,39 +267,39 @@ namespace ProLEED.Model
       // b2x = b1x 1/2 - mouseY Sqrt(3)/2 + mouseX Sqrt(3)/2
       // b2x = (2 * mouseX - 4 / Sqrt(3) * mouseY + 2/sqrt(3) * a * b1y) / Sqrt(3) * 3
 
-      double I, J;
+      double b2X, b2Y;
 
       /* For integral beams (I = 0), no b1 contribution is present. 
        * Create a correct b2 vector by rotating mousePosition
        * before calculating the correct vector as defined above. */
       if (this.I == 0)
       {
-        J = mousePosition.X / this.J;
-        I = mousePosition.Y / this.J;
+        b2X = mousePosition.X / this.J;
+        b2Y = mousePosition.Y / this.J;
         switch (SelectedDomain)
         {
           case Domain.A:
-            return new Vector(J, I);
+            return new Vector(b2X, b2Y);
           case Domain.B:
-            return new Vector(-1 / 2.0 * J + Math.Sqrt(3) / 2.0 * I,
-                              -Math.Sqrt(3) / 2.0 * J - 1 / 2.0 * I);
+            return new Vector(-1 / 2.0 * b2X + Math.Sqrt(3) / 2.0 * b2Y,
+                              -Math.Sqrt(3) / 2.0 * b2X - 1 / 2.0 * b2Y);
           case Domain.C:
-            return new Vector(-1 / 2.0 * J - Math.Sqrt(3) / 2.0 * I,
-                              Math.Sqrt(3) / 2.0 * J - 1 / 2.0 * I);
+            return new Vector(-1 / 2.0 * b2X - Math.Sqrt(3) / 2.0 * b2Y,
+                              Math.Sqrt(3) / 2.0 * b2X - 1 / 2.0 * b2Y);
           case Domain.D:
-            return new Vector(1 / 2.0 * J + Math.Sqrt(3) / 2.0 * I,
-                              Math.Sqrt(3) / 2.0 * J - 1 / 2.0 * I);
+            return new Vector(1 / 2.0 * b2X + Math.Sqrt(3) / 2.0 * b2Y,
+                              Math.Sqrt(3) / 2.0 * b2X - 1 / 2.0 * b2Y);
           case Domain.E:
-            var aux = new Vector(+1 / 2.0 * J - Math.Sqrt(3) / 2.0 * I,
-                                 -Math.Sqrt(3) / 2.0 * J - 1 / 2.0 * I);
+            var aux = new Vector(+1 / 2.0 * b2X - Math.Sqrt(3) / 2.0 * b2Y,
+                                 -Math.Sqrt(3) / 2.0 * b2X - 1 / 2.0 * b2Y);
             return new Vector
             {
               X = -1 / 2.0 * aux.X + Math.Sqrt(3) / 2.0 * aux.Y,
               Y = -Math.Sqrt(3) / 2.0 * aux.X - 1 / 2.0 * aux.Y
             };
           case Domain.F:
-            return new Vector(1 / 2.0 * J - Math.Sqrt(3) / 2.0 * I,
-                              -Math.Sqrt(3) / 2.0 * J - 1 / 2.0 * I);
+            return new Vector(1 / 2.0 * b2X - Math.Sqrt(3) / 2.0 * b2Y,
+                              -Math.Sqrt(3) / 2.0 * b2X - 1 / 2.0 * b2Y);
           default:
             // Unlike UpdateB1Vector, whose default here returns the unrotated vector, an unknown
             // domain here yields a zero vector.
@@ -311,30 +311,30 @@ namespace ProLEED.Model
       switch (SelectedDomain)
       {
         case Domain.A:
-          J = (mousePosition.X - this.I * b1.X) / this.J;
-          I = (mousePosition.Y - this.I * b1.Y) / this.J;
+          b2X = (mousePosition.X - this.I * b1.X) / this.J;
+          b2Y = (mousePosition.Y - this.I * b1.Y) / this.J;
           break;
         case Domain.B:
-          J = (-1 / 2.0 * mousePosition.X + 
+          b2X = (-1 / 2.0 * mousePosition.X + 
                Math.Sqrt(3) / 2.0 * mousePosition.Y - 
                this.I*b1.X) / this.J;
-          I = (-Math.Sqrt(3) / 2.0 * mousePosition.X - 
+          b2Y = (-Math.Sqrt(3) / 2.0 * mousePosition.X - 
                1 / 2.0 * mousePosition.Y -
                this.I * b1.Y) / this.J;
           break;
         case Domain.C:
-          J = (-1 / 2.0 * mousePosition.X -
+          b2X = (-1 / 2.0 * mousePosition.X -
                Math.Sqrt(3) / 2.0 * mousePosition.Y - 
                this.I * b1.X) / this.J;
-          I = (Math.Sqrt(3) / 2.0 * mousePosition.X - 
+          b2Y = (Math.Sqrt(3) / 2.0 * mousePosition.X - 
                1 / 2.0 * mousePosition.Y -
                this.I * b1.Y) / this.J;
           break;
         case Domain.D:
-          J = (1 / 2.0 * mousePosition.X + 
+          b2X = (1 / 2.0 * mousePosition.X + 
                Math.Sqrt(3) / 2.0 * mousePosition.Y -
                this.I * b1.X) / this.J;
-          I = (Math.Sqrt(3) / 2.0 * mousePosition.X - 
+          b2Y = (Math.Sqrt(3) / 2.0 * mousePosition.X - 
                1 / 2.0 * mousePosition.Y -
                this.I * b1.Y) / this.J;
           break;
@@ -343,25 +343,25 @@ namespace ProLEED.Model
           var auxImageB2 = new Vector(
             +1 / 2.0 * mousePosition.X - Math.Sqrt(3) / 2.0 * mousePosition.Y,
             -Math.Sqrt(3) / 2.0 * mousePosition.X - 1 / 2.0 * mousePosition.Y);
-          J = (-1 / 2.0 * auxImageB2.X + Math.Sqrt(3) / 2.0 * auxImageB2.Y -
+          b2X = (-1 / 2.0 * auxImageB2.X + Math.Sqrt(3) / 2.0 * auxImageB2.Y -
                this.I * b1.X) / this.J;
-          I = (-Math.Sqrt(3) / 2.0 * auxImageB2.X - 1 / 2.0 * auxImageB2.Y -
+          b2Y = (-Math.Sqrt(3) / 2.0 * auxImageB2.X - 1 / 2.0 * auxImageB2.Y -
                this.I * b1.Y) / this.J;
           break;
         case Domain.F:
-          J = (1 / 2.0 * mousePosition.X -
+          b2X = (1 / 2.0 * mousePosition.X -
                Math.Sqrt(3) / 2.0 * mousePosition.Y - 
                this.I * b1.X) / this.J;
-          I = (-Math.Sqrt(3) / 2.0 * mousePosition.X - 
+          b2Y = (-Math.Sqrt(3) / 2.0 * mousePosition.X - 
                1 / 2.0 * mousePosition.Y -
                this.I * b1.Y) / this.J;
           break;
         default:
-          J = 0;
-          I = 0;
+          b2X = 0;
+          b2Y = 0;
           break;
       }
-      return new Vector(J, I);
+      return new Vector(b2X, b2Y);
     }
   }
 }

@@ -90,28 +90,28 @@ namespace ProLEED.Model
       // I * a2_y +  J * (b1_y a2_x) / b2_y = + mouseY + J * b1_y a_1/b2_y
       // mouseY + J * b1_y a_1/b2_y = I * a + J
 
-      double I, J;
+      double b1X, b1Y;
 
       /* if beams with J = 0 are selected the b2 vector plays no part ->
        * rotate gesture according to the domain and calculate backwards */
       if (this.J == 0)
       {
-        J = mousePosition.X / this.I;
-        I = mousePosition.Y / this.I;
+        b1X = mousePosition.X / this.I;
+        b1Y = mousePosition.Y / this.I;
         switch (SelectedDomain)
         {
           case Domain.A:
-            return new Vector(J, I);
+            return new Vector(b1X, b1Y);
           case Domain.B:
             // Domain B returns (y, -x), the inverse of SetPosition's (x, y) -> (-y, x). Example:
             // pointer (0, 10) with I = 1 gives b1 = (10, 0).
-            return new Vector(I, -J);
+            return new Vector(b1Y, -b1X);
           case Domain.C:
-            return new Vector(-J, I);
+            return new Vector(-b1X, b1Y);
           case Domain.D:
-            return new Vector(I, J);
+            return new Vector(b1Y, b1X);
           default:
-            return new Vector(J, I);
+            return new Vector(b1X, b1Y);
         }
       }
 
@@ -120,27 +120,27 @@ namespace ProLEED.Model
       switch (SelectedDomain)
       {
         case Domain.A:
-          J = (mousePosition.X - this.J * b2.X) / this.I;
-          I = (mousePosition.Y - this.J * b2.Y) / this.I;
+          b1X = (mousePosition.X - this.J * b2.X) / this.I;
+          b1Y = (mousePosition.Y - this.J * b2.Y) / this.I;
           break;
         case Domain.B:
-          J = (mousePosition.Y - this.J * b2.X) / this.I;
-          I = (-mousePosition.X - this.J * b2.Y) / this.I;
+          b1X = (mousePosition.Y - this.J * b2.X) / this.I;
+          b1Y = (-mousePosition.X - this.J * b2.Y) / this.I;
           break;
         case Domain.C:
-          J = (-mousePosition.X - this.J * b2.X) / this.I;
-          I = (mousePosition.Y - this.J * b2.Y) / this.I;
+          b1X = (-mousePosition.X - this.J * b2.X) / this.I;
+          b1Y = (mousePosition.Y - this.J * b2.Y) / this.I;
           break;
         case Domain.D:
-          J = (mousePosition.Y - this.J * b2.X) / this.I;
-          I = (mousePosition.X - this.J * b2.Y) / this.I;
+          b1X = (mousePosition.Y - this.J * b2.X) / this.I;
+          b1Y = (mousePosition.X - this.J * b2.Y) / this.I;
           break;
         default:
-          J = 0;
-          I = 0;
+          b1X = 0;
+          b1Y = 0;
           break;
       }
-      return new Vector(J, I);
+      return new Vector(b1X, b1Y);
     }
 
     public override Vector UpdateB2Vector(Vector b1, Point mousePosition)
@@ -150,23 +150,23 @@ namespace ProLEED.Model
       // mouseY - I * a2_y - mouseX a2_x * (b2_y / b1_y) = J a1_x b2_y /b1_y
       // mouseY - I * a2_y - mouseX a2_x * b2_y / b1_y = J * a
 
-      double I, J;
+      double b2X, b2Y;
       /* if beams with I = 0 are selected the b1 vector plays no part ->
        * rotate gesture according to the domain and calculate backwards */
       if (this.I == 0)
       {
-        J = mousePosition.X / this.J;
-        I = mousePosition.Y / this.J;
+        b2X = mousePosition.X / this.J;
+        b2Y = mousePosition.Y / this.J;
         switch (SelectedDomain)
         {
           case Domain.A:
-            return new Vector(J, I);
+            return new Vector(b2X, b2Y);
           case Domain.B:
-            return new Vector(I, -J);
+            return new Vector(b2Y, -b2X);
           case Domain.C:
-            return new Vector(-J, I);
+            return new Vector(-b2X, b2Y);
           case Domain.D:
-            return new Vector(I, J);
+            return new Vector(b2Y, b2X);
           default:
             // Unlike UpdateB1Vector, whose default here returns the unrotated vector, an unknown
             // domain here yields a zero vector.
@@ -177,27 +177,27 @@ namespace ProLEED.Model
       switch (SelectedDomain)
       {
         case Domain.A:
-          J = (mousePosition.X - this.I * b1.X) / this.J;
-          I = (mousePosition.Y - this.I * b1.Y) / this.J;
+          b2X = (mousePosition.X - this.I * b1.X) / this.J;
+          b2Y = (mousePosition.Y - this.I * b1.Y) / this.J;
           break;
         case Domain.B:
-          J = (mousePosition.Y - this.I * b1.X) / this.J;
-          I = (-mousePosition.X - this.I * b1.Y) / this.J;
+          b2X = (mousePosition.Y - this.I * b1.X) / this.J;
+          b2Y = (-mousePosition.X - this.I * b1.Y) / this.J;
           break;
         case Domain.C:
-          J = (-mousePosition.X - this.I * b1.X) / this.J;
-          I = (mousePosition.Y - this.I * b1.Y) / this.J;
+          b2X = (-mousePosition.X - this.I * b1.X) / this.J;
+          b2Y = (mousePosition.Y - this.I * b1.Y) / this.J;
           break;
         case Domain.D:
-          J = (mousePosition.Y - this.I * b1.X) / this.J;
-          I = (mousePosition.X - this.I * b1.Y) / this.J;
+          b2X = (mousePosition.Y - this.I * b1.X) / this.J;
+          b2Y = (mousePosition.X - this.I * b1.Y) / this.J;
           break;
         default:
-          J = 0;
-          I = 0;
+          b2X = 0;
+          b2Y = 0;
           break;
       }
-      return new Vector(J, I);
+      return new Vector(b2X, b2Y);
     }
   }
 }

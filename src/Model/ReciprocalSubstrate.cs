@@ -45,14 +45,14 @@ namespace ProLEED.Model
     /// <summary>
     /// The square substrate b1s is kept horizontal, so the pointer's y component is ignored.
     /// </summary>
-    public Vector UpdateSquareB1sVector(Vector b2b, Point mousePosition)
+    public Vector UpdateSquareB1sVector(Vector b2s, Point mousePosition)
     {
       if (J == 0)
       {
         return new Vector(mousePosition.X / this.I, 0);
       }
       else
-        return new Vector((mousePosition.X - this.J * b2b.X) / this.I, 0);
+        return new Vector((mousePosition.X - this.J * b2s.X) / this.I, 0);
     }
     
     /// <summary>
@@ -62,13 +62,13 @@ namespace ProLEED.Model
     {
       if (this.I == 0)
       {
-        var J = mousePosition.Y / this.J;
-        return new Vector(0, J);
+        var b2sY = mousePosition.Y / this.J;
+        return new Vector(0, b2sY);
       }
       else
       {
-        var J = (mousePosition.Y - this.I * b1s.Y) / this.J;
-        return new Vector(0, J);
+        var b2sY = (mousePosition.Y - this.I * b1s.Y) / this.J;
+        return new Vector(0, b2sY);
       }
     }
 
@@ -76,8 +76,8 @@ namespace ProLEED.Model
     {
       // The horizontal pointer position is scaled by 2/sqrt(3) per index step and returned as a
       // vertical vector. Example: pointer x = sqrt(3) with I = 1 gives (0, 2).
-      var J = 2 / Math.Sqrt(3) * mousePosition.X / this.I;
-      return new Vector(0, J);
+      var b2sY = 2 / Math.Sqrt(3) * mousePosition.X / this.I;
+      return new Vector(0, b2sY);
     }
 
     /// <summary>
@@ -100,16 +100,16 @@ namespace ProLEED.Model
     /*with such a basis system the a2 and a1 vectors must be of different 
      * magnitude and presented differently for each Domain 
      * (see PhaLEED - IsInPhaseSpace() function)*/
-    public Vector UpdateB1sVector(Vector b2b, Point mousePosition)
+    public Vector UpdateB1sVector(Vector b2s, Point mousePosition)
     {
-      // mousePosition.X = b1s.X + J b2b.X
-      // mousePosition.Y = b2s.Y + J b2b.Y
+      // mousePosition.X = b1s.X + J b2s.X
+      // mousePosition.Y = b2s.Y + J b2s.Y
 
       if (J == 0)
         return new Vector(mousePosition.X / this.I, mousePosition.Y / this.I);
       else
-        return new Vector((mousePosition.X - this.J * b2b.X) / this.I,
-                          (mousePosition.Y - this.J * b2b.Y) / this.I);
+        return new Vector((mousePosition.X - this.J * b2s.X) / this.I,
+                          (mousePosition.Y - this.J * b2s.Y) / this.I);
     }
 
     /// <summary>

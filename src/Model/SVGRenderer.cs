@@ -426,8 +426,8 @@ namespace ProLEED.Model
         /// </summary>
         public void SVGWriteReciprocalUnitCellDomainF(Polygon reciprocalSuperlatticeFUnitCell)
         {
-            var fillColorSubUnitCell = ((SolidColorBrush)reciprocalSuperlatticeFUnitCell.Fill).Color;
-            var strokeColorSubUCell = ((SolidColorBrush)reciprocalSuperlatticeFUnitCell.Stroke).Color;
+            var fillColorSupUnitCell = ((SolidColorBrush)reciprocalSuperlatticeFUnitCell.Fill).Color;
+            var strokeColorSupUCell = ((SolidColorBrush)reciprocalSuperlatticeFUnitCell.Stroke).Color;
             double sCanvasHeight = Scale * Height;
             m_writer.WriteStartElement("polygon");
             m_writer.WriteAttributeString("id", "Domain F unit cell");
@@ -436,10 +436,10 @@ namespace ProLEED.Model
                 $"{Scale * reciprocalSuperlatticeFUnitCell.Points[2].X},{-Scale * reciprocalSuperlatticeFUnitCell.Points[2].Y + sCanvasHeight} " +
                 $"{Scale * reciprocalSuperlatticeFUnitCell.Points[3].X},{-Scale * reciprocalSuperlatticeFUnitCell.Points[3].Y + sCanvasHeight} ");
 
-            m_writer.WriteAttributeString("fill", $"rgb({fillColorSubUnitCell.R},{fillColorSubUnitCell.G},{fillColorSubUnitCell.B})");
-            m_writer.WriteAttributeString("fill-opacity", $"{fillColorSubUnitCell.ScA}");
-            m_writer.WriteAttributeString("stroke", $"rgb({strokeColorSubUCell.R},{strokeColorSubUCell.G},{strokeColorSubUCell.B})");
-            m_writer.WriteAttributeString("stroke-opacity", $"{strokeColorSubUCell.ScA}");
+            m_writer.WriteAttributeString("fill", $"rgb({fillColorSupUnitCell.R},{fillColorSupUnitCell.G},{fillColorSupUnitCell.B})");
+            m_writer.WriteAttributeString("fill-opacity", $"{fillColorSupUnitCell.ScA}");
+            m_writer.WriteAttributeString("stroke", $"rgb({strokeColorSupUCell.R},{strokeColorSupUCell.G},{strokeColorSupUCell.B})");
+            m_writer.WriteAttributeString("stroke-opacity", $"{strokeColorSupUCell.ScA}");
             m_writer.WriteAttributeString("stroke-width", $"{Scale * reciprocalSuperlatticeFUnitCell.StrokeThickness}");
             m_writer.WriteAttributeString("stroke-linejoin", "round");
 
@@ -447,8 +447,8 @@ namespace ProLEED.Model
         }
         public void SVGWriteReciprocalUnitCellDomainE(Polygon reciprocalSuperlatticeEUnitCell)
         {
-            var fillColorSubUnitCell = ((SolidColorBrush)reciprocalSuperlatticeEUnitCell.Fill).Color;
-            var strokeColorSubUCell = ((SolidColorBrush)reciprocalSuperlatticeEUnitCell.Stroke).Color;
+            var fillColorSupUnitCell = ((SolidColorBrush)reciprocalSuperlatticeEUnitCell.Fill).Color;
+            var strokeColorSupUCell = ((SolidColorBrush)reciprocalSuperlatticeEUnitCell.Stroke).Color;
             double sCanvasHeight = Scale * Height;
             m_writer.WriteStartElement("polygon");
             m_writer.WriteAttributeString("id", "Domain E unit cell");
@@ -457,10 +457,10 @@ namespace ProLEED.Model
                 $"{Scale * reciprocalSuperlatticeEUnitCell.Points[2].X},{-Scale * reciprocalSuperlatticeEUnitCell.Points[2].Y + sCanvasHeight} " +
                 $"{Scale * reciprocalSuperlatticeEUnitCell.Points[3].X},{-Scale * reciprocalSuperlatticeEUnitCell.Points[3].Y + sCanvasHeight} ");
 
-            m_writer.WriteAttributeString("fill", $"rgb({fillColorSubUnitCell.R},{fillColorSubUnitCell.G},{fillColorSubUnitCell.B})");
-            m_writer.WriteAttributeString("fill-opacity", $"{fillColorSubUnitCell.ScA}");
-            m_writer.WriteAttributeString("stroke", $"rgb({strokeColorSubUCell.R},{strokeColorSubUCell.G},{strokeColorSubUCell.B})");
-            m_writer.WriteAttributeString("stroke-opacity", $"{strokeColorSubUCell.ScA}");
+            m_writer.WriteAttributeString("fill", $"rgb({fillColorSupUnitCell.R},{fillColorSupUnitCell.G},{fillColorSupUnitCell.B})");
+            m_writer.WriteAttributeString("fill-opacity", $"{fillColorSupUnitCell.ScA}");
+            m_writer.WriteAttributeString("stroke", $"rgb({strokeColorSupUCell.R},{strokeColorSupUCell.G},{strokeColorSupUCell.B})");
+            m_writer.WriteAttributeString("stroke-opacity", $"{strokeColorSupUCell.ScA}");
             m_writer.WriteAttributeString("stroke-width", $"{Scale * reciprocalSuperlatticeEUnitCell.StrokeThickness}");
             m_writer.WriteAttributeString("stroke-linejoin", "round");
 
@@ -468,8 +468,8 @@ namespace ProLEED.Model
         }
         public void SVGWriteReciprocalUnitCellDomainD(Polygon reciprocalSuperlatticeDUnitCell)
         {
-            var fillColorSubUnitCell = ((SolidColorBrush)reciprocalSuperlatticeDUnitCell.Fill).Color;
-            var strokeColorSubUCell = ((SolidColorBrush)reciprocalSuperlatticeDUnitCell.Stroke).Color;
+            var fillColorSupUnitCell = ((SolidColorBrush)reciprocalSuperlatticeDUnitCell.Fill).Color;
+            var strokeColorSupUCell = ((SolidColorBrush)reciprocalSuperlatticeDUnitCell.Stroke).Color;
             double sCanvasHeight = Scale * Height;
             m_writer.WriteStartElement("polygon");
             m_writer.WriteAttributeString("id", "Domain D unit cell");
@@ -478,10 +478,10 @@ namespace ProLEED.Model
                 $"{Scale * reciprocalSuperlatticeDUnitCell.Points[2].X},{-Scale * reciprocalSuperlatticeDUnitCell.Points[2].Y + sCanvasHeight} " +
                 $"{Scale * reciprocalSuperlatticeDUnitCell.Points[3].X},{-Scale * reciprocalSuperlatticeDUnitCell.Points[3].Y + sCanvasHeight} ");
 
-            m_writer.WriteAttributeString("fill", $"rgb({fillColorSubUnitCell.R},{fillColorSubUnitCell.G},{fillColorSubUnitCell.B})");
-            m_writer.WriteAttributeString("fill-opacity", $"{fillColorSubUnitCell.ScA}");
-            m_writer.WriteAttributeString("stroke", $"rgb({strokeColorSubUCell.R},{strokeColorSubUCell.G},{strokeColorSubUCell.B})");
-            m_writer.WriteAttributeString("stroke-opacity", $"{strokeColorSubUCell.ScA}");
+            m_writer.WriteAttributeString("fill", $"rgb({fillColorSupUnitCell.R},{fillColorSupUnitCell.G},{fillColorSupUnitCell.B})");
+            m_writer.WriteAttributeString("fill-opacity", $"{fillColorSupUnitCell.ScA}");
+            m_writer.WriteAttributeString("stroke", $"rgb({strokeColorSupUCell.R},{strokeColorSupUCell.G},{strokeColorSupUCell.B})");
+            m_writer.WriteAttributeString("stroke-opacity", $"{strokeColorSupUCell.ScA}");
             m_writer.WriteAttributeString("stroke-width", $"{Scale * reciprocalSuperlatticeDUnitCell.StrokeThickness}");
             m_writer.WriteAttributeString("stroke-linejoin", "round");
 
@@ -489,8 +489,8 @@ namespace ProLEED.Model
         }
         public void SVGWriteReciprocalUnitCellDomainC(Polygon reciprocalSuperlatticeCUnitCell)
         {
-            var fillColorSubUnitCell = ((SolidColorBrush)reciprocalSuperlatticeCUnitCell.Fill).Color;
-            var strokeColorSubUCell = ((SolidColorBrush)reciprocalSuperlatticeCUnitCell.Stroke).Color;
+            var fillColorSupUnitCell = ((SolidColorBrush)reciprocalSuperlatticeCUnitCell.Fill).Color;
+            var strokeColorSupUCell = ((SolidColorBrush)reciprocalSuperlatticeCUnitCell.Stroke).Color;
             double sCanvasHeight = Scale * Height;
             m_writer.WriteStartElement("polygon");
             m_writer.WriteAttributeString("id", "Domain C unit cell");
@@ -499,10 +499,10 @@ namespace ProLEED.Model
                 $"{Scale * reciprocalSuperlatticeCUnitCell.Points[2].X},{-Scale * reciprocalSuperlatticeCUnitCell.Points[2].Y + sCanvasHeight} " +
                 $"{Scale * reciprocalSuperlatticeCUnitCell.Points[3].X},{-Scale * reciprocalSuperlatticeCUnitCell.Points[3].Y + sCanvasHeight} ");
 
-            m_writer.WriteAttributeString("fill", $"rgb({fillColorSubUnitCell.R},{fillColorSubUnitCell.G},{fillColorSubUnitCell.B})");
-            m_writer.WriteAttributeString("fill-opacity", $"{fillColorSubUnitCell.ScA}");
-            m_writer.WriteAttributeString("stroke", $"rgb({strokeColorSubUCell.R},{strokeColorSubUCell.G},{strokeColorSubUCell.B})");
-            m_writer.WriteAttributeString("stroke-opacity", $"{strokeColorSubUCell.ScA}");
+            m_writer.WriteAttributeString("fill", $"rgb({fillColorSupUnitCell.R},{fillColorSupUnitCell.G},{fillColorSupUnitCell.B})");
+            m_writer.WriteAttributeString("fill-opacity", $"{fillColorSupUnitCell.ScA}");
+            m_writer.WriteAttributeString("stroke", $"rgb({strokeColorSupUCell.R},{strokeColorSupUCell.G},{strokeColorSupUCell.B})");
+            m_writer.WriteAttributeString("stroke-opacity", $"{strokeColorSupUCell.ScA}");
             m_writer.WriteAttributeString("stroke-width", $"{Scale * reciprocalSuperlatticeCUnitCell.StrokeThickness}");
             m_writer.WriteAttributeString("stroke-linejoin", "round");
 
@@ -510,8 +510,8 @@ namespace ProLEED.Model
         }
         public void SVGWriteReciprocalUnitCellDomainB(Polygon reciprocalSuperlatticeBUnitCell)
         {
-            var fillColorSubUnitCell = ((SolidColorBrush)reciprocalSuperlatticeBUnitCell.Fill).Color;
-            var strokeColorSubUCell = ((SolidColorBrush)reciprocalSuperlatticeBUnitCell.Stroke).Color;
+            var fillColorSupUnitCell = ((SolidColorBrush)reciprocalSuperlatticeBUnitCell.Fill).Color;
+            var strokeColorSupUCell = ((SolidColorBrush)reciprocalSuperlatticeBUnitCell.Stroke).Color;
             double sCanvasHeight = Scale * Height;
             m_writer.WriteStartElement("polygon");
             m_writer.WriteAttributeString("id", "Domain B unit cell");
@@ -520,10 +520,10 @@ namespace ProLEED.Model
                 $"{Scale * reciprocalSuperlatticeBUnitCell.Points[2].X},{-Scale * reciprocalSuperlatticeBUnitCell.Points[2].Y + sCanvasHeight} " +
                 $"{Scale * reciprocalSuperlatticeBUnitCell.Points[3].X},{-Scale * reciprocalSuperlatticeBUnitCell.Points[3].Y + sCanvasHeight} ");
 
-            m_writer.WriteAttributeString("fill", $"rgb({fillColorSubUnitCell.R},{fillColorSubUnitCell.G},{fillColorSubUnitCell.B})");
-            m_writer.WriteAttributeString("fill-opacity", $"{fillColorSubUnitCell.ScA}");
-            m_writer.WriteAttributeString("stroke", $"rgb({strokeColorSubUCell.R},{strokeColorSubUCell.G},{strokeColorSubUCell.B})");
-            m_writer.WriteAttributeString("stroke-opacity", $"{strokeColorSubUCell.ScA}");
+            m_writer.WriteAttributeString("fill", $"rgb({fillColorSupUnitCell.R},{fillColorSupUnitCell.G},{fillColorSupUnitCell.B})");
+            m_writer.WriteAttributeString("fill-opacity", $"{fillColorSupUnitCell.ScA}");
+            m_writer.WriteAttributeString("stroke", $"rgb({strokeColorSupUCell.R},{strokeColorSupUCell.G},{strokeColorSupUCell.B})");
+            m_writer.WriteAttributeString("stroke-opacity", $"{strokeColorSupUCell.ScA}");
             m_writer.WriteAttributeString("stroke-width", $"{Scale * reciprocalSuperlatticeBUnitCell.StrokeThickness}");
             m_writer.WriteAttributeString("stroke-linejoin", "round");
 
@@ -531,8 +531,8 @@ namespace ProLEED.Model
         }
         public void SVGWriteReciprocalUnitCellDomainA(Polygon reciprocalSuperlatticeAUnitCell)
         {
-            var fillColorSubUnitCell = ((SolidColorBrush)reciprocalSuperlatticeAUnitCell.Fill).Color;
-            var strokeColorSubUCell = ((SolidColorBrush)reciprocalSuperlatticeAUnitCell.Stroke).Color;
+            var fillColorSupUnitCell = ((SolidColorBrush)reciprocalSuperlatticeAUnitCell.Fill).Color;
+            var strokeColorSupUCell = ((SolidColorBrush)reciprocalSuperlatticeAUnitCell.Stroke).Color;
             double sCanvasHeight = Scale * Height;
             m_writer.WriteStartElement("polygon");
             m_writer.WriteAttributeString("id", "Domain A unit cell");
@@ -541,10 +541,10 @@ namespace ProLEED.Model
                 $"{Scale * reciprocalSuperlatticeAUnitCell.Points[2].X},{-Scale * reciprocalSuperlatticeAUnitCell.Points[2].Y + sCanvasHeight} " +
                 $"{Scale * reciprocalSuperlatticeAUnitCell.Points[3].X},{-Scale * reciprocalSuperlatticeAUnitCell.Points[3].Y + sCanvasHeight} ");
 
-            m_writer.WriteAttributeString("fill", $"rgb({fillColorSubUnitCell.R},{fillColorSubUnitCell.G},{fillColorSubUnitCell.B})");
-            m_writer.WriteAttributeString("fill-opacity", $"{fillColorSubUnitCell.ScA}");
-            m_writer.WriteAttributeString("stroke", $"rgb({strokeColorSubUCell.R},{strokeColorSubUCell.G},{strokeColorSubUCell.B})");
-            m_writer.WriteAttributeString("stroke-opacity", $"{strokeColorSubUCell.ScA}");
+            m_writer.WriteAttributeString("fill", $"rgb({fillColorSupUnitCell.R},{fillColorSupUnitCell.G},{fillColorSupUnitCell.B})");
+            m_writer.WriteAttributeString("fill-opacity", $"{fillColorSupUnitCell.ScA}");
+            m_writer.WriteAttributeString("stroke", $"rgb({strokeColorSupUCell.R},{strokeColorSupUCell.G},{strokeColorSupUCell.B})");
+            m_writer.WriteAttributeString("stroke-opacity", $"{strokeColorSupUCell.ScA}");
             m_writer.WriteAttributeString("stroke-width", $"{Scale * reciprocalSuperlatticeAUnitCell.StrokeThickness}");
             m_writer.WriteAttributeString("stroke-linejoin", "round");
 
