@@ -45,31 +45,31 @@ namespace ProLEED.ViewModel
             ExportDataSquare exportData = PopulateExportData();
             reciprocalCanvas.Children?.Clear();
 
-            double ellipseLength = 300;
+            double ellipseWidth = 300;
             double ellipseHeight = 300;
             if (exportData.ReciprocalEllipsesSubstrateExported.Count > 0)
             {
-                ellipseLength = exportData.ReciprocalEllipsesSubstrateExported[0].Width;
+                ellipseWidth = exportData.ReciprocalEllipsesSubstrateExported[0].Width;
                 ellipseHeight = exportData.ReciprocalEllipsesSubstrateExported[0].Height;
             }
-            reciprocalCanvas.AddSubstrateSpots(newSubstrateReciprocalSpaceOrder, B1s, B2s, Domain.A, SpotsColorSubstrate, ellipseLength, ellipseHeight);
+            reciprocalCanvas.AddSubstrateSpots(newSubstrateReciprocalSpaceOrder, B1s, B2s, Domain.A, SpotsColorSubstrate, ellipseWidth, ellipseHeight);
 
             // All six domains start from the size of domain A's first spot; the loops below then
             // put back each spot's own size.
-            double ellipseLengthHex = 300;
+            double ellipseWidthHex = 300;
             double ellipseHeightHex = 300;
             if (exportData.ReciprocalEllipsesSquareAExported.Count > 0)
             {
-                ellipseLengthHex = exportData.ReciprocalEllipsesSquareAExported[0].Width;
+                ellipseWidthHex = exportData.ReciprocalEllipsesSquareAExported[0].Width;
                 ellipseHeightHex = exportData.ReciprocalEllipsesSquareAExported[0].Height;
             }
             // Domains F to A, as in the new model, so domain A is drawn on top.
-            reciprocalCanvas.AddReciprocalEllipsesHex(newSuperlatticeReciprocalSpaceOrder, B1, B2, Domain.F, SpotsColorFHex, ellipseLengthHex, ellipseHeightHex);
-            reciprocalCanvas.AddReciprocalEllipsesHex(newSuperlatticeReciprocalSpaceOrder, B1, B2, Domain.E, SpotsColorEHex, ellipseLengthHex, ellipseHeightHex);
-            reciprocalCanvas.AddReciprocalEllipsesHex(newSuperlatticeReciprocalSpaceOrder, B1, B2, Domain.D, SpotsColorDHex, ellipseLengthHex, ellipseHeightHex);
-            reciprocalCanvas.AddReciprocalEllipsesHex(newSuperlatticeReciprocalSpaceOrder, B1, B2, Domain.C, SpotsColorCHex, ellipseLengthHex, ellipseHeightHex);
-            reciprocalCanvas.AddReciprocalEllipsesHex(newSuperlatticeReciprocalSpaceOrder, B1, B2, Domain.B, SpotsColorBHex, ellipseLengthHex, ellipseHeightHex);
-            reciprocalCanvas.AddReciprocalEllipsesHex(newSuperlatticeReciprocalSpaceOrder, B1, B2, Domain.A, SpotsColorAHex, ellipseLengthHex, ellipseHeightHex);
+            reciprocalCanvas.AddReciprocalEllipsesHex(newSuperlatticeReciprocalSpaceOrder, B1, B2, Domain.F, SpotsColorFHex, ellipseWidthHex, ellipseHeightHex);
+            reciprocalCanvas.AddReciprocalEllipsesHex(newSuperlatticeReciprocalSpaceOrder, B1, B2, Domain.E, SpotsColorEHex, ellipseWidthHex, ellipseHeightHex);
+            reciprocalCanvas.AddReciprocalEllipsesHex(newSuperlatticeReciprocalSpaceOrder, B1, B2, Domain.D, SpotsColorDHex, ellipseWidthHex, ellipseHeightHex);
+            reciprocalCanvas.AddReciprocalEllipsesHex(newSuperlatticeReciprocalSpaceOrder, B1, B2, Domain.C, SpotsColorCHex, ellipseWidthHex, ellipseHeightHex);
+            reciprocalCanvas.AddReciprocalEllipsesHex(newSuperlatticeReciprocalSpaceOrder, B1, B2, Domain.B, SpotsColorBHex, ellipseWidthHex, ellipseHeightHex);
+            reciprocalCanvas.AddReciprocalEllipsesHex(newSuperlatticeReciprocalSpaceOrder, B1, B2, Domain.A, SpotsColorAHex, ellipseWidthHex, ellipseHeightHex);
 
             reciprocalCanvas.Children.Add(reciprocalSubstrateUnitCell);
             reciprocalCanvas.Children.Add(reciprocalSuperlatticeFUnitCell);

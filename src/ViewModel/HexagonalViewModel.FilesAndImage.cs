@@ -25,7 +25,7 @@ namespace ProLEED.ViewModel
         private ExportDataSquare PopulateExportData()
         {
             // SubstrateType is fixed to Hexagonal, and OpenSpecificModel dispatches on that value.
-            var squareExportData = new ExportDataSquare
+            var exportData = new ExportDataSquare
             {
                 SubstrateType                       = Substrate.Hexagonal,
                 A1sExported                         = A1s,
@@ -202,7 +202,7 @@ namespace ProLEED.ViewModel
             // list.
             foreach (var ellipse in reciprocalCanvas.GetReciprocalSubstrateEllipses())
             {
-                squareExportData.ReciprocalEllipsesSubstrateExported.Add(new ReciprocalSubstrateEllipsesExport()
+                exportData.ReciprocalEllipsesSubstrateExported.Add(new ReciprocalSubstrateEllipsesExport()
                 {
                     Width  = ellipse.Width,
                     Height = ellipse.Height
@@ -210,7 +210,7 @@ namespace ProLEED.ViewModel
             }
             foreach (var ellipse in reciprocalCanvas.GetReciprocalEllipsesHex(Domain.A))
             {
-                squareExportData.ReciprocalEllipsesSquareAExported.Add(new ReciprocalEllipsesSquareExport()
+                exportData.ReciprocalEllipsesSquareAExported.Add(new ReciprocalEllipsesSquareExport()
                 {
                     Width  = ellipse.Width,
                     Height = ellipse.Height
@@ -218,7 +218,7 @@ namespace ProLEED.ViewModel
             }
             foreach (var ellipse in reciprocalCanvas.GetReciprocalEllipsesHex(Domain.B))
             {
-                squareExportData.ReciprocalEllipsesSquareBExported.Add(new ReciprocalEllipsesSquareExport()
+                exportData.ReciprocalEllipsesSquareBExported.Add(new ReciprocalEllipsesSquareExport()
                 {
                     Width  = ellipse.Width,
                     Height = ellipse.Height
@@ -226,7 +226,7 @@ namespace ProLEED.ViewModel
             }
             foreach (var ellipse in reciprocalCanvas.GetReciprocalEllipsesHex(Domain.C))
             {
-                squareExportData.ReciprocalEllipsesSquareCExported.Add(new ReciprocalEllipsesSquareExport()
+                exportData.ReciprocalEllipsesSquareCExported.Add(new ReciprocalEllipsesSquareExport()
                 {
                     Width  = ellipse.Width,
                     Height = ellipse.Height
@@ -234,7 +234,7 @@ namespace ProLEED.ViewModel
             }
             foreach (var ellipse in reciprocalCanvas.GetReciprocalEllipsesHex(Domain.D))
             {
-                squareExportData.ReciprocalEllipsesSquareDExported.Add(new ReciprocalEllipsesSquareExport()
+                exportData.ReciprocalEllipsesSquareDExported.Add(new ReciprocalEllipsesSquareExport()
                 {
                     Width  = ellipse.Width,
                     Height = ellipse.Height
@@ -242,7 +242,7 @@ namespace ProLEED.ViewModel
             }
             foreach (var ellipse in reciprocalCanvas.GetReciprocalEllipsesHex(Domain.E))
             {
-                squareExportData.ReciprocalEllipsesSquareEExported.Add(new ReciprocalEllipsesSquareExport()
+                exportData.ReciprocalEllipsesSquareEExported.Add(new ReciprocalEllipsesSquareExport()
                 {
                     Width  = ellipse.Width,
                     Height = ellipse.Height
@@ -250,14 +250,14 @@ namespace ProLEED.ViewModel
             }
             foreach (var ellipse in reciprocalCanvas.GetReciprocalEllipsesHex(Domain.F))
             {
-                squareExportData.ReciprocalEllipsesSquareFExported.Add(new ReciprocalEllipsesSquareExport()
+                exportData.ReciprocalEllipsesSquareFExported.Add(new ReciprocalEllipsesSquareExport()
                 {
                     Width  = ellipse.Width,
                     Height = ellipse.Height
                 });
             }
 
-            return squareExportData;
+            return exportData;
         }
         /// <summary>
         /// This asks for a path and serializes the current model as XML. Cancelling the dialog
@@ -275,13 +275,13 @@ namespace ProLEED.ViewModel
 
                 if (saveFileDialog.ShowDialog() == true)
                 {
-                    var squareExportData = PopulateExportData();
+                    var exportData = PopulateExportData();
 
                     var serializer = new XmlSerializer(typeof(ExportDataSquare));
                     // StreamWriter replaces an existing file at that path.
                     using (var streamWriter = new StreamWriter(saveFileDialog.FileName))
                     {
-                        serializer.Serialize(streamWriter, squareExportData);
+                        serializer.Serialize(streamWriter, exportData);
                     }
                 }
             }

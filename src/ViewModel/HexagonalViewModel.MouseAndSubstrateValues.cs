@@ -680,9 +680,9 @@ namespace ProLEED.ViewModel
                 }
 
                 // Only ReciprocalEllipseHex selections refresh the reciprocal frame here.
-                if (SelectedObject is ReciprocalEllipseHex square)
+                if (SelectedObject is ReciprocalEllipseHex reciprocalEllipseHex)
                 {
-                    ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, square);
+                    ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, reciprocalEllipseHex);
                 }
             }
         }
@@ -717,9 +717,9 @@ namespace ProLEED.ViewModel
                     RealSelectedRectangle.UpdateSuperlattice(realSelectedRectangle, ellipse);
                 }
 
-                if (SelectedObject is ReciprocalEllipseHex square)
+                if (SelectedObject is ReciprocalEllipseHex reciprocalEllipseHex)
                 {
-                    ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, square);
+                    ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, reciprocalEllipseHex);
                 }
             }
         }
@@ -753,9 +753,9 @@ namespace ProLEED.ViewModel
                     RealSelectedRectangle.UpdateSuperlattice(realSelectedRectangle, ellipse);
                 }
 
-                if (SelectedObject is ReciprocalEllipseHex square)
+                if (SelectedObject is ReciprocalEllipseHex reciprocalEllipseHex)
                 {
-                    ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, square);
+                    ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, reciprocalEllipseHex);
                 }
             }
         }
@@ -788,9 +788,9 @@ namespace ProLEED.ViewModel
                     RealSelectedRectangle.UpdateSuperlattice(realSelectedRectangle, ellipse);
                 }
 
-                if (SelectedObject is ReciprocalEllipseHex square)
+                if (SelectedObject is ReciprocalEllipseHex reciprocalEllipseHex)
                 {
-                    ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, square);
+                    ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, reciprocalEllipseHex);
                 }
             }
         }
@@ -987,9 +987,9 @@ namespace ProLEED.ViewModel
                             RealSelectedRectangle.UpdateSuperlattice(realSelectedRectangle, ellipse);
                         }
 
-                        if (SelectedObject is ReciprocalEllipseHex square)
+                        if (SelectedObject is ReciprocalEllipseHex reciprocalEllipseHex)
                         {
-                            ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, square);
+                            ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, reciprocalEllipseHex);
                         }
                     }
                 }

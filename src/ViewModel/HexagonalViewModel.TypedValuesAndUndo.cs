@@ -50,10 +50,10 @@ namespace ProLEED.ViewModel
                 {
                     RealSelectedRectangle.UpdateSuperlattice(realSelectedRectangle, realEllipse);
                 }
-                ReciprocalEllipseHex reciprocalEllipseSquare = SelectedObject as ReciprocalEllipseHex;
-                if (reciprocalEllipseSquare != null)
+                ReciprocalEllipseHex reciprocalEllipseHex = SelectedObject as ReciprocalEllipseHex;
+                if (reciprocalEllipseHex != null)
                 {
-                    ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, reciprocalEllipseSquare);
+                    ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, reciprocalEllipseHex);
                 }
             }
         }
@@ -87,10 +87,10 @@ namespace ProLEED.ViewModel
                 {
                     RealSelectedRectangle.UpdateSuperlattice(realSelectedRectangle, realEllipse);
                 }
-                ReciprocalEllipseHex reciprocalEllipseSquare = SelectedObject as ReciprocalEllipseHex;
-                if (reciprocalEllipseSquare != null)
+                ReciprocalEllipseHex reciprocalEllipseHex = SelectedObject as ReciprocalEllipseHex;
+                if (reciprocalEllipseHex != null)
                 {
-                    ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, reciprocalEllipseSquare);
+                    ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, reciprocalEllipseHex);
                 }
             }
         }
@@ -119,10 +119,10 @@ namespace ProLEED.ViewModel
                 {
                     RealSelectedRectangle.UpdateSuperlattice(realSelectedRectangle, realEllipse);
                 }
-                ReciprocalEllipseHex reciprocalEllipseSquare = SelectedObject as ReciprocalEllipseHex;
-                if (reciprocalEllipseSquare != null)
+                ReciprocalEllipseHex reciprocalEllipseHex = SelectedObject as ReciprocalEllipseHex;
+                if (reciprocalEllipseHex != null)
                 {
-                    ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, reciprocalEllipseSquare);
+                    ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, reciprocalEllipseHex);
                 }
             }
         }
@@ -155,10 +155,10 @@ namespace ProLEED.ViewModel
                 {
                     RealSelectedRectangle.UpdateSuperlattice(realSelectedRectangle, realEllipse);
                 }
-                ReciprocalEllipseHex reciprocalEllipseSquare = SelectedObject as ReciprocalEllipseHex;
-                if (reciprocalEllipseSquare != null)
+                ReciprocalEllipseHex reciprocalEllipseHex = SelectedObject as ReciprocalEllipseHex;
+                if (reciprocalEllipseHex != null)
                 {
-                    ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, reciprocalEllipseSquare);
+                    ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, reciprocalEllipseHex);
                 }
             }
         }
@@ -192,10 +192,10 @@ namespace ProLEED.ViewModel
                 {
                     RealSelectedRectangle.UpdateSuperlattice(realSelectedRectangle, realEllipse);
                 }
-                ReciprocalEllipseHex reciprocalEllipseSquare = SelectedObject as ReciprocalEllipseHex;
-                if (reciprocalEllipseSquare != null)
+                ReciprocalEllipseHex reciprocalEllipseHex = SelectedObject as ReciprocalEllipseHex;
+                if (reciprocalEllipseHex != null)
                 {
-                    ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, reciprocalEllipseSquare);
+                    ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, reciprocalEllipseHex);
                 }
             }
         }
@@ -225,10 +225,10 @@ namespace ProLEED.ViewModel
                 {
                     RealSelectedRectangle.UpdateSuperlattice(realSelectedRectangle, realEllipse);
                 }
-                ReciprocalEllipseHex reciprocalEllipseSquare = SelectedObject as ReciprocalEllipseHex;
-                if (reciprocalEllipseSquare != null)
+                ReciprocalEllipseHex reciprocalEllipseHex = SelectedObject as ReciprocalEllipseHex;
+                if (reciprocalEllipseHex != null)
                 {
-                    ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, reciprocalEllipseSquare);
+                    ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, reciprocalEllipseHex);
                 }
             }
         }
@@ -258,10 +258,10 @@ namespace ProLEED.ViewModel
                 {
                     RealSelectedRectangle.UpdateSuperlattice(realSelectedRectangle, realEllipse);
                 }
-                ReciprocalEllipseHex reciprocalEllipseSquare = SelectedObject as ReciprocalEllipseHex;
-                if (reciprocalEllipseSquare != null)
+                ReciprocalEllipseHex reciprocalEllipseHex = SelectedObject as ReciprocalEllipseHex;
+                if (reciprocalEllipseHex != null)
                 {
-                    ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, reciprocalEllipseSquare);
+                    ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, reciprocalEllipseHex);
                 }
             }
         }
@@ -290,10 +290,10 @@ namespace ProLEED.ViewModel
                 {
                     RealSelectedRectangle.UpdateSuperlattice(realSelectedRectangle, realEllipse);
                 }
-                ReciprocalEllipseHex reciprocalEllipseSquare = SelectedObject as ReciprocalEllipseHex;
-                if (reciprocalEllipseSquare != null)
+                ReciprocalEllipseHex reciprocalEllipseHex = SelectedObject as ReciprocalEllipseHex;
+                if (reciprocalEllipseHex != null)
                 {
-                    ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, reciprocalEllipseSquare);
+                    ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, reciprocalEllipseHex);
                 }
             }
         }
@@ -326,10 +326,10 @@ namespace ProLEED.ViewModel
                 {
                     RealSelectedRectangle.UpdateSuperlattice(realSelectedRectangle, realEllipse);
                 }
-                ReciprocalEllipseHex reciprocalEllipseSquare = SelectedObject as ReciprocalEllipseHex;
-                if (reciprocalEllipseSquare != null)
+                ReciprocalEllipseHex reciprocalEllipseHex = SelectedObject as ReciprocalEllipseHex;
+                if (reciprocalEllipseHex != null)
                 {
-                    ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, reciprocalEllipseSquare);
+                    ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, reciprocalEllipseHex);
                 }
             }
         }
@@ -362,10 +362,10 @@ namespace ProLEED.ViewModel
                 {
                     RealSelectedRectangle.UpdateSuperlattice(realSelectedRectangle, realEllipse);
                 }
-                ReciprocalEllipseHex reciprocalEllipseSquare = SelectedObject as ReciprocalEllipseHex;
-                if (reciprocalEllipseSquare != null)
+                ReciprocalEllipseHex reciprocalEllipseHex = SelectedObject as ReciprocalEllipseHex;
+                if (reciprocalEllipseHex != null)
                 {
-                    ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, reciprocalEllipseSquare);
+                    ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, reciprocalEllipseHex);
                 }
             }
         }
@@ -394,10 +394,10 @@ namespace ProLEED.ViewModel
                 {
                     RealSelectedRectangle.UpdateSuperlattice(realSelectedRectangle, realEllipse);
                 }
-                ReciprocalEllipseHex reciprocalEllipseSquare = SelectedObject as ReciprocalEllipseHex;
-                if (reciprocalEllipseSquare != null)
+                ReciprocalEllipseHex reciprocalEllipseHex = SelectedObject as ReciprocalEllipseHex;
+                if (reciprocalEllipseHex != null)
                 {
-                    ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, reciprocalEllipseSquare);
+                    ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, reciprocalEllipseHex);
                 }
             }
         }
@@ -427,10 +427,10 @@ namespace ProLEED.ViewModel
                 {
                     RealSelectedRectangle.UpdateSuperlattice(realSelectedRectangle, realEllipse);
                 }
-                ReciprocalEllipseHex reciprocalEllipseSquare = SelectedObject as ReciprocalEllipseHex;
-                if (reciprocalEllipseSquare != null)
+                ReciprocalEllipseHex reciprocalEllipseHex = SelectedObject as ReciprocalEllipseHex;
+                if (reciprocalEllipseHex != null)
                 {
-                    ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, reciprocalEllipseSquare);
+                    ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, reciprocalEllipseHex);
                 }
             }
         }
@@ -458,10 +458,10 @@ namespace ProLEED.ViewModel
                 {
                     RealSelectedRectangle.UpdateSuperlattice(realSelectedRectangle, realEllipse);
                 }
-                ReciprocalEllipseHex reciprocalEllipseSquare = SelectedObject as ReciprocalEllipseHex;
-                if (reciprocalEllipseSquare != null)
+                ReciprocalEllipseHex reciprocalEllipseHex = SelectedObject as ReciprocalEllipseHex;
+                if (reciprocalEllipseHex != null)
                 {
-                    ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, reciprocalEllipseSquare);
+                    ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, reciprocalEllipseHex);
                 }
             }
         }
@@ -542,8 +542,7 @@ namespace ProLEED.ViewModel
             // one entry because the bottom entry is never moved.
             if (undoStack.Count > 1 && undoStack.Peek().IsSame(new UndoVectorModel(A1s, A2s, A1, A2)))
             {
-                var lastUndone = undoStack.Pop();
-                redoStack.Push(lastUndone);
+                redoStack.Push(undoStack.Pop());
                 RedoCount = redoStack.Count;
             }
             // When only one entry remains, it is the base state. It is restored but kept, so
@@ -585,8 +584,7 @@ namespace ProLEED.ViewModel
             // following pop then restores the next state, not the current one again.
             if (redoStack.Count > 0 && redoStack.Peek().IsSame(new UndoVectorModel(A1s, A2s, A1, A2)))
             {
-                var lastUndone = redoStack.Pop();
-                undoStack.Push(lastUndone);
+                undoStack.Push(redoStack.Pop());
                 UndoCount = undoStack.Count;
             }
 

@@ -630,9 +630,9 @@ namespace ProLEED.ViewModel
                 }
                 else if (SelectedObject is RealEllipse)
                 {
-                    foreach (RealEllipse rs in realCanvas.Children.OfType<RealEllipse>())
+                    foreach (RealEllipse realEllipse in realCanvas.Children.OfType<RealEllipse>())
                     {
-                        ((RadialGradientBrush)rs.Fill).GradientStops[1].Color = SelectedOuterColor;
+                        ((RadialGradientBrush)realEllipse.Fill).GradientStops[1].Color = SelectedOuterColor;
                     }
                 }
                 OnPropertyChanged("SelectedOuterColor");

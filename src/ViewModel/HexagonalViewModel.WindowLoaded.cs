@@ -144,12 +144,12 @@ namespace ProLEED.ViewModel
                     // Children are filtered by type and by domain, so these lists hold only the
                     // spots added just above, in the order they were added.
                     List<ReciprocalSubstrate> allReciprocalSubstrate = reciprocalCanvas.Children.OfType<ReciprocalSubstrate>().ToList();
-                    List<ReciprocalEllipseHex> allReciprocalSquareF = reciprocalCanvas.Children.OfType<ReciprocalEllipseHex>().Where(x => x.SelectedDomain == Domain.F).ToList();
-                    List<ReciprocalEllipseHex> allReciprocalSquareE = reciprocalCanvas.Children.OfType<ReciprocalEllipseHex>().Where(x => x.SelectedDomain == Domain.E).ToList();
-                    List<ReciprocalEllipseHex> allReciprocalSquareD = reciprocalCanvas.Children.OfType<ReciprocalEllipseHex>().Where(x => x.SelectedDomain == Domain.D).ToList();
-                    List<ReciprocalEllipseHex> allReciprocalSquareC = reciprocalCanvas.Children.OfType<ReciprocalEllipseHex>().Where(x => x.SelectedDomain == Domain.C).ToList();
-                    List<ReciprocalEllipseHex> allReciprocalSquareB = reciprocalCanvas.Children.OfType<ReciprocalEllipseHex>().Where(x => x.SelectedDomain == Domain.B).ToList();
-                    List<ReciprocalEllipseHex> allReciprocalSquareA = reciprocalCanvas.Children.OfType<ReciprocalEllipseHex>().Where(x => x.SelectedDomain == Domain.A).ToList();
+                    List<ReciprocalEllipseHex> allReciprocalHexF = reciprocalCanvas.Children.OfType<ReciprocalEllipseHex>().Where(x => x.SelectedDomain == Domain.F).ToList();
+                    List<ReciprocalEllipseHex> allReciprocalHexE = reciprocalCanvas.Children.OfType<ReciprocalEllipseHex>().Where(x => x.SelectedDomain == Domain.E).ToList();
+                    List<ReciprocalEllipseHex> allReciprocalHexD = reciprocalCanvas.Children.OfType<ReciprocalEllipseHex>().Where(x => x.SelectedDomain == Domain.D).ToList();
+                    List<ReciprocalEllipseHex> allReciprocalHexC = reciprocalCanvas.Children.OfType<ReciprocalEllipseHex>().Where(x => x.SelectedDomain == Domain.C).ToList();
+                    List<ReciprocalEllipseHex> allReciprocalHexB = reciprocalCanvas.Children.OfType<ReciprocalEllipseHex>().Where(x => x.SelectedDomain == Domain.B).ToList();
+                    List<ReciprocalEllipseHex> allReciprocalHexA = reciprocalCanvas.Children.OfType<ReciprocalEllipseHex>().Where(x => x.SelectedDomain == Domain.A).ToList();
 
                     // Saved sizes are matched to spots by position. This holds only if the
                     // AddSubstrateSpots call above enumerates the spots in the same order as when
@@ -163,20 +163,20 @@ namespace ProLEED.ViewModel
                     // and every exported list by the same i. It relies on all six domains having
                     // the same number of spots, drawn from the same order, and on each exported
                     // list being at least that long. If any list is shorter, indexing throws.
-                    for (int i = 0; i < allReciprocalSquareA.Count; i++)
+                    for (int i = 0; i < allReciprocalHexA.Count; i++)
                     {
-                        allReciprocalSquareF[i].Width = item.ReciprocalEllipsesSquareFExported[i].Width;
-                        allReciprocalSquareF[i].Height = item.ReciprocalEllipsesSquareFExported[i].Height;
-                        allReciprocalSquareE[i].Width = item.ReciprocalEllipsesSquareEExported[i].Width;
-                        allReciprocalSquareE[i].Height = item.ReciprocalEllipsesSquareEExported[i].Height;
-                        allReciprocalSquareD[i].Width = item.ReciprocalEllipsesSquareDExported[i].Width;
-                        allReciprocalSquareD[i].Height = item.ReciprocalEllipsesSquareDExported[i].Height;
-                        allReciprocalSquareC[i].Width = item.ReciprocalEllipsesSquareCExported[i].Width;
-                        allReciprocalSquareC[i].Height = item.ReciprocalEllipsesSquareCExported[i].Height;
-                        allReciprocalSquareB[i].Width = item.ReciprocalEllipsesSquareBExported[i].Width;
-                        allReciprocalSquareB[i].Height = item.ReciprocalEllipsesSquareBExported[i].Height;
-                        allReciprocalSquareA[i].Width = item.ReciprocalEllipsesSquareAExported[i].Width;
-                        allReciprocalSquareA[i].Height = item.ReciprocalEllipsesSquareAExported[i].Height;
+                        allReciprocalHexF[i].Width = item.ReciprocalEllipsesSquareFExported[i].Width;
+                        allReciprocalHexF[i].Height = item.ReciprocalEllipsesSquareFExported[i].Height;
+                        allReciprocalHexE[i].Width = item.ReciprocalEllipsesSquareEExported[i].Width;
+                        allReciprocalHexE[i].Height = item.ReciprocalEllipsesSquareEExported[i].Height;
+                        allReciprocalHexD[i].Width = item.ReciprocalEllipsesSquareDExported[i].Width;
+                        allReciprocalHexD[i].Height = item.ReciprocalEllipsesSquareDExported[i].Height;
+                        allReciprocalHexC[i].Width = item.ReciprocalEllipsesSquareCExported[i].Width;
+                        allReciprocalHexC[i].Height = item.ReciprocalEllipsesSquareCExported[i].Height;
+                        allReciprocalHexB[i].Width = item.ReciprocalEllipsesSquareBExported[i].Width;
+                        allReciprocalHexB[i].Height = item.ReciprocalEllipsesSquareBExported[i].Height;
+                        allReciprocalHexA[i].Width = item.ReciprocalEllipsesSquareAExported[i].Width;
+                        allReciprocalHexA[i].Height = item.ReciprocalEllipsesSquareAExported[i].Height;
                     }
 
                     #endregion
