@@ -897,12 +897,12 @@ namespace ProLEED.ViewModel
                 && selectReciprocalRectangle.Visibility == Visibility.Visible)
             {
                 // Get new scale and offset values
-                (double scale, double offX, double offY) super =
+                (double scale, double offX, double offY) zoom =
                     ReciprocalRectangle.Zoom(selectReciprocalRectangle, reciprocalCanvas, MousePosition,
                         MousePreviewPosition, ScaleRec, OffXRec, OffYRec);
-                ScaleRec = super.scale;
-                OffXRec = super.offX;
-                OffYRec = super.offY;
+                ScaleRec = zoom.scale;
+                OffXRec = zoom.offX;
+                OffYRec = zoom.offY;
                 // Apply transformations
                 recMatrixTransform.Matrix = new Matrix(ScaleRec, 0, 0, ScaleRec, OffXRec * ScaleRec, OffYRec * ScaleRec);
                 reciprocalCanvas.RenderTransform = recMatrixTransform;

@@ -1402,15 +1402,15 @@ namespace ProLEED.ViewModel
             // new value.
             if (RealSubstrateOrder > 79)
             {
-                var closingProject = MessageBox.Show(string.Format("High orders are resource demanding. Do you want to proceed with {0}?", RealSubstrateOrder), string.Format("Substrate order: {0}", RealSubstrateOrder), MessageBoxButton.YesNo);
-                if (closingProject == MessageBoxResult.No)
+                var proceed = MessageBox.Show(string.Format("High orders are resource demanding. Do you want to proceed with {0}?", RealSubstrateOrder), string.Format("Substrate order: {0}", RealSubstrateOrder), MessageBoxButton.YesNo);
+                if (proceed == MessageBoxResult.No)
                     return;
             }
 
             if (RealSuperlatticeOrder > 79)
             {
-                var closingProject = MessageBox.Show(string.Format("High orders are resource demanding. Do you want to proceed with {0}?", RealSuperlatticeOrder), string.Format("Superlattice order: {0}", RealSuperlatticeOrder), MessageBoxButton.YesNo);
-                if (closingProject == MessageBoxResult.No)
+                var proceed = MessageBox.Show(string.Format("High orders are resource demanding. Do you want to proceed with {0}?", RealSuperlatticeOrder), string.Format("Superlattice order: {0}", RealSuperlatticeOrder), MessageBoxButton.YesNo);
+                if (proceed == MessageBoxResult.No)
                     return;
             }
 

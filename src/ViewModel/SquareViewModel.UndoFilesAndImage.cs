@@ -38,9 +38,9 @@ namespace ProLEED.ViewModel
             RoutedEventArgs e = obj as RoutedEventArgs;
             if (e != null)
             {
-                var value = e.OriginalSource as TextBox;
+                var textBox = e.OriginalSource as TextBox;
                 double result;
-                if (!double.TryParse(value.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out result) || double.IsNaN(result)) return;
+                if (!double.TryParse(textBox.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out result) || double.IsNaN(result)) return;
 
                 // Returns early only when the typed value has at most two decimals and equals M3
                 // rounded to two places. This keeps a repeated commit of the same text from adding
@@ -83,9 +83,9 @@ namespace ProLEED.ViewModel
             RoutedEventArgs e = obj as RoutedEventArgs;
             if (e != null)
             {
-                var value = e.OriginalSource as TextBox;
+                var textBox = e.OriginalSource as TextBox;
                 double result;
-                if (!double.TryParse(value.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out result) || double.IsNaN(result)) return;
+                if (!double.TryParse(textBox.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out result) || double.IsNaN(result)) return;
 
                 // Same early return as for M3. A value with at most two decimals that equals M4
                 // rounded to two places adds no undo entry.
@@ -158,8 +158,7 @@ namespace ProLEED.ViewModel
             // this if ensures that the first step can be undone and redone in case of errors
             if (undoStack.Count > 1 && undoStack.Peek().IsSame(new UndoVectorModel(A1s, A2s, A1, A2)))
             {
-                var swapUp = undoStack.Pop();
-                redoStack.Push(swapUp);
+                redoStack.Push(undoStack.Pop());
                 RedoCount = redoStack.Count;
             }
 
@@ -178,13 +177,13 @@ namespace ProLEED.ViewModel
             // UndoCount is set before the Pop, so it shows the depth including the entry about to
             // be moved to redo.
             UndoCount = undoStack.Count;
-            var swap = undoStack.Pop();
-            A1s = swap.A1sUndo;
-            A2s = swap.A2sUndo;
-            A1 = swap.A1Undo;
-            A2 = swap.A2Undo;
+            var previous = undoStack.Pop();
+            A1s = previous.A1sUndo;
+            A2s = previous.A2sUndo;
+            A1 = previous.A1Undo;
+            A2 = previous.A2Undo;
             // The popped entry goes onto the redo stack, so redo can reapply it.
-            redoStack.Push(swap);
+            redoStack.Push(previous);
             RedoCount = redoStack.Count;
         }
         #endregion
@@ -204,8 +203,7 @@ namespace ProLEED.ViewModel
             // following Pop then yields a state that differs from the one on screen.
             if (redoStack.Count > 0 && redoStack.Peek().IsSame(new UndoVectorModel(A1s, A2s, A1, A2)))
             {
-                var swapUp = redoStack.Pop();
-                undoStack.Push(swapUp);
+                undoStack.Push(redoStack.Pop());
                 UndoCount = undoStack.Count;
             }
 
@@ -218,13 +216,13 @@ namespace ProLEED.ViewModel
 
             // The popped entry is applied and then pushed onto undo, so the two stacks together
             // keep every recorded state.
-            var swap = redoStack.Pop();
-            A1s = swap.A1sUndo;
-            A2s = swap.A2sUndo;
-            A1 = swap.A1Undo;
-            A2 = swap.A2Undo;
+            var next = redoStack.Pop();
+            A1s = next.A1sUndo;
+            A2s = next.A2sUndo;
+            A1 = next.A1Undo;
+            A2 = next.A2Undo;
             RedoCount = redoStack.Count;
-            undoStack.Push(swap);
+            undoStack.Push(next);
             UndoCount = undoStack.Count;
         }
         #endregion
@@ -586,9 +584,9 @@ namespace ProLEED.ViewModel
                 ((SolidColorBrush)item.Fill).Color = Colors.Black;
             }
 
-            foreach (ReciprocalSubstrate item2 in reciprocalCanvas.Children.OfType<ReciprocalSubstrate>())
+            foreach (ReciprocalSubstrate substrateSpot in reciprocalCanvas.Children.OfType<ReciprocalSubstrate>())
             {
-                ((SolidColorBrush)item2.Fill).Color = Colors.Black;
+                ((SolidColorBrush)substrateSpot.Fill).Color = Colors.Black;
             }
 
             // SetCurrentValue changes the background without replacing a binding or style set on
@@ -608,9 +606,9 @@ namespace ProLEED.ViewModel
             {
                 ((SolidColorBrush)item.Fill).Color = Colors.White;
             }
-            foreach (ReciprocalSubstrate item2 in reciprocalCanvas.Children.OfType<ReciprocalSubstrate>())
+            foreach (ReciprocalSubstrate substrateSpot in reciprocalCanvas.Children.OfType<ReciprocalSubstrate>())
             {
-                ((SolidColorBrush)item2.Fill).Color = Colors.White;
+                ((SolidColorBrush)substrateSpot.Fill).Color = Colors.White;
             }
 
             // A black background keeps the white spots visible.
@@ -643,9 +641,9 @@ namespace ProLEED.ViewModel
                 item.Fill = new SolidColorBrush(SpotsColorD);
             }
 
-            foreach (ReciprocalSubstrate item2 in reciprocalCanvas.Children.OfType<ReciprocalSubstrate>())
+            foreach (ReciprocalSubstrate substrateSpot in reciprocalCanvas.Children.OfType<ReciprocalSubstrate>())
             {
-                item2.Fill = new SolidColorBrush(SpotsColorSubstrate);
+                substrateSpot.Fill = new SolidColorBrush(SpotsColorSubstrate);
             }
 
             // The background returns to the chosen canvas colour, and any binding is kept.
