@@ -17,36 +17,36 @@ namespace ProLEED.ViewModel
         /// <param name="obj"></param>
         private void UpdateA1AngleAction(object obj)
         {
-            double d = 0;
+            double newValue = 0;
             if (obj is RoutedEventArgs)
             {
                 // Text that is not a number is ignored, while an angle of 0 degrees is valid.
                 bool success = Double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
                                     System.Globalization.NumberStyles.Float,
                                     System.Globalization.CultureInfo.InvariantCulture,
-                                    out d);
+                                    out newValue);
                 // TryParse with NumberStyles.Float accepts "NaN" in the invariant culture, so this
                 // guard keeps NaN out of the vector components.
-                if (!success || Double.IsNaN(d))
+                if (!success || Double.IsNaN(newValue))
                 {
                     return;
                 }
                 // An angle equal to A2Angle would make A1 and A2 parallel, so the lattice would
                 // collapse to a line and the entry is ignored.
-                if (d == A2Angle)
+                if (newValue == A2Angle)
                 {
                     return;
                 }
                 // Skips the update when an integer entry equals the current angle rounded to two
                 // decimals. This stops the text box's own refresh from pushing a duplicate undo
                 // entry; e.g. typing 60 while A1Angle is 60.004 does nothing.
-                if (Math.Round(d, 8) % 1 == 0 && d == Math.Round(A1Angle, 2))
+                if (Math.Round(newValue, 8) % 1 == 0 && newValue == Math.Round(A1Angle, 2))
                 {
                     return;
                 }
-                // Rebuilds A1 at angle d (degrees from the x axis) while keeping its current
-                // length; e.g. length 2 at d = 90 gives roughly (0, 2).
-                A1 = new Vector(A1.Length * Math.Cos(Math.PI / 180.0 * d), A1.Length * Math.Sin(Math.PI / 180.0 * d));
+                // Rebuilds A1 at angle newValue (degrees from the x axis) while keeping its current
+                // length; e.g. length 2 at newValue = 90 gives roughly (0, 2).
+                A1 = new Vector(A1.Length * Math.Cos(Math.PI / 180.0 * newValue), A1.Length * Math.Sin(Math.PI / 180.0 * newValue));
                 // Every accepted edit records the new A1, A2 together with A1s, A2s, so undo can
                 // restore both lattices in one step.
                 UndoCount = undoStack.Peek().Insert(undoStack, new UndoVectorModel(A1s, A2s, A1, A2));
@@ -68,28 +68,28 @@ namespace ProLEED.ViewModel
         /// <param name="obj"></param>
         private void UpdateA2AngleAction(object obj)
         {
-            double d = 0;
+            double newValue = 0;
             if (obj is RoutedEventArgs)
             {
                 bool success = Double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
                                     System.Globalization.NumberStyles.Float,
                                     System.Globalization.CultureInfo.InvariantCulture,
-                                    out d);
-                if (!success || Double.IsNaN(d))
+                                    out newValue);
+                if (!success || Double.IsNaN(newValue))
                 {
                     return;
                 }
                 // An angle equal to A1Angle would make A2 parallel to A1, so the entry is ignored.
-                if(d == A1Angle)
+                if(newValue == A1Angle)
                 {
                     return;
                 }
                 // Same echo guard as for A1, applied to A2Angle.
-                if (Math.Round(d, 8) % 1 == 0 && d == Math.Round(A2Angle, 2))
+                if (Math.Round(newValue, 8) % 1 == 0 && newValue == Math.Round(A2Angle, 2))
                 {
                     return;
                 }
-                A2 = new System.Windows.Vector(A2.Length * Math.Cos(Math.PI / 180.0 * d), A2.Length * Math.Sin(Math.PI / 180.0 * d));
+                A2 = new System.Windows.Vector(A2.Length * Math.Cos(Math.PI / 180.0 * newValue), A2.Length * Math.Sin(Math.PI / 180.0 * newValue));
                 UndoCount = undoStack.Peek().Insert(undoStack, new UndoVectorModel(A1s, A2s, A1, A2));
                 if (SelectedObject is RealEllipse realEllipse)
                 {
@@ -107,30 +107,30 @@ namespace ProLEED.ViewModel
         /// <param name="obj"></param>
         private void UpdateAAngleAction(object obj)
         {
-            double d = 0;
+            double newValue = 0;
             if (obj is RoutedEventArgs)
             {
                 Double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
                                     System.Globalization.NumberStyles.Float,
                                     System.Globalization.CultureInfo.InvariantCulture,
-                                    out d);
-                if (Double.IsNaN(d))
+                                    out newValue);
+                if (Double.IsNaN(newValue))
                 {
                     return;
                 }
                 // A zero angle between the vectors would make A2 parallel to A1.
-                if (d == 0)
+                if (newValue == 0)
                 {
                     return;
                 }
                 // Echo guard for the gamma angle rounded to two decimals.
-                if(Math.Round(d, 8) % 1 == 0 && d == Math.Round(AAngle, 2))
+                if(Math.Round(newValue, 8) % 1 == 0 && newValue == Math.Round(AAngle, 2))
                 {
                     return;
                 }
-                // Gamma is measured from A1, so A2 is placed at A1Angle + d and keeps its length;
-                // e.g. A1Angle 30 and d 90 put A2 at 120 degrees.
-                A2 = new Vector(A2.Length * Math.Cos(Math.PI / 180.0 * (d + A1Angle)), A2.Length * Math.Sin(Math.PI / 180.0 * (d + A1Angle)));
+                // Gamma is measured from A1, so A2 is placed at A1Angle + newValue and keeps its
+                // length; e.g. A1Angle 30 and newValue 90 put A2 at 120 degrees.
+                A2 = new Vector(A2.Length * Math.Cos(Math.PI / 180.0 * (newValue + A1Angle)), A2.Length * Math.Sin(Math.PI / 180.0 * (newValue + A1Angle)));
                 UndoCount = undoStack.Peek().Insert(undoStack, new UndoVectorModel(A1s, A2s, A1, A2));
                 if (SelectedObject is RealEllipse realEllipse)
                 {
@@ -148,34 +148,34 @@ namespace ProLEED.ViewModel
         /// <param name="obj"></param>
         private void UpdateB1LengthAction(object obj)
         {
-            double d = 0;
+            double newValue = 0;
             if (obj is RoutedEventArgs)
             {
                 Double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
                                     System.Globalization.NumberStyles.Float,
                                     System.Globalization.CultureInfo.InvariantCulture,
-                                    out d);
-                if (Double.IsNaN(d))
+                                    out newValue);
+                if (Double.IsNaN(newValue))
                 {
                     return;
                 }
                 // A zero length would also make the division on the next scaling fail the
                 // following time, since B1.Length would be 0.
-                if (d == 0)
+                if (newValue == 0)
                 {
                     return;
                 }
                 // Lengths are shown in units of 10000 screen units, to three decimals. An entry
                 // with at most three decimals that matches the shown value is an echo; e.g.
                 // B1.Length 25000 shows as 2.5, and entering 2.5 changes nothing.
-                if (Math.Round(d * 1000, 8) % 1 == 0 
-                    && d == Math.Round(B1.Length / 10000.0, 3))
+                if (Math.Round(newValue * 1000, 8) % 1 == 0 
+                    && newValue == Math.Round(B1.Length / 10000.0, 3))
                 {
                     return;
                 }
-                // Rescales B1 to length 10000*d without changing its direction; e.g. d = 3 gives
-                // length 30000.
-                B1 = new System.Windows.Vector(B1.X, B1.Y) * 10000.0 * d / B1.Length;
+                // Rescales B1 to length 10000*newValue without changing its direction; e.g.
+                // newValue = 3 gives length 30000.
+                B1 = new System.Windows.Vector(B1.X, B1.Y) * 10000.0 * newValue / B1.Length;
                 UndoCount = undoStack.Peek().Insert(undoStack, new UndoVectorModel(A1s, A2s, A1, A2));
                 if (SelectedObject is RealEllipse realEllipse)
                 {
@@ -193,30 +193,30 @@ namespace ProLEED.ViewModel
         /// <param name="obj"></param>
         private void UpdateB2LengthAction(object obj)
         {
-            double d = 0;
+            double newValue = 0;
             if (obj is RoutedEventArgs)
             {
                 Double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
                                     System.Globalization.NumberStyles.Float,
                                     System.Globalization.CultureInfo.InvariantCulture,
-                                    out d);
-                if (Double.IsNaN(d))
+                                    out newValue);
+                if (Double.IsNaN(newValue))
                 {
                     return;
                 }
-                if (d == 0)
+                if (newValue == 0)
                 {
                     return;
                 }
                 // Echo guard on the displayed B2 length, to three decimals, with the same 10000
                 // scale.
-                if (Math.Round(d * 1000, 8) % 1 == 0 
-                    && d == Math.Round(B2.Length / 10000.0, 3))
+                if (Math.Round(newValue * 1000, 8) % 1 == 0 
+                    && newValue == Math.Round(B2.Length / 10000.0, 3))
                 {
                     return;
                 }
-                // Rescales B2 to 10000*d along its current direction.
-                B2 = new System.Windows.Vector(B2.X, B2.Y) * 10000.0 * d / B2.Length;
+                // Rescales B2 to 10000*newValue along its current direction.
+                B2 = new System.Windows.Vector(B2.X, B2.Y) * 10000.0 * newValue / B2.Length;
                 UndoCount = undoStack.Peek().Insert(undoStack, new UndoVectorModel(A1s, A2s, A1, A2));
                 if (SelectedObject is RealEllipse realEllipse)
                 {
@@ -234,28 +234,28 @@ namespace ProLEED.ViewModel
         /// <param name="obj"></param>
         private void UpdateB1AngleAction(object obj)
         {
-            double d = 0;
+            double newValue = 0;
             if (obj is RoutedEventArgs)
             {
                 bool success = Double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
                                     System.Globalization.NumberStyles.Float,
                                     System.Globalization.CultureInfo.InvariantCulture,
-                                    out d);
-                if (!success || Double.IsNaN(d))
+                                    out newValue);
+                if (!success || Double.IsNaN(newValue))
                 {
                     return;
                 }
                 // B1 parallel to B2 would collapse the lattice, so this angle is refused.
-                if (d == B2Angle)
+                if (newValue == B2Angle)
                 {
                     return;
                 }
-                if (Math.Round(d, 8) % 1 == 0 && d == Math.Round(B1Angle, 2))
+                if (Math.Round(newValue, 8) % 1 == 0 && newValue == Math.Round(B1Angle, 2))
                 {
                     return;
                 }
-                // Turns B1 to d degrees and keeps its length.
-                B1 = new Vector(B1.Length * Math.Cos(Math.PI / 180.0 * d), B1.Length * Math.Sin(Math.PI / 180.0 * d));
+                // Turns B1 to newValue degrees and keeps its length.
+                B1 = new Vector(B1.Length * Math.Cos(Math.PI / 180.0 * newValue), B1.Length * Math.Sin(Math.PI / 180.0 * newValue));
                 UndoCount = undoStack.Peek().Insert(undoStack, new UndoVectorModel(A1s, A2s, A1, A2));
                 if (SelectedObject is RealEllipse realEllipse)
                 {
@@ -273,27 +273,27 @@ namespace ProLEED.ViewModel
         /// <param name="obj"></param>
         private void UpdateB2AngleAction(object obj)
         {
-            double d = 0;
+            double newValue = 0;
             if (obj is RoutedEventArgs)
             {
                 bool success = Double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
                                     System.Globalization.NumberStyles.Float,
                                     System.Globalization.CultureInfo.InvariantCulture,
-                                    out d);
-                if (!success || Double.IsNaN(d))
+                                    out newValue);
+                if (!success || Double.IsNaN(newValue))
                 {
                     return;
                 }
                 // B2 parallel to B1 would collapse the lattice, so this angle is refused.
-                if (d == B1Angle)
+                if (newValue == B1Angle)
                 {
                     return;
                 }
-                if (Math.Round(d, 8) % 1 == 0 && d == Math.Round(B2Angle, 2))
+                if (Math.Round(newValue, 8) % 1 == 0 && newValue == Math.Round(B2Angle, 2))
                 {
                     return;
                 }
-                B2 = new Vector(B2.Length * Math.Cos(Math.PI / 180.0 * d), B2.Length * Math.Sin(Math.PI / 180.0 * d));
+                B2 = new Vector(B2.Length * Math.Cos(Math.PI / 180.0 * newValue), B2.Length * Math.Sin(Math.PI / 180.0 * newValue));
                 UndoCount = undoStack.Peek().Insert(undoStack, new UndoVectorModel(A1s, A2s, A1, A2));
                 if (SelectedObject is RealEllipse realEllipse)
                 {
@@ -311,28 +311,28 @@ namespace ProLEED.ViewModel
         /// <param name="obj"></param>
         private void UpdateBAngleAction(object obj)
         {
-            double d = 0;
+            double newValue = 0;
             if (obj is RoutedEventArgs)
             {
                 Double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
                                     System.Globalization.NumberStyles.Float,
                                     System.Globalization.CultureInfo.InvariantCulture,
-                                    out d);
-                if (Double.IsNaN(d))
+                                    out newValue);
+                if (Double.IsNaN(newValue))
                 {
                     return;
                 }
-                if(d == 0)
+                if(newValue == 0)
                 {
                     return;
                 }
-                if (Math.Round(d, 8) % 1 == 0 && d == Math.Round(BAngle, 2))
+                if (Math.Round(newValue, 8) % 1 == 0 && newValue == Math.Round(BAngle, 2))
                 {
                     return;
                 }
-                // The angle is taken relative to B1, so B2 lies at B1Angle + d and keeps its
+                // The angle is taken relative to B1, so B2 lies at B1Angle + newValue and keeps its
                 // length.
-                B2 = new Vector(B2.Length * Math.Cos(Math.PI / 180.0 * (d + B1Angle)), B2.Length * Math.Sin(Math.PI / 180.0 * (d + B1Angle)));
+                B2 = new Vector(B2.Length * Math.Cos(Math.PI / 180.0 * (newValue + B1Angle)), B2.Length * Math.Sin(Math.PI / 180.0 * (newValue + B1Angle)));
                 UndoCount = undoStack.Peek().Insert(undoStack, new UndoVectorModel(A1s, A2s, A1, A2));
                 if (SelectedObject is RealEllipse realEllipse)
                 {
@@ -350,24 +350,24 @@ namespace ProLEED.ViewModel
         /// <param name="obj"></param>
         private void UpdateM1Action(object obj)
         {
-            double d = 0;
+            double newValue = 0;
             if (obj is RoutedEventArgs)
             {
                 bool success = Double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
                                     System.Globalization.NumberStyles.Float,
                                     System.Globalization.CultureInfo.InvariantCulture,
-                                    out d);
-                if (!success || Double.IsNaN(d))
+                                    out newValue);
+                if (!success || Double.IsNaN(newValue))
                 {
                     return;
                 }
                 // Matrix entries are shown to two decimals. An entry with at most two decimals
                 // that equals the shown M1 is an echo and is skipped.
-                if (Math.Round(d*100, 8) % 1 == 0 && d == Math.Round(M1, 2))
+                if (Math.Round(newValue*100, 8) % 1 == 0 && newValue == Math.Round(M1, 2))
                 {
                     return;
                 }
-                M1 = d;
+                M1 = newValue;
                 // The superlattice vector is rebuilt from the matrix row (M1, M2) applied to the
                 // substrate vectors; e.g. M1 = 2, M2 = 0 gives A1 = 2*A1s.
                 A1 = (M1 * A1s + M2 * A2s);
@@ -388,22 +388,22 @@ namespace ProLEED.ViewModel
         /// <param name="obj"></param>
         private void UpdateM2Action(object obj)
         {
-            double d = 0;
+            double newValue = 0;
             if (obj is RoutedEventArgs)
             {
                 bool success = Double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
                                     System.Globalization.NumberStyles.Float,
                                     System.Globalization.CultureInfo.InvariantCulture,
-                                    out d);
-                if (!success || Double.IsNaN(d))
+                                    out newValue);
+                if (!success || Double.IsNaN(newValue))
                 {
                     return;
                 }
-                if (Math.Round(d * 100, 8) % 1 == 0 && d == Math.Round(M2, 2))
+                if (Math.Round(newValue * 100, 8) % 1 == 0 && newValue == Math.Round(M2, 2))
                 {
                     return;
                 }
-                M2 = d;
+                M2 = newValue;
                 // Row one of the matrix sets A1, so changing M2 recomputes A1 alone.
                 A1 = (M1 * A1s + M2 * A2s);
                 UndoCount = undoStack.Peek().Insert(undoStack, new UndoVectorModel(A1s, A2s, A1, A2));
@@ -423,22 +423,22 @@ namespace ProLEED.ViewModel
         /// <param name="obj"></param>
         private void UpdateM3Action(object obj)
         {
-            double d = 0;
+            double newValue = 0;
             if (obj is RoutedEventArgs)
             {
                 bool success = Double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
                                     System.Globalization.NumberStyles.Float,
                                     System.Globalization.CultureInfo.InvariantCulture,
-                                    out d);
-                if (!success || Double.IsNaN(d))
+                                    out newValue);
+                if (!success || Double.IsNaN(newValue))
                 {
                     return;
                 }
-                if (Math.Round(d * 100, 8) % 1 == 0 && d == Math.Round(M3, 2))
+                if (Math.Round(newValue * 100, 8) % 1 == 0 && newValue == Math.Round(M3, 2))
                 {
                     return;
                 }
-                M3 = d;
+                M3 = newValue;
                 // Row two (M3, M4) sets A2; e.g. M3 = 0, M4 = 3 gives A2 = 3*A2s.
                 A2 = ((M3 * A1s) + (M4 * A2s));
                 UndoCount = undoStack.Peek().Insert(undoStack, new UndoVectorModel(A1s, A2s, A1, A2));
@@ -458,22 +458,22 @@ namespace ProLEED.ViewModel
         /// <param name="obj"></param>
         private void UpdateM4Action(object obj)
         {
-            double d = 0;
+            double newValue = 0;
             if (obj is RoutedEventArgs)
             {
                 bool success = Double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
                                     System.Globalization.NumberStyles.Float,
                                     System.Globalization.CultureInfo.InvariantCulture,
-                                    out d);
-                if (!success || Double.IsNaN(d))
+                                    out newValue);
+                if (!success || Double.IsNaN(newValue))
                 {
                     return;
                 }
-                if (Math.Round(d * 100, 8) % 1 == 0 && d == Math.Round(M4, 2))
+                if (Math.Round(newValue * 100, 8) % 1 == 0 && newValue == Math.Round(M4, 2))
                 {
                     return;
                 }
-                M4 = d;
+                M4 = newValue;
                 // Changing M4 recomputes A2 alone from A1s and A2s.
                 A2 = ((M3 * A1s) + (M4 * A2s));
                 UndoCount = undoStack.Peek().Insert(undoStack, new UndoVectorModel(A1s, A2s, A1, A2));

@@ -214,10 +214,10 @@ namespace ProLEED.ViewModel
         {
             try
             {
-                SaveFileDialog SI = new SaveFileDialog();
-                SI.Filter = "Proleed file (*.proleed)|*.proleed|" + "All files (*.*)|*.*";
-                SI.FileName = "Model";
-                var result = SI.ShowDialog();
+                SaveFileDialog dialog = new SaveFileDialog();
+                dialog.Filter = "Proleed file (*.proleed)|*.proleed|" + "All files (*.*)|*.*";
+                dialog.FileName = "Model";
+                var result = dialog.ShowDialog();
                 if (result == true)
                 {
                     var model = PopulateExportData();
@@ -226,7 +226,7 @@ namespace ProLEED.ViewModel
                     XmlSerializer serializer = new XmlSerializer(typeof(ExportDataSquare));
                     // StreamWriter overwrites an existing file. The dialog's overwrite prompt is
                     // the only confirmation.
-                    using (StreamWriter writer = new StreamWriter(SI.FileName))
+                    using (StreamWriter writer = new StreamWriter(dialog.FileName))
                     {
                         serializer.Serialize(writer, model);
                     }
@@ -240,14 +240,14 @@ namespace ProLEED.ViewModel
 
         private void OpenAction(object obj)
         {
-            OpenFileDialog SI = new OpenFileDialog();
-            SI.Filter = "Proleed file (*.proleed)|*.proleed|" + "All files (*.*)|*.*";
-            var result = SI.ShowDialog();
+            OpenFileDialog dialog = new OpenFileDialog();
+            dialog.Filter = "Proleed file (*.proleed)|*.proleed|" + "All files (*.*)|*.*";
+            var result = dialog.ShowDialog();
             if (result == true)
             {
                 try
                 {
-                    OpenSpecificModel(SI.FileName);
+                    OpenSpecificModel(dialog.FileName);
                 }
                 catch (Exception)
                 {
@@ -444,14 +444,14 @@ namespace ProLEED.ViewModel
 
         private void UploadImageAction(object obj)
         {
-            OpenFileDialog SI = new OpenFileDialog();
-            SI.Filter = "All files (*.*)|*.*|" + "PNG (*.png)|*.png|" + "JPEG (*.jpeg)|*.jpeg|" + "TIFF (*.tiff)|*.tiff|" + "BMP (*.bmp)|*.bmp";
-            var result = SI.ShowDialog();
+            OpenFileDialog dialog = new OpenFileDialog();
+            dialog.Filter = "All files (*.*)|*.*|" + "PNG (*.png)|*.png|" + "JPEG (*.jpeg)|*.jpeg|" + "TIFF (*.tiff)|*.tiff|" + "BMP (*.bmp)|*.bmp";
+            var result = dialog.ShowDialog();
             if (result == true)
             {
                 try
                 {
-                    OpenSpecificImage(SI.FileName);
+                    OpenSpecificImage(dialog.FileName);
                 }
                 catch (Exception)
                 {
@@ -507,15 +507,15 @@ namespace ProLEED.ViewModel
                 bool? result = window.ShowDialog();
                 if (result == true && window.DataContext is ExportSVGViewModel vm)
                 {
-                    SaveFileDialog SI = new SaveFileDialog();
-                    SI.Filter = "SVG (*.svg)|*.svg|" + "All files (*.*)|*.*";
-                    SI.FileName = "Lattice";
-                    result = SI.ShowDialog();
+                    SaveFileDialog dialog = new SaveFileDialog();
+                    dialog.Filter = "SVG (*.svg)|*.svg|" + "All files (*.*)|*.*";
+                    dialog.FileName = "Lattice";
+                    result = dialog.ShowDialog();
                     if (result == true)
                     {
                         // The ExportSVGWindow options are read from its view model only after the
                         // dialog is confirmed. Cancelling either dialog writes nothing.
-                        SVGRenderer svgRenderer = new SVGRenderer(RealCanvasWidth, RealCanvasHeight, SI.FileName, vm.IsClipped, vm.ExportWidth, vm.ExportSVGunits, vm.GroupObjects);
+                        SVGRenderer svgRenderer = new SVGRenderer(RealCanvasWidth, RealCanvasHeight, dialog.FileName, vm.IsClipped, vm.ExportWidth, vm.ExportSVGunits, vm.GroupObjects);
 
                         // The call order sets the layer order in the SVG: background, substrate
                         // grid, substrate atoms, superlattice grid and atoms, unit cells, arrows,

@@ -92,8 +92,8 @@ namespace ProLEED.ViewModel
         private void MoveRealMethod()
         {
             // move lattice scalebar
-            if ((SelectedObject is Line obj && obj.Tag.ToString() == "Lattice scalebar") ||
-                    (SelectedObject is Label obj2 && obj2.Tag.ToString() == "Lattice scalebar label"))
+            if ((SelectedObject is Line line && line.Tag.ToString() == "Lattice scalebar") ||
+                    (SelectedObject is Label label && label.Tag.ToString() == "Lattice scalebar label"))
             {
                 ScaleBarLatticeXPos = MousePosition.X;
                 ScaleBarLatticeYPos = MousePosition.Y;
@@ -184,8 +184,8 @@ namespace ProLEED.ViewModel
         private void MoveRecMethod()
         {
             // move diffraction scalebar
-            if ((SelectedObject is Line obj && obj.Tag.ToString() == "Diffraction scalebar") ||
-                    (SelectedObject is Label obj2 && obj2.Tag.ToString() == "Diffraction scalebar label"))
+            if ((SelectedObject is Line line && line.Tag.ToString() == "Diffraction scalebar") ||
+                    (SelectedObject is Label label && label.Tag.ToString() == "Diffraction scalebar label"))
             {
                 ScaleBarDiffractionXPos = MousePosition.X;
                 ScaleBarDiffractionYPos = MousePosition.Y;
@@ -460,43 +460,43 @@ namespace ProLEED.ViewModel
                             case RealEllipse _:
                                 RealSuperlatticeWidth *= 1.1;
                                 break;
-                            case Line a:
-                                if (a.Tag.ToString() == "Lattice scalebar")
+                            case Line line:
+                                if (line.Tag.ToString() == "Lattice scalebar")
                                 {
                                     ScaleBarLatticeHeight *= 1.1;
                                 }
-                                else if (a.Tag.ToString() == "Substrate grid")
+                                else if (line.Tag.ToString() == "Substrate grid")
                                 {
                                     GridSubstrateThickness *= 1.1;
                                 }
-                                else if (a.Tag.ToString() == "Superlattice grid")
+                                else if (line.Tag.ToString() == "Superlattice grid")
                                 {
                                     GridSuperlatticeThickness *= 1.1;
                                 }
                                 break;
-                            case Label b:
-                                if (b.Tag.ToString() == "Lattice scalebar label")
+                            case Label label:
+                                if (label.Tag.ToString() == "Lattice scalebar label")
                                 {
                                     this.ScaleBarLatticeFontSize *= 1.05;
                                 }
-                                else if (b.Tag.ToString().Split(' ')[0] == "Substrate")
+                                else if (label.Tag.ToString().Split(' ')[0] == "Substrate")
                                 {
                                     ArrowRealSubstrateFontSize *= 1.05;
                                 }
-                                else if (b.Tag.ToString().Split(' ')[0] == "Superlattice")
+                                else if (label.Tag.ToString().Split(' ')[0] == "Superlattice")
                                 {
                                     ArrowRealSuperlatticeFontSize *= 1.05;
                                 }
                                 break;
-                            case Polyline p:
-                                if (p.Tag.ToString().Split(' ')[0] == "Substrate")
+                            case Polyline polyline:
+                                if (polyline.Tag.ToString().Split(' ')[0] == "Substrate")
                                 {
                                     // Every substrate arrow polyline drives the single
                                     // A1sArrowThickness value, and every superlattice arrow
                                     // polyline drives A1ArrowThickness.
                                     A1sArrowThickness *= 1.1;
                                 }
-                                else if (p.Tag.ToString().Split(' ')[0] == "Superlattice")
+                                else if (polyline.Tag.ToString().Split(' ')[0] == "Superlattice")
                                 {
                                     A1ArrowThickness *= 1.1;
                                 }
@@ -513,40 +513,40 @@ namespace ProLEED.ViewModel
                             case RealEllipse _:
                                 RealSuperlatticeWidth /= 1.1;
                                 break;
-                             case Line a:
-                                if (a.Tag.ToString() == "Lattice scalebar")
+                             case Line line:
+                                if (line.Tag.ToString() == "Lattice scalebar")
                                 {
                                     ScaleBarLatticeHeight /= 1.1;
                                 }
-                                else if (a.Tag.ToString() == "Substrate grid")
+                                else if (line.Tag.ToString() == "Substrate grid")
                                 {
                                     GridSubstrateThickness /= 1.1;
                                 }
-                                else if (a.Tag.ToString() == "Superlattice grid")
+                                else if (line.Tag.ToString() == "Superlattice grid")
                                 {
                                     GridSuperlatticeThickness /= 1.1;
                                 }
                                 break;
-                            case Label b:
-                                if (b.Tag.ToString() == "Lattice scalebar label")
+                            case Label label:
+                                if (label.Tag.ToString() == "Lattice scalebar label")
                                 {
                                     this.ScaleBarLatticeFontSize /= 1.05;
                                 }
-                                else if (b.Tag.ToString().Split(' ')[0] == "Substrate")
+                                else if (label.Tag.ToString().Split(' ')[0] == "Substrate")
                                 {
                                     ArrowRealSubstrateFontSize /= 1.05;
                                 }
-                                else if(b.Tag.ToString().Split(' ')[0] == "Superlattice")
+                                else if(label.Tag.ToString().Split(' ')[0] == "Superlattice")
                                 {
                                     ArrowRealSuperlatticeFontSize /= 1.05;
                                 }
                                 break;
-                            case Polyline p:
-                                if (p.Tag.ToString().Split(' ')[0] == "Substrate")
+                            case Polyline polyline:
+                                if (polyline.Tag.ToString().Split(' ')[0] == "Substrate")
                                 {
                                     A1sArrowThickness /= 1.1;
                                 }
-                                else if (p.Tag.ToString().Split(' ')[0] == "Superlattice")
+                                else if (polyline.Tag.ToString().Split(' ')[0] == "Superlattice")
                                 {
                                     A1ArrowThickness /= 1.1;
                                 }
@@ -601,37 +601,37 @@ namespace ProLEED.ViewModel
                             case Line _:
                                 ScaleBarDiffractionHeight *= 1.1;
                                 break;  
-                            case Label a:
-                                if (a.Tag.ToString() == "Diffraction scalebar label")
+                            case Label label:
+                                if (label.Tag.ToString() == "Diffraction scalebar label")
                                 {
                                     this.ScaleBarDiffractionFontSize *= 1.05;
                                 }
-                                else if (a.Tag.ToString().Split(' ')[0] == "Substrate"){
+                                else if (label.Tag.ToString().Split(' ')[0] == "Substrate"){
                                     ArrowRecSubstrateFontSize *= 1.05;
                                 }
-                                else if (a.Tag.ToString().Split(' ')[0] == "Superlattice")
+                                else if (label.Tag.ToString().Split(' ')[0] == "Superlattice")
                                 {
                                     ArrowRecSuperlatticeFontSize *= 1.05;
                                 }
                                 break;  
-                            case Polyline b:
-                                if (b.Tag.ToString().Split(' ')[0] == "Substrate")
+                            case Polyline polyline:
+                                if (polyline.Tag.ToString().Split(' ')[0] == "Substrate")
                                 {
                                     B1sArrowThickness *= 1.1;
                                 }
-                                else if (b.Tag.ToString().Split(' ')[0] == "Superlattice" && b.Tag.ToString().Last() == 'A')
+                                else if (polyline.Tag.ToString().Split(' ')[0] == "Superlattice" && polyline.Tag.ToString().Last() == 'A')
                                 {
                                     B1ArrowThicknessA *= 1.1;
                                 }
-                                else if (b.Tag.ToString().Split(' ')[0] == "Superlattice" && b.Tag.ToString().Last() == 'B')
+                                else if (polyline.Tag.ToString().Split(' ')[0] == "Superlattice" && polyline.Tag.ToString().Last() == 'B')
                                 {
                                     B1ArrowThicknessB *= 1.1;
                                 }
-                                else if (b.Tag.ToString().Split(' ')[0] == "Superlattice" && b.Tag.ToString().Last() == 'C')
+                                else if (polyline.Tag.ToString().Split(' ')[0] == "Superlattice" && polyline.Tag.ToString().Last() == 'C')
                                 {
                                     B1ArrowThicknessC *= 1.1;
                                 }
-                                else if (b.Tag.ToString().Split(' ')[0] == "Superlattice" && b.Tag.ToString().Last() == 'D')
+                                else if (polyline.Tag.ToString().Split(' ')[0] == "Superlattice" && polyline.Tag.ToString().Last() == 'D')
                                 {
                                     B1ArrowThicknessD *= 1.1;
                                 }
@@ -655,38 +655,38 @@ namespace ProLEED.ViewModel
                             case Line _:
                                 ScaleBarDiffractionHeight /= 1.1;
                                 break;
-                            case Label a:
-                                if (a.Tag.ToString() == "Diffraction scalebar label")
+                            case Label label:
+                                if (label.Tag.ToString() == "Diffraction scalebar label")
                                 {
                                     this.ScaleBarDiffractionFontSize /= 1.05;
                                 }
-                                else if (a.Tag.ToString().Split(' ')[0] == "Substrate")
+                                else if (label.Tag.ToString().Split(' ')[0] == "Substrate")
                                 {
                                     ArrowRecSubstrateFontSize /= 1.05;
                                 }
-                                else if (a.Tag.ToString().Split(' ')[0] == "Superlattice")
+                                else if (label.Tag.ToString().Split(' ')[0] == "Superlattice")
                                 {
                                     ArrowRecSuperlatticeFontSize /= 1.05;
                                 }
                                 break;
-                            case Polyline b:
-                                if (b.Tag.ToString().Split(' ')[0] == "Substrate")
+                            case Polyline polyline:
+                                if (polyline.Tag.ToString().Split(' ')[0] == "Substrate")
                                 {
                                     B1sArrowThickness /= 1.1;
                                 }
-                                else if (b.Tag.ToString().Split(' ')[0] == "Superlattice" && b.Tag.ToString().Last() == 'A')
+                                else if (polyline.Tag.ToString().Split(' ')[0] == "Superlattice" && polyline.Tag.ToString().Last() == 'A')
                                 {
                                     B1ArrowThicknessA /= 1.1;
                                 }
-                                else if (b.Tag.ToString().Split(' ')[0] == "Superlattice" && b.Tag.ToString().Last() == 'B')
+                                else if (polyline.Tag.ToString().Split(' ')[0] == "Superlattice" && polyline.Tag.ToString().Last() == 'B')
                                 {
                                     B1ArrowThicknessB /= 1.1;
                                 }
-                                else if (b.Tag.ToString().Split(' ')[0] == "Superlattice" && b.Tag.ToString().Last() == 'C')
+                                else if (polyline.Tag.ToString().Split(' ')[0] == "Superlattice" && polyline.Tag.ToString().Last() == 'C')
                                 {
                                     B1ArrowThicknessC /= 1.1;
                                 }
-                                else if (b.Tag.ToString().Split(' ')[0] == "Superlattice" && b.Tag.ToString().Last() == 'D')
+                                else if (polyline.Tag.ToString().Split(' ')[0] == "Superlattice" && polyline.Tag.ToString().Last() == 'D')
                                 {
                                     B1ArrowThicknessD /= 1.1;
                                 }

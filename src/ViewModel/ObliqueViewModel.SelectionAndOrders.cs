@@ -247,9 +247,9 @@ namespace ProLEED.ViewModel
                 // the other one, so at most one selection rectangle is visible at a time.
                 switch (SelectedObject)
                 {
-                    case RealSubstrate realSelectedImage:
+                    case RealSubstrate realSelectedSubstrate:
 
-                        RealSelectedRectangle.MakeSubstrateVisible(realSelectedRectangle, realSelectedImage);
+                        RealSelectedRectangle.MakeSubstrateVisible(realSelectedRectangle, realSelectedSubstrate);
                         ReciprocalSelectedRectangleSquare.Hide(reciprocalSelectedRectangleSquare);
 
                         break;
@@ -261,18 +261,18 @@ namespace ProLEED.ViewModel
 
                         break;
 
-                    case ReciprocalSubstrate reciprocalSelectedImage:
+                    case ReciprocalSubstrate reciprocalSelectedSubstrate:
 
                         // Width and height are written to the fields directly and announced by
                         // hand, so the property setters' own side effects, if any, do not run
                         // here.
-                        reciprocalSubstrateWidth = reciprocalSelectedImage.Width;
-                        reciprocalSubstrateHeight = reciprocalSelectedImage.Height;
+                        reciprocalSubstrateWidth = reciprocalSelectedSubstrate.Width;
+                        reciprocalSubstrateHeight = reciprocalSelectedSubstrate.Height;
 
                         OnPropertyChanged("ReciprocalSubstrateWidth");
                         OnPropertyChanged("ReciprocalSubstrateHeight");
 
-                        ReciprocalSelectedRectangleSquare.MakeSubstrateVisible(reciprocalSelectedRectangleSquare, reciprocalSelectedImage);
+                        ReciprocalSelectedRectangleSquare.MakeSubstrateVisible(reciprocalSelectedRectangleSquare, reciprocalSelectedSubstrate);
                         RealSelectedRectangle.Hide(realSelectedRectangle);
 
                         break;

@@ -50,32 +50,32 @@ namespace ProLEED.ViewModel
 
             // 300 is the fallback size, used only when there were no substrate spots to take a
             // size from.
-            double ellipseLength = 300;
+            double ellipseWidth = 300;
             double ellipseHeight = 300;
             if (exportData.ReciprocalEllipsesSubstrateExported.Count > 0)
             {
-                ellipseLength = exportData.ReciprocalEllipsesSubstrateExported[0].Width;
+                ellipseWidth = exportData.ReciprocalEllipsesSubstrateExported[0].Width;
                 ellipseHeight = exportData.ReciprocalEllipsesSubstrateExported[0].Height;
             }
 
-            reciprocalCanvas.AddSubstrateSpots(newSubstrateReciprocalSpaceOrder, B1s, B2s, Domain.A, SpotsColorSubstrate, ellipseLength, ellipseHeight);
+            reciprocalCanvas.AddSubstrateSpots(newSubstrateReciprocalSpaceOrder, B1s, B2s, Domain.A, SpotsColorSubstrate, ellipseWidth, ellipseHeight);
 
 
             // All four domains start from domain A's first spot size. Per-spot sizes are then
             // restored by the loop further down.
-            double ellipseLengthSquare = 300;
+            double ellipseWidthSquare = 300;
             double ellipseHeightSquare = 300;
             if (exportData.ReciprocalEllipsesSquareAExported.Count > 0)
             {
-                ellipseLengthSquare = exportData.ReciprocalEllipsesSquareAExported[0].Width;
+                ellipseWidthSquare = exportData.ReciprocalEllipsesSquareAExported[0].Width;
                 ellipseHeightSquare = exportData.ReciprocalEllipsesSquareAExported[0].Height;
             }
             // The order of these calls fixes the order of the spots in the Children collection.
             // The per-domain lists below depend on that order matching the grid layout.
-            reciprocalCanvas.AddReciprocalEllipsesSquare(newSuperlatticeReciprocalSpaceOrder, B1, B2, Domain.D, SpotsColorD, ellipseLengthSquare, ellipseHeightSquare);
-            reciprocalCanvas.AddReciprocalEllipsesSquare(newSuperlatticeReciprocalSpaceOrder, B1, B2, Domain.C, SpotsColorC, ellipseLengthSquare, ellipseHeightSquare);
-            reciprocalCanvas.AddReciprocalEllipsesSquare(newSuperlatticeReciprocalSpaceOrder, B1, B2, Domain.B, SpotsColorB, ellipseLengthSquare, ellipseHeightSquare);
-            reciprocalCanvas.AddReciprocalEllipsesSquare(newSuperlatticeReciprocalSpaceOrder, B1, B2, Domain.A, SpotsColorA, ellipseLengthSquare, ellipseHeightSquare);
+            reciprocalCanvas.AddReciprocalEllipsesSquare(newSuperlatticeReciprocalSpaceOrder, B1, B2, Domain.D, SpotsColorD, ellipseWidthSquare, ellipseHeightSquare);
+            reciprocalCanvas.AddReciprocalEllipsesSquare(newSuperlatticeReciprocalSpaceOrder, B1, B2, Domain.C, SpotsColorC, ellipseWidthSquare, ellipseHeightSquare);
+            reciprocalCanvas.AddReciprocalEllipsesSquare(newSuperlatticeReciprocalSpaceOrder, B1, B2, Domain.B, SpotsColorB, ellipseWidthSquare, ellipseHeightSquare);
+            reciprocalCanvas.AddReciprocalEllipsesSquare(newSuperlatticeReciprocalSpaceOrder, B1, B2, Domain.A, SpotsColorA, ellipseWidthSquare, ellipseHeightSquare);
 
             // Children are drawn in insertion order. Adding the unit cells and selection
             // rectangles after the spots keeps them on top of the spots.
@@ -97,10 +97,10 @@ namespace ProLEED.ViewModel
             // grid position of a spot in its lattice.
             List<ReciprocalSubstrate> lstReciprocalSubstrate = reciprocalCanvas.Children.OfType<ReciprocalSubstrate>().ToList();
 
-            List<ReciprocalEllipseSquare> lstReciLineSquareD = reciprocalCanvas.Children.OfType<ReciprocalEllipseSquare>().Where(x => x.SelectedDomain == Domain.D).ToList();
-            List<ReciprocalEllipseSquare> lstReciLineSquareC = reciprocalCanvas.Children.OfType<ReciprocalEllipseSquare>().Where(x => x.SelectedDomain == Domain.C).ToList();
-            List<ReciprocalEllipseSquare> lstReciLineSquareB = reciprocalCanvas.Children.OfType<ReciprocalEllipseSquare>().Where(x => x.SelectedDomain == Domain.B).ToList();
-            List<ReciprocalEllipseSquare> lstReciLineSquareA = reciprocalCanvas.Children.OfType<ReciprocalEllipseSquare>().Where(x => x.SelectedDomain == Domain.A).ToList();
+            List<ReciprocalEllipseSquare> lstReciEllipseSquareD = reciprocalCanvas.Children.OfType<ReciprocalEllipseSquare>().Where(x => x.SelectedDomain == Domain.D).ToList();
+            List<ReciprocalEllipseSquare> lstReciEllipseSquareC = reciprocalCanvas.Children.OfType<ReciprocalEllipseSquare>().Where(x => x.SelectedDomain == Domain.C).ToList();
+            List<ReciprocalEllipseSquare> lstReciEllipseSquareB = reciprocalCanvas.Children.OfType<ReciprocalEllipseSquare>().Where(x => x.SelectedDomain == Domain.B).ToList();
+            List<ReciprocalEllipseSquare> lstReciEllipseSquareA = reciprocalCanvas.Children.OfType<ReciprocalEllipseSquare>().Where(x => x.SelectedDomain == Domain.A).ToList();
 
 
             //substrate update
@@ -160,14 +160,14 @@ namespace ProLEED.ViewModel
                     {
                         int indx = (newSuperlatticeReciprocalSpaceOrder - previousSuperlatticeOrder) * (2 * newSuperlatticeReciprocalSpaceOrder + 2)
                                 + (2 * newSuperlatticeReciprocalSpaceOrder + 1) * j + i;
-                        lstReciLineSquareD[indx].Width = exportData.ReciprocalEllipsesSquareDExported[indxComb].Width;
-                        lstReciLineSquareD[indx].Height = exportData.ReciprocalEllipsesSquareDExported[indxComb].Height;
-                        lstReciLineSquareC[indx].Width = exportData.ReciprocalEllipsesSquareCExported[indxComb].Width;
-                        lstReciLineSquareC[indx].Height = exportData.ReciprocalEllipsesSquareCExported[indxComb].Height;
-                        lstReciLineSquareB[indx].Width = exportData.ReciprocalEllipsesSquareBExported[indxComb].Width;
-                        lstReciLineSquareB[indx].Height = exportData.ReciprocalEllipsesSquareBExported[indxComb].Height;
-                        lstReciLineSquareA[indx].Width = exportData.ReciprocalEllipsesSquareAExported[indxComb].Width;
-                        lstReciLineSquareA[indx].Height = exportData.ReciprocalEllipsesSquareAExported[indxComb].Height;
+                        lstReciEllipseSquareD[indx].Width = exportData.ReciprocalEllipsesSquareDExported[indxComb].Width;
+                        lstReciEllipseSquareD[indx].Height = exportData.ReciprocalEllipsesSquareDExported[indxComb].Height;
+                        lstReciEllipseSquareC[indx].Width = exportData.ReciprocalEllipsesSquareCExported[indxComb].Width;
+                        lstReciEllipseSquareC[indx].Height = exportData.ReciprocalEllipsesSquareCExported[indxComb].Height;
+                        lstReciEllipseSquareB[indx].Width = exportData.ReciprocalEllipsesSquareBExported[indxComb].Width;
+                        lstReciEllipseSquareB[indx].Height = exportData.ReciprocalEllipsesSquareBExported[indxComb].Height;
+                        lstReciEllipseSquareA[indx].Width = exportData.ReciprocalEllipsesSquareAExported[indxComb].Width;
+                        lstReciEllipseSquareA[indx].Height = exportData.ReciprocalEllipsesSquareAExported[indxComb].Height;
                         indxComb++;
                     }
                 }
@@ -184,14 +184,14 @@ namespace ProLEED.ViewModel
                     {
                         int indx = (previousSuperlatticeOrder - newSuperlatticeReciprocalSpaceOrder) * (2 * previousSuperlatticeOrder + 2)
                                 + (2 * previousSuperlatticeOrder + 1) * j + i;
-                        lstReciLineSquareA[indxComb].Width = exportData.ReciprocalEllipsesSquareAExported[indx].Width;
-                        lstReciLineSquareA[indxComb].Height = exportData.ReciprocalEllipsesSquareAExported[indx].Height;
-                        lstReciLineSquareB[indxComb].Width = exportData.ReciprocalEllipsesSquareBExported[indx].Width;
-                        lstReciLineSquareB[indxComb].Height = exportData.ReciprocalEllipsesSquareBExported[indx].Height;
-                        lstReciLineSquareC[indxComb].Width = exportData.ReciprocalEllipsesSquareCExported[indx].Width;
-                        lstReciLineSquareC[indxComb].Height = exportData.ReciprocalEllipsesSquareCExported[indx].Height;
-                        lstReciLineSquareD[indxComb].Width = exportData.ReciprocalEllipsesSquareDExported[indx].Width;
-                        lstReciLineSquareD[indxComb].Height = exportData.ReciprocalEllipsesSquareDExported[indx].Height;
+                        lstReciEllipseSquareA[indxComb].Width = exportData.ReciprocalEllipsesSquareAExported[indx].Width;
+                        lstReciEllipseSquareA[indxComb].Height = exportData.ReciprocalEllipsesSquareAExported[indx].Height;
+                        lstReciEllipseSquareB[indxComb].Width = exportData.ReciprocalEllipsesSquareBExported[indx].Width;
+                        lstReciEllipseSquareB[indxComb].Height = exportData.ReciprocalEllipsesSquareBExported[indx].Height;
+                        lstReciEllipseSquareC[indxComb].Width = exportData.ReciprocalEllipsesSquareCExported[indx].Width;
+                        lstReciEllipseSquareC[indxComb].Height = exportData.ReciprocalEllipsesSquareCExported[indx].Height;
+                        lstReciEllipseSquareD[indxComb].Width = exportData.ReciprocalEllipsesSquareDExported[indx].Width;
+                        lstReciEllipseSquareD[indxComb].Height = exportData.ReciprocalEllipsesSquareDExported[indx].Height;
                         indxComb++;
                     }
                 }
@@ -700,9 +700,9 @@ namespace ProLEED.ViewModel
             {
                 realSubstrateAngle = value;
 
-                foreach (RealSubstrate realSquare in realCanvas.Children.OfType<RealSubstrate>())
+                foreach (RealSubstrate realSubstrate in realCanvas.Children.OfType<RealSubstrate>())
                 {
-                    realSquare.RenderTransform = new RotateTransform(RealSubstrateAngle);
+                    realSubstrate.RenderTransform = new RotateTransform(RealSubstrateAngle);
                 }
                 OnPropertyChanged("RealSubstrateAngle");
             }

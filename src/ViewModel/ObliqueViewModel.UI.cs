@@ -354,9 +354,9 @@ namespace ProLEED.ViewModel
                 // realCanvas can be null when this is set before the canvas exists. In that case
                 // only the field is stored, and it is used when the lattice is built.
                 if (realCanvas != null)
-                    foreach (var ells in realCanvas.Children.OfType<RealSubstrate>())
+                    foreach (var substrate in realCanvas.Children.OfType<RealSubstrate>())
                     {
-                        ((RadialGradientBrush)ells.Fill).GradientStops[1].Color = value;
+                        ((RadialGradientBrush)substrate.Fill).GradientStops[1].Color = value;
                     }
                 OnPropertyChanged(nameof(RealSubstrateColorOut));
             }
@@ -369,9 +369,9 @@ namespace ProLEED.ViewModel
             {
                 realSubstrateColorIn = value;
                 if (realCanvas != null)
-                    foreach (var ells in realCanvas.Children.OfType<RealSubstrate>())
+                    foreach (var substrate in realCanvas.Children.OfType<RealSubstrate>())
                     {
-                        ((RadialGradientBrush)ells.Fill).GradientStops[0].Color = value;
+                        ((RadialGradientBrush)substrate.Fill).GradientStops[0].Color = value;
                     }
                 OnPropertyChanged(nameof(RealSubstrateColorIn));
             }
@@ -388,9 +388,9 @@ namespace ProLEED.ViewModel
             {
                 realSuperlatticeColorOut = value;
                 if (realCanvas != null)
-                    foreach (var ells in realCanvas.Children.OfType<RealEllipse>())
+                    foreach (var ellipse in realCanvas.Children.OfType<RealEllipse>())
                     {
-                        ((RadialGradientBrush)ells.Fill).GradientStops[1].Color = value;
+                        ((RadialGradientBrush)ellipse.Fill).GradientStops[1].Color = value;
                     }
                 OnPropertyChanged(nameof(RealSuperlatticeColorOut));
             }
@@ -403,9 +403,9 @@ namespace ProLEED.ViewModel
             {
                 realSuperlatticeColorIn = value;
                 if (realCanvas != null)
-                    foreach (var ells in realCanvas.Children.OfType<RealEllipse>())
+                    foreach (var ellipse in realCanvas.Children.OfType<RealEllipse>())
                     {
-                        ((RadialGradientBrush)ells.Fill).GradientStops[0].Color = value;
+                        ((RadialGradientBrush)ellipse.Fill).GradientStops[0].Color = value;
                     }
                 OnPropertyChanged(nameof(RealSuperlatticeColorIn));
             }
@@ -422,9 +422,9 @@ namespace ProLEED.ViewModel
             {
                 spotsColorSubstrate = value;
                 if (reciprocalCanvas != null)
-                    foreach (var spots in reciprocalCanvas.Children.OfType<ReciprocalSubstrate>())
+                    foreach (var spot in reciprocalCanvas.Children.OfType<ReciprocalSubstrate>())
                     {
-                        ((SolidColorBrush)spots.Fill).Color = value;
+                        ((SolidColorBrush)spot.Fill).Color = value;
                     }
                 OnPropertyChanged(nameof(SpotsColorSubstrate));
             }
@@ -441,9 +441,9 @@ namespace ProLEED.ViewModel
             {
                 spotsColorA = value;
                 if (reciprocalCanvas != null)
-                    foreach (ReciprocalEllipseSquare spots in reciprocalCanvas.GetReciprocalEllipses(Model.Domain.A))
+                    foreach (ReciprocalEllipseSquare spot in reciprocalCanvas.GetReciprocalEllipses(Model.Domain.A))
                     {
-                        ((SolidColorBrush)spots.Fill).Color = value;
+                        ((SolidColorBrush)spot.Fill).Color = value;
                     }
                 OnPropertyChanged(nameof(SpotsColorA));
             }
@@ -456,9 +456,9 @@ namespace ProLEED.ViewModel
             {
                 spotsColorB = value;
                 if (reciprocalCanvas != null)
-                    foreach (ReciprocalEllipseSquare spots in reciprocalCanvas.GetReciprocalEllipses(Model.Domain.B))
+                    foreach (ReciprocalEllipseSquare spot in reciprocalCanvas.GetReciprocalEllipses(Model.Domain.B))
                     {
-                        ((SolidColorBrush)spots.Fill).Color = value;
+                        ((SolidColorBrush)spot.Fill).Color = value;
                     }
                 OnPropertyChanged(nameof(SpotsColorB));
             }
@@ -471,9 +471,9 @@ namespace ProLEED.ViewModel
             {
                 spotsColorC = value;
                 if (reciprocalCanvas != null)
-                    foreach (ReciprocalEllipseSquare spots in reciprocalCanvas.GetReciprocalEllipses(Model.Domain.C))
+                    foreach (ReciprocalEllipseSquare spot in reciprocalCanvas.GetReciprocalEllipses(Model.Domain.C))
                     {
-                        ((SolidColorBrush)spots.Fill).Color = value;
+                        ((SolidColorBrush)spot.Fill).Color = value;
                     }
                 OnPropertyChanged(nameof(SpotsColorC));
             }
@@ -486,9 +486,9 @@ namespace ProLEED.ViewModel
             {
                 spotsColorD = value;
                 if (reciprocalCanvas != null)
-                    foreach (ReciprocalEllipseSquare spots in reciprocalCanvas.GetReciprocalEllipses(Model.Domain.D))
+                    foreach (ReciprocalEllipseSquare spot in reciprocalCanvas.GetReciprocalEllipses(Model.Domain.D))
                     {
-                        ((SolidColorBrush)spots.Fill).Color = value;
+                        ((SolidColorBrush)spot.Fill).Color = value;
                     }
                 OnPropertyChanged(nameof(SpotsColorD));
             }

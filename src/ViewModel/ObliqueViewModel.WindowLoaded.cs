@@ -58,7 +58,7 @@ namespace ProLEED.ViewModel
                 LoadNewModelAction(null);
             }
 
-            if (obj is ExportDataSquare d && d != null)
+            if (obj is ExportDataSquare exportData && exportData != null)
             {
                 // Every shape added back below must first be detached. A UIElement that still has
                 // a parent throws InvalidOperationException when it is added to another panel.
@@ -89,7 +89,7 @@ namespace ProLEED.ViewModel
                 // the view model. This makes the number of spots match the exported size lists
                 // read further down.
                 reciprocalCanvas.AddSubstrateSpots(
-                    d.ReciprocalSubstrateOrderExported, B1s, B2s,
+                    exportData.ReciprocalSubstrateOrderExported, B1s, B2s,
                     Domain.A, SpotsColorSubstrate,
                     ReciprocalSubstrateWidth, ReciprocalSubstrateHeight);
 
@@ -97,19 +97,19 @@ namespace ProLEED.ViewModel
                 // so domain A spots cover the others where they overlap. The 0.03 sizes are only
                 // initial values, because each spot's size is overwritten from the export below.
                 reciprocalCanvas.AddReciprocalEllipsesSquare(
-                    d.ReciprocalSuperlatticeOrderExported, B1, B2,
+                    exportData.ReciprocalSuperlatticeOrderExported, B1, B2,
                     Domain.D, SpotsColorD, 0.03, 0.03);
 
                 reciprocalCanvas.AddReciprocalEllipsesSquare(
-                    d.ReciprocalSuperlatticeOrderExported, B1, B2,
+                    exportData.ReciprocalSuperlatticeOrderExported, B1, B2,
                     Domain.C, SpotsColorC, 0.03, 0.03);
 
                 reciprocalCanvas.AddReciprocalEllipsesSquare(
-                    d.ReciprocalSuperlatticeOrderExported, B1, B2,
+                    exportData.ReciprocalSuperlatticeOrderExported, B1, B2,
                     Domain.B, SpotsColorB, 0.03, 0.03);
 
                 reciprocalCanvas.AddReciprocalEllipsesSquare(
-                    d.ReciprocalSuperlatticeOrderExported, B1, B2,
+                    exportData.ReciprocalSuperlatticeOrderExported, B1, B2,
                     Domain.A, SpotsColorA, 0.03, 0.03);
 
                 // Unit cells, selection rectangles, arrows, labels and scale bars are added after
@@ -177,9 +177,9 @@ namespace ProLEED.ViewModel
                 for (var i = 0; i < substrateReciprocalEllipses.Count; i++)
                 {
                     substrateReciprocalEllipses[i].Width =
-                        d.ReciprocalEllipsesSubstrateExported[i].Width;
+                        exportData.ReciprocalEllipsesSubstrateExported[i].Width;
                     substrateReciprocalEllipses[i].Height =
-                        d.ReciprocalEllipsesSubstrateExported[i].Height;
+                        exportData.ReciprocalEllipsesSubstrateExported[i].Height;
                 }
 
                 // The loop bound is the domain A count, but the same index is used for the D, C
@@ -190,214 +190,214 @@ namespace ProLEED.ViewModel
                 for (var i = 0; i < areciprocalEllipses.Count; i++)
                 {
                     dreciprocalEllipses[i].Width =
-                        d.ReciprocalEllipsesSquareDExported[i].Width;
+                        exportData.ReciprocalEllipsesSquareDExported[i].Width;
                     dreciprocalEllipses[i].Height =
-                        d.ReciprocalEllipsesSquareDExported[i].Height;
+                        exportData.ReciprocalEllipsesSquareDExported[i].Height;
                     creciprocalEllipses[i].Width =
-                        d.ReciprocalEllipsesSquareCExported[i].Width;
+                        exportData.ReciprocalEllipsesSquareCExported[i].Width;
                     creciprocalEllipses[i].Height =
-                        d.ReciprocalEllipsesSquareCExported[i].Height;
+                        exportData.ReciprocalEllipsesSquareCExported[i].Height;
                     breciprocalEllipses[i].Width =
-                        d.ReciprocalEllipsesSquareBExported[i].Width;
+                        exportData.ReciprocalEllipsesSquareBExported[i].Width;
                     breciprocalEllipses[i].Height =
-                        d.ReciprocalEllipsesSquareBExported[i].Height;
+                        exportData.ReciprocalEllipsesSquareBExported[i].Height;
                     areciprocalEllipses[i].Width =
-                        d.ReciprocalEllipsesSquareAExported[i].Width;
+                        exportData.ReciprocalEllipsesSquareAExported[i].Width;
                     areciprocalEllipses[i].Height =
-                        d.ReciprocalEllipsesSquareAExported[i].Height;
+                        exportData.ReciprocalEllipsesSquareAExported[i].Height;
                 }
 
-                RealSuperlatticeOrder = d.RealSuperlatticeOrderExported;
-                RealSubstrateOrder = d.RealSubstrateOrderExported;
+                RealSuperlatticeOrder = exportData.RealSuperlatticeOrderExported;
+                RealSubstrateOrder = exportData.RealSubstrateOrderExported;
                 // The backing fields are written directly, so the property setters do not run
                 // here. Bindings are then told about the change by hand on the next two lines.
-                reciprocalSubstrateOrder = d.ReciprocalSubstrateOrderExported;
-                reciprocalSuperlatticeOrder = d.ReciprocalSuperlatticeOrderExported;
+                reciprocalSubstrateOrder = exportData.ReciprocalSubstrateOrderExported;
+                reciprocalSuperlatticeOrder = exportData.ReciprocalSuperlatticeOrderExported;
 
                 OnPropertyChanged("ReciprocalSubstrateOrder");
                 OnPropertyChanged("ReciprocalSuperlatticeOrder");
 
                 // The vectors are restored after the canvases were drawn. The drawing calls above
                 // used the values held before this point.
-                A1s = d.A1sExported;
-                A2s = d.A2sExported;
-                A1 = d.A1Exported;
-                A2 = d.A2Exported;
+                A1s = exportData.A1sExported;
+                A2s = exportData.A2sExported;
+                A1 = exportData.A1Exported;
+                A2 = exportData.A2Exported;
 
-                OriginXOffsetSubstrate = d.OriginXOffsetSubstrateExported;
-                OriginYOffsetSubstrate = d.OriginYOffsetSubstrateExported;
-                OriginXOffsetSuperlattice = d.OriginXOffsetSuperlatticeExported;
-                OriginYOffsetSuperlattice = d.OriginYOffsetSuperlatticeExported;
+                OriginXOffsetSubstrate = exportData.OriginXOffsetSubstrateExported;
+                OriginYOffsetSubstrate = exportData.OriginYOffsetSubstrateExported;
+                OriginXOffsetSuperlattice = exportData.OriginXOffsetSuperlatticeExported;
+                OriginYOffsetSuperlattice = exportData.OriginYOffsetSuperlatticeExported;
 
                 OutlineUnitCellRealSubstrateThickness =
-                    d.OutlineUnitCellRealSubstrateThicknessExported;
+                    exportData.OutlineUnitCellRealSubstrateThicknessExported;
                 OutlineUnitCellRealSuperlatticeThickness =
-                    d.OutlineUnitCellRealSuperlatticeThicknessExported;
+                    exportData.OutlineUnitCellRealSuperlatticeThicknessExported;
                 OutlineUnitCellReciprocalSubstrateThickness =
-                    d.OutlineUnitCellReciprocalSubstrateThicknessExported;
+                    exportData.OutlineUnitCellReciprocalSubstrateThicknessExported;
                 OutlineUnitCellReciprocalSuperlatticeAThickness =
-                    d.OutlineUnitCellReciprocalSuperlatticeAThicknessExported;
+                    exportData.OutlineUnitCellReciprocalSuperlatticeAThicknessExported;
                 OutlineUnitCellReciprocalSuperlatticeBThickness =
-                    d.OutlineUnitCellReciprocalSuperlatticeBThicknessExported;
+                    exportData.OutlineUnitCellReciprocalSuperlatticeBThicknessExported;
                 OutlineUnitCellReciprocalSuperlatticeCThickness =
-                    d.OutlineUnitCellReciprocalSuperlatticeCThicknessExported;
+                    exportData.OutlineUnitCellReciprocalSuperlatticeCThicknessExported;
                 OutlineUnitCellReciprocalSuperlatticeDThickness =
-                    d.OutlineUnitCellReciprocalSuperlatticeDThicknessExported;
-                OutlineSubstrateThickness = d.OutlineSubstrateThicknessExported;
+                    exportData.OutlineUnitCellReciprocalSuperlatticeDThicknessExported;
+                OutlineSubstrateThickness = exportData.OutlineSubstrateThicknessExported;
                 OutlineSuperlatticeThickness =
-                    d.OutlineSuperlatticeThicknessExported;
+                    exportData.OutlineSuperlatticeThicknessExported;
 
                 // IsRatioFixed is set just before each width and height pair. Each pair is written
                 // with the ratio locked only when the saved width equals the saved height. The
                 // saved user choice is restored last further down. Any new size pair should follow
                 // this pattern and stay above that line.
                 IsRatioFixed =
-                    d.RealCanvasWidthExported == d.RealCanvasHeightExported;
-                RealCanvasWidth = d.RealCanvasWidthExported;
-                RealCanvasHeight = d.RealCanvasHeightExported;
+                    exportData.RealCanvasWidthExported == exportData.RealCanvasHeightExported;
+                RealCanvasWidth = exportData.RealCanvasWidthExported;
+                RealCanvasHeight = exportData.RealCanvasHeightExported;
                 IsRatioFixed =
-                    d.ReciprocalCanvasWidthExported == d.ReciprocalCanvasHeightExported;
-                ReciprocalCanvasWidth = d.ReciprocalCanvasWidthExported;
-                ReciprocalCanvasHeight = d.ReciprocalCanvasHeightExported;
+                    exportData.ReciprocalCanvasWidthExported == exportData.ReciprocalCanvasHeightExported;
+                ReciprocalCanvasWidth = exportData.ReciprocalCanvasWidthExported;
+                ReciprocalCanvasHeight = exportData.ReciprocalCanvasHeightExported;
                 IsRatioFixed =
-                    d.RealSubstrateWidthExported == d.RealSubstrateHeightExported;
-                RealSubstrateWidth = d.RealSubstrateWidthExported;
-                RealSubstrateHeight = d.RealSubstrateHeightExported;
-                RealSubstrateAngle = d.RealSubstrateAngleExported;
+                    exportData.RealSubstrateWidthExported == exportData.RealSubstrateHeightExported;
+                RealSubstrateWidth = exportData.RealSubstrateWidthExported;
+                RealSubstrateHeight = exportData.RealSubstrateHeightExported;
+                RealSubstrateAngle = exportData.RealSubstrateAngleExported;
                 IsRatioFixed =
-                    d.RealSuperlatticeWidthExported == d.RealSuperlatticeHeightExported;
-                RealSuperlatticeWidth = d.RealSuperlatticeWidthExported;
-                RealSuperlatticeHeight = d.RealSuperlatticeHeightExported;
-                RealSuperlatticeAngle = d.RealSuperlatticeAngleExported;
+                    exportData.RealSuperlatticeWidthExported == exportData.RealSuperlatticeHeightExported;
+                RealSuperlatticeWidth = exportData.RealSuperlatticeWidthExported;
+                RealSuperlatticeHeight = exportData.RealSuperlatticeHeightExported;
+                RealSuperlatticeAngle = exportData.RealSuperlatticeAngleExported;
 
-                A1sArrowThickness = d.A1sArrowThicknessExported;
-                A1ArrowThickness = d.A1ArrowThicknessExported;
-                B1sArrowThickness = d.B1sArrowThicknessExported;
-                B1ArrowThicknessA = d.B1ArrowThicknessAExported;
-                B1ArrowThicknessB = d.B1ArrowThicknessBExported;
-                B1ArrowThicknessC = d.B1ArrowThicknessCExported;
-                B1ArrowThicknessD = d.B1ArrowThicknessDExported;
-                GridSubstrateThickness = d.GridSubstrateThicknessExported;
-                GridSuperlatticeThickness = d.GridSuperlatticeThicknessExported;
+                A1sArrowThickness = exportData.A1sArrowThicknessExported;
+                A1ArrowThickness = exportData.A1ArrowThicknessExported;
+                B1sArrowThickness = exportData.B1sArrowThicknessExported;
+                B1ArrowThicknessA = exportData.B1ArrowThicknessAExported;
+                B1ArrowThicknessB = exportData.B1ArrowThicknessBExported;
+                B1ArrowThicknessC = exportData.B1ArrowThicknessCExported;
+                B1ArrowThicknessD = exportData.B1ArrowThicknessDExported;
+                GridSubstrateThickness = exportData.GridSubstrateThicknessExported;
+                GridSuperlatticeThickness = exportData.GridSuperlatticeThicknessExported;
 
-                ArrowRealSubstrateFontSize = d.ArrowRealSubstrateFontSizeExported;
-                ArrowRealSuperlatticeFontSize = d.ArrowRealSuperlatticeFontSizeExported;
-                ArrowRecSubstrateFontSize = d.ArrowRecSubstrateFontSizeExported;
-                ArrowRecSuperlatticeFontSize = d.ArrowRecSuperlatticeFontSizeExported;
+                ArrowRealSubstrateFontSize = exportData.ArrowRealSubstrateFontSizeExported;
+                ArrowRealSuperlatticeFontSize = exportData.ArrowRealSuperlatticeFontSizeExported;
+                ArrowRecSubstrateFontSize = exportData.ArrowRecSubstrateFontSizeExported;
+                ArrowRecSuperlatticeFontSize = exportData.ArrowRecSuperlatticeFontSizeExported;
 
                 // This must come after every size pair above, or the temporary ratio settings
                 // would overwrite the saved choice.
-                IsRatioFixed = d.IsRatioFixedExported;
-                IsA1Fixed = d.IsA1FixedExported;
-                ShowSuperlattice = d.ShowSuperlatticeExported;
-                ShowDomainA = d.ShowDomainAExported;
-                ShowDomainB = d.ShowDomainBExported;
-                ShowDomainC = d.ShowDomainCExported;
-                ShowDomainD = d.ShowDomainDExported;
-                IsCommensurate = d.IsCommensurateExported;
-                ShowRealSubstrateUnitCell = d.ShowRealSubstrateUnitCellExported;
-                ShowRealSuperlatticeUnitCell = d.ShowRealSuperlatticeUnitCellExported;
+                IsRatioFixed = exportData.IsRatioFixedExported;
+                IsA1Fixed = exportData.IsA1FixedExported;
+                ShowSuperlattice = exportData.ShowSuperlatticeExported;
+                ShowDomainA = exportData.ShowDomainAExported;
+                ShowDomainB = exportData.ShowDomainBExported;
+                ShowDomainC = exportData.ShowDomainCExported;
+                ShowDomainD = exportData.ShowDomainDExported;
+                IsCommensurate = exportData.IsCommensurateExported;
+                ShowRealSubstrateUnitCell = exportData.ShowRealSubstrateUnitCellExported;
+                ShowRealSuperlatticeUnitCell = exportData.ShowRealSuperlatticeUnitCellExported;
                 ShowReciprocalSubstrateUnitCell =
-                    d.ShowReciprocalSubstrateUnitCellExported;
+                    exportData.ShowReciprocalSubstrateUnitCellExported;
                 ShowReciprocalSuperlatticeAUnitCell =
-                    d.ShowReciprocalSuperlatticeAUnitCellExported;
+                    exportData.ShowReciprocalSuperlatticeAUnitCellExported;
                 ShowReciprocalSuperlatticeBUnitCell =
-                    d.ShowReciprocalSuperlatticeBUnitCellExported;
+                    exportData.ShowReciprocalSuperlatticeBUnitCellExported;
                 ShowReciprocalSuperlatticeCUnitCell =
-                    d.ShowReciprocalSuperlatticeCUnitCellExported;
+                    exportData.ShowReciprocalSuperlatticeCUnitCellExported;
                 ShowReciprocalSuperlatticeDUnitCell =
-                    d.ShowReciprocalSuperlatticeDUnitCellExported;
-                ShowRealSubstrateArrows = d.ShowRealSubstrateArrowsExported;
-                ShowRealSuperlatticeArrows = d.ShowRealSuperlatticeArrowsExported;
-                ShowReciprocalSubstrateArrows = d.ShowReciprocalSubstrateArrowsExported;
+                    exportData.ShowReciprocalSuperlatticeDUnitCellExported;
+                ShowRealSubstrateArrows = exportData.ShowRealSubstrateArrowsExported;
+                ShowRealSuperlatticeArrows = exportData.ShowRealSuperlatticeArrowsExported;
+                ShowReciprocalSubstrateArrows = exportData.ShowReciprocalSubstrateArrowsExported;
                 ShowReciprocalSuperlatticeArrowsA =
-                    d.ShowReciprocalSuperlatticeArrowsAExported;
+                    exportData.ShowReciprocalSuperlatticeArrowsAExported;
                 ShowReciprocalSuperlatticeArrowsB =
-                    d.ShowReciprocalSuperlatticeArrowsBExported;
+                    exportData.ShowReciprocalSuperlatticeArrowsBExported;
                 ShowReciprocalSuperlatticeArrowsC =
-                    d.ShowReciprocalSuperlatticeArrowsCExported;
+                    exportData.ShowReciprocalSuperlatticeArrowsCExported;
                 ShowReciprocalSuperlatticeArrowsD =
-                    d.ShowReciprocalSuperlatticeArrowsDExported;
-                ShowSubstrateGrid = d.ShowSubstrateGridExported;
-                ShowSuperlatticeGrid = d.ShowSuperlatticeGridExported;
-                ShowRealSubstrateArrowsLabel = d.ShowRealSubstrateArrowsLabelExported;
+                    exportData.ShowReciprocalSuperlatticeArrowsDExported;
+                ShowSubstrateGrid = exportData.ShowSubstrateGridExported;
+                ShowSuperlatticeGrid = exportData.ShowSuperlatticeGridExported;
+                ShowRealSubstrateArrowsLabel = exportData.ShowRealSubstrateArrowsLabelExported;
                 ShowRealSuperlatticeArrowsLabel =
-                    d.ShowRealSuperlatticeArrowsLabelExported;
-                ShowRecSubstrateArrowsLabel = d.ShowRecSubstrateArrowsLabelExported;
+                    exportData.ShowRealSuperlatticeArrowsLabelExported;
+                ShowRecSubstrateArrowsLabel = exportData.ShowRecSubstrateArrowsLabelExported;
                 ShowRecSuperlatticeArrowsLabel =
-                    d.ShowRecSuperlatticeArrowsLabelExported;
-                ShowBothScalebars = d.ShowBothScalebarsExported;
-                ShowLatticeScale = d.ShowLatticeScaleExported;
-                ShowDiffractionScale = d.ShowDiffractionScaleExported;
+                    exportData.ShowRecSuperlatticeArrowsLabelExported;
+                ShowBothScalebars = exportData.ShowBothScalebarsExported;
+                ShowLatticeScale = exportData.ShowLatticeScaleExported;
+                ShowDiffractionScale = exportData.ShowDiffractionScaleExported;
 
-                RealSubstrateColorOut = d.RealSubstrateColorOutExported;
-                RealSubstrateColorIn = d.RealSubstrateColorInExported;
-                RealSuperlatticeColorOut = d.RealSuperlatticeColorOutExported;
-                RealSuperlatticeColorIn = d.RealSuperlatticeColorInExported;
-                SpotsColorA = d.SpotsColorAExported;
-                SpotsColorB = d.SpotsColorBExported;
-                SpotsColorC = d.SpotsColorCExported;
-                SpotsColorD = d.SpotsColorDExported;
-                SpotsColorSubstrate = d.SpotsColorSubstrateExported;
-                RealSubstrateUnitCellColor = d.RealSubstrateUnitCellColorExported;
-                RealSuperlatticeUnitCellColor = d.RealSuperlatticeUnitCellColorExported;
+                RealSubstrateColorOut = exportData.RealSubstrateColorOutExported;
+                RealSubstrateColorIn = exportData.RealSubstrateColorInExported;
+                RealSuperlatticeColorOut = exportData.RealSuperlatticeColorOutExported;
+                RealSuperlatticeColorIn = exportData.RealSuperlatticeColorInExported;
+                SpotsColorA = exportData.SpotsColorAExported;
+                SpotsColorB = exportData.SpotsColorBExported;
+                SpotsColorC = exportData.SpotsColorCExported;
+                SpotsColorD = exportData.SpotsColorDExported;
+                SpotsColorSubstrate = exportData.SpotsColorSubstrateExported;
+                RealSubstrateUnitCellColor = exportData.RealSubstrateUnitCellColorExported;
+                RealSuperlatticeUnitCellColor = exportData.RealSuperlatticeUnitCellColorExported;
                 ReciprocalSubstrateUnitCellColor =
-                    d.ReciprocalSubstrateUnitCellColorExported;
+                    exportData.ReciprocalSubstrateUnitCellColorExported;
                 ReciprocalSuperlatticeAUnitCellColor =
-                    d.ReciprocalSuperlatticeAUnitCellColorExported;
+                    exportData.ReciprocalSuperlatticeAUnitCellColorExported;
                 ReciprocalSuperlatticeBUnitCellColor =
-                    d.ReciprocalSuperlatticeBUnitCellColorExported;
+                    exportData.ReciprocalSuperlatticeBUnitCellColorExported;
                 ReciprocalSuperlatticeCUnitCellColor =
-                    d.ReciprocalSuperlatticeCUnitCellColorExported;
+                    exportData.ReciprocalSuperlatticeCUnitCellColorExported;
                 ReciprocalSuperlatticeDUnitCellColor =
-                    d.ReciprocalSuperlatticeDUnitCellColorExported;
-                OutlineSubstrateColor = d.OutlineSubstrateColorExported;
-                OutlineSuperlatticeColor = d.OutlineSuperlatticeColorExported;
+                    exportData.ReciprocalSuperlatticeDUnitCellColorExported;
+                OutlineSubstrateColor = exportData.OutlineSubstrateColorExported;
+                OutlineSuperlatticeColor = exportData.OutlineSuperlatticeColorExported;
                 OutlineRealSubstrateUnitCellColor =
-                    d.OutlineRealSubstrateUnitCellColorExported;
+                    exportData.OutlineRealSubstrateUnitCellColorExported;
                 OutlineRealSuperlatticeUnitCellColor =
-                    d.OutlineRealSuperlatticeUnitCellColorExported;
+                    exportData.OutlineRealSuperlatticeUnitCellColorExported;
                 OutlineReciprocalSubstrateUnitCellColor =
-                    d.OutlineReciprocalSubstrateUnitCellColorExported;
+                    exportData.OutlineReciprocalSubstrateUnitCellColorExported;
                 OutlineReciprocalSuperlatticeAUnitCellColor =
-                    d.OutlineReciprocalSuperlatticeAUnitCellColorExported;
+                    exportData.OutlineReciprocalSuperlatticeAUnitCellColorExported;
                 OutlineReciprocalSuperlatticeBUnitCellColor =
-                    d.OutlineReciprocalSuperlatticeBUnitCellColorExported;
+                    exportData.OutlineReciprocalSuperlatticeBUnitCellColorExported;
                 OutlineReciprocalSuperlatticeCUnitCellColor =
-                    d.OutlineReciprocalSuperlatticeCUnitCellColorExported;
+                    exportData.OutlineReciprocalSuperlatticeCUnitCellColorExported;
                 OutlineReciprocalSuperlatticeDUnitCellColor =
-                    d.OutlineReciprocalSuperlatticeDUnitCellColorExported;
-                ArrowA1sColor = d.ArrowA1sColorExported;
-                ArrowA1Color = d.ArrowA1ColorExported;
-                ArrowB1sColor = d.ArrowB1sColorExported;
-                ArrowB1ColorA = d.ArrowB1ColorAExported;
-                ArrowB1ColorB = d.ArrowB1ColorBExported;
-                ArrowB1ColorC = d.ArrowB1ColorCExported;
-                ArrowB1ColorD = d.ArrowB1ColorDExported;
-                RealCanvasColor = d.RealCanvasColorExported;
-                ReciprocalCanvasColor = d.ReciprocalCanvasColorExported;
-                GridSubstrateColor = d.GridSubstrateColorExported;
-                GridSuperlatticeColor = d.GridSuperlatticeColorExported;
-                ArrowRealSubstrateLabelColor = d.ArrowRealSubstrateLabelColorExported;
+                    exportData.OutlineReciprocalSuperlatticeDUnitCellColorExported;
+                ArrowA1sColor = exportData.ArrowA1sColorExported;
+                ArrowA1Color = exportData.ArrowA1ColorExported;
+                ArrowB1sColor = exportData.ArrowB1sColorExported;
+                ArrowB1ColorA = exportData.ArrowB1ColorAExported;
+                ArrowB1ColorB = exportData.ArrowB1ColorBExported;
+                ArrowB1ColorC = exportData.ArrowB1ColorCExported;
+                ArrowB1ColorD = exportData.ArrowB1ColorDExported;
+                RealCanvasColor = exportData.RealCanvasColorExported;
+                ReciprocalCanvasColor = exportData.ReciprocalCanvasColorExported;
+                GridSubstrateColor = exportData.GridSubstrateColorExported;
+                GridSuperlatticeColor = exportData.GridSuperlatticeColorExported;
+                ArrowRealSubstrateLabelColor = exportData.ArrowRealSubstrateLabelColorExported;
                 ArrowRealSuperlatticeLabelColor =
-                    d.ArrowRealSuperlatticeLabelColorExported;
-                ArrowRecSubstrateLabelColor = d.ArrowRecSubstrateLabelColorExported;
+                    exportData.ArrowRealSuperlatticeLabelColorExported;
+                ArrowRecSubstrateLabelColor = exportData.ArrowRecSubstrateLabelColorExported;
                 ArrowRecSuperlatticeLabelColor =
-                    d.ArrowRecSuperlatticeLabelColorExported;
-                ScaleBarLatticeColor = d.ScaleBarLatticeColorExported;
-                ScaleBarDiffractionColor = d.ScaleBarDiffractionColorExported;
+                    exportData.ArrowRecSuperlatticeLabelColorExported;
+                ScaleBarLatticeColor = exportData.ScaleBarLatticeColorExported;
+                ScaleBarDiffractionColor = exportData.ScaleBarDiffractionColorExported;
 
-                ScaleBarLatticeWidth = d.ScaleBarLatticeWidthExported;
-                ScaleBarLatticeHeight = d.ScaleBarLatticeHeightExported;
-                ScaleBarLatticeFontSize = d.ScaleBarLatticeFontSizeExported;
-                ScaleBarDiffractionWidth = d.ScaleBarDiffractionWidthExported;
-                ScaleBarDiffractionHeight = d.ScaleBarDiffractionHeightExported;
-                ScaleBarDiffractionFontSize = d.ScaleBarDiffractionFontSizeExported;
+                ScaleBarLatticeWidth = exportData.ScaleBarLatticeWidthExported;
+                ScaleBarLatticeHeight = exportData.ScaleBarLatticeHeightExported;
+                ScaleBarLatticeFontSize = exportData.ScaleBarLatticeFontSizeExported;
+                ScaleBarDiffractionWidth = exportData.ScaleBarDiffractionWidthExported;
+                ScaleBarDiffractionHeight = exportData.ScaleBarDiffractionHeightExported;
+                ScaleBarDiffractionFontSize = exportData.ScaleBarDiffractionFontSizeExported;
 
-                ScaleBarLatticeXPos = d.ScaleBarLatticeXPosExported;
-                ScaleBarLatticeYPos = d.ScaleBarLatticeYPosExported;
-                ScaleBarDiffractionXPos = d.ScaleBarDiffractionXPosExported;
-                ScaleBarDiffractionYPos = d.ScaleBarDiffractionYPosExported;
+                ScaleBarLatticeXPos = exportData.ScaleBarLatticeXPosExported;
+                ScaleBarLatticeYPos = exportData.ScaleBarLatticeYPosExported;
+                ScaleBarDiffractionXPos = exportData.ScaleBarDiffractionXPosExported;
+                ScaleBarDiffractionYPos = exportData.ScaleBarDiffractionYPosExported;
 
                 // for undo and redo functionality
                 undoStack.Clear();
