@@ -18,10 +18,10 @@ namespace ProLEED.ViewModel
         private void UpdateA1AngleAction(object obj)
         {
             double newValue = 0;
-            if (obj is RoutedEventArgs)
+            if (obj is RoutedEventArgs args)
             {
                 // Text that is not a number is ignored, while an angle of 0 degrees is valid.
-                bool success = Double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
+                bool success = Double.TryParse((args.OriginalSource as TextBox).Text,
                                     System.Globalization.NumberStyles.Float,
                                     System.Globalization.CultureInfo.InvariantCulture,
                                     out newValue);
@@ -69,9 +69,9 @@ namespace ProLEED.ViewModel
         private void UpdateA2AngleAction(object obj)
         {
             double newValue = 0;
-            if (obj is RoutedEventArgs)
+            if (obj is RoutedEventArgs args)
             {
-                bool success = Double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
+                bool success = Double.TryParse((args.OriginalSource as TextBox).Text,
                                     System.Globalization.NumberStyles.Float,
                                     System.Globalization.CultureInfo.InvariantCulture,
                                     out newValue);
@@ -108,9 +108,9 @@ namespace ProLEED.ViewModel
         private void UpdateAAngleAction(object obj)
         {
             double newValue = 0;
-            if (obj is RoutedEventArgs)
+            if (obj is RoutedEventArgs args)
             {
-                Double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
+                Double.TryParse((args.OriginalSource as TextBox).Text,
                                     System.Globalization.NumberStyles.Float,
                                     System.Globalization.CultureInfo.InvariantCulture,
                                     out newValue);
@@ -149,9 +149,9 @@ namespace ProLEED.ViewModel
         private void UpdateB1LengthAction(object obj)
         {
             double newValue = 0;
-            if (obj is RoutedEventArgs)
+            if (obj is RoutedEventArgs args)
             {
-                Double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
+                Double.TryParse((args.OriginalSource as TextBox).Text,
                                     System.Globalization.NumberStyles.Float,
                                     System.Globalization.CultureInfo.InvariantCulture,
                                     out newValue);
@@ -194,9 +194,9 @@ namespace ProLEED.ViewModel
         private void UpdateB2LengthAction(object obj)
         {
             double newValue = 0;
-            if (obj is RoutedEventArgs)
+            if (obj is RoutedEventArgs args)
             {
-                Double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
+                Double.TryParse((args.OriginalSource as TextBox).Text,
                                     System.Globalization.NumberStyles.Float,
                                     System.Globalization.CultureInfo.InvariantCulture,
                                     out newValue);
@@ -235,9 +235,9 @@ namespace ProLEED.ViewModel
         private void UpdateB1AngleAction(object obj)
         {
             double newValue = 0;
-            if (obj is RoutedEventArgs)
+            if (obj is RoutedEventArgs args)
             {
-                bool success = Double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
+                bool success = Double.TryParse((args.OriginalSource as TextBox).Text,
                                     System.Globalization.NumberStyles.Float,
                                     System.Globalization.CultureInfo.InvariantCulture,
                                     out newValue);
@@ -274,9 +274,9 @@ namespace ProLEED.ViewModel
         private void UpdateB2AngleAction(object obj)
         {
             double newValue = 0;
-            if (obj is RoutedEventArgs)
+            if (obj is RoutedEventArgs args)
             {
-                bool success = Double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
+                bool success = Double.TryParse((args.OriginalSource as TextBox).Text,
                                     System.Globalization.NumberStyles.Float,
                                     System.Globalization.CultureInfo.InvariantCulture,
                                     out newValue);
@@ -312,9 +312,9 @@ namespace ProLEED.ViewModel
         private void UpdateBAngleAction(object obj)
         {
             double newValue = 0;
-            if (obj is RoutedEventArgs)
+            if (obj is RoutedEventArgs args)
             {
-                Double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
+                Double.TryParse((args.OriginalSource as TextBox).Text,
                                     System.Globalization.NumberStyles.Float,
                                     System.Globalization.CultureInfo.InvariantCulture,
                                     out newValue);
@@ -351,9 +351,9 @@ namespace ProLEED.ViewModel
         private void UpdateM1Action(object obj)
         {
             double newValue = 0;
-            if (obj is RoutedEventArgs)
+            if (obj is RoutedEventArgs args)
             {
-                bool success = Double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
+                bool success = Double.TryParse((args.OriginalSource as TextBox).Text,
                                     System.Globalization.NumberStyles.Float,
                                     System.Globalization.CultureInfo.InvariantCulture,
                                     out newValue);
@@ -389,9 +389,9 @@ namespace ProLEED.ViewModel
         private void UpdateM2Action(object obj)
         {
             double newValue = 0;
-            if (obj is RoutedEventArgs)
+            if (obj is RoutedEventArgs args)
             {
-                bool success = Double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
+                bool success = Double.TryParse((args.OriginalSource as TextBox).Text,
                                     System.Globalization.NumberStyles.Float,
                                     System.Globalization.CultureInfo.InvariantCulture,
                                     out newValue);
@@ -424,9 +424,9 @@ namespace ProLEED.ViewModel
         private void UpdateM3Action(object obj)
         {
             double newValue = 0;
-            if (obj is RoutedEventArgs)
+            if (obj is RoutedEventArgs args)
             {
-                bool success = Double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
+                bool success = Double.TryParse((args.OriginalSource as TextBox).Text,
                                     System.Globalization.NumberStyles.Float,
                                     System.Globalization.CultureInfo.InvariantCulture,
                                     out newValue);
@@ -459,9 +459,9 @@ namespace ProLEED.ViewModel
         private void UpdateM4Action(object obj)
         {
             double newValue = 0;
-            if (obj is RoutedEventArgs)
+            if (obj is RoutedEventArgs args)
             {
-                bool success = Double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
+                bool success = Double.TryParse((args.OriginalSource as TextBox).Text,
                                     System.Globalization.NumberStyles.Float,
                                     System.Globalization.CultureInfo.InvariantCulture,
                                     out newValue);

@@ -92,12 +92,12 @@ namespace ProLEED.ViewModel
         /// </summary>
         private void UpdateA1sXAction(object obj)
         {
-            if (obj is RoutedEventArgs)
+            if (obj is RoutedEventArgs args)
             {
                 double newValue;
                 // The text is parsed with the invariant culture, so "2.5" is read the same on
                 // every system locale. Text that cannot be read is ignored.
-                bool success = double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
+                bool success = double.TryParse((args.OriginalSource as TextBox).Text,
                     NumberStyles.Float,
                     CultureInfo.InvariantCulture,
                     out newValue);
@@ -117,23 +117,23 @@ namespace ProLEED.ViewModel
                 UndoCount = undoStack.Peek().Insert(undoStack, new UndoVectorModel(A1s, A2s, A1, A2));
                 // The selection highlight is rebuilt only when the selected object matches the
                 // edited lattice, so it follows the changed geometry.
-                if (SelectedObject is RealSubstrate)
+                if (SelectedObject is RealSubstrate realSubstrate)
                 {
-                    RealSelectedRectangle.UpdateSubstrate(realSelectedRectangle, SelectedObject as RealSubstrate);
+                    RealSelectedRectangle.UpdateSubstrate(realSelectedRectangle, realSubstrate);
                 }
-                if (SelectedObject is ReciprocalSubstrate)
+                if (SelectedObject is ReciprocalSubstrate reciprocalSubstrate)
                 {
-                    ReciprocalSelectedRectangleSquare.UpdateSubstrate(reciprocalSelectedRectangleSquare, SelectedObject as ReciprocalSubstrate);
+                    ReciprocalSelectedRectangleSquare.UpdateSubstrate(reciprocalSelectedRectangleSquare, reciprocalSubstrate);
                 }
             }
         }
 
         private void UpdateA1sYAction(object obj)
         {
-            if (obj is RoutedEventArgs)
+            if (obj is RoutedEventArgs args)
             {
                 double newValue;
-                bool success = double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
+                bool success = double.TryParse((args.OriginalSource as TextBox).Text,
                     NumberStyles.Float,
                     CultureInfo.InvariantCulture,
                     out newValue);
@@ -141,23 +141,23 @@ namespace ProLEED.ViewModel
                 if ((Math.Round(newValue * 100, 8) % 1 == 0) && (newValue == Math.Round(A1s.Y / 1000, 2))) { return; }
                 A1s = new Vector(A1s.X, newValue * 1000);
                 UndoCount = undoStack.Peek().Insert(undoStack, new UndoVectorModel(A1s, A2s, A1, A2));
-                if (SelectedObject is RealSubstrate)
+                if (SelectedObject is RealSubstrate realSubstrate)
                 {
-                    RealSelectedRectangle.UpdateSubstrate(realSelectedRectangle, SelectedObject as RealSubstrate);
+                    RealSelectedRectangle.UpdateSubstrate(realSelectedRectangle, realSubstrate);
                 }
-                if (SelectedObject is ReciprocalSubstrate)
+                if (SelectedObject is ReciprocalSubstrate reciprocalSubstrate)
                 {
-                    ReciprocalSelectedRectangleSquare.UpdateSubstrate(reciprocalSelectedRectangleSquare, SelectedObject as ReciprocalSubstrate);
+                    ReciprocalSelectedRectangleSquare.UpdateSubstrate(reciprocalSelectedRectangleSquare, reciprocalSubstrate);
                 }
             }
         }
 
         private void UpdateA2sXAction(object obj)
         {
-            if (obj is RoutedEventArgs)
+            if (obj is RoutedEventArgs args)
             {
                 double newValue;
-                bool success = double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
+                bool success = double.TryParse((args.OriginalSource as TextBox).Text,
                     NumberStyles.Float,
                     CultureInfo.InvariantCulture,
                     out newValue);
@@ -165,23 +165,23 @@ namespace ProLEED.ViewModel
                 if ((Math.Round(newValue * 100, 8) % 1 == 0) && (newValue == Math.Round(A2s.X / 1000, 2))) { return; }
                 A2s = new Vector(newValue * 1000, A2s.Y);
                 UndoCount = undoStack.Peek().Insert(undoStack, new UndoVectorModel(A1s, A2s, A1, A2));
-                if (SelectedObject is RealSubstrate)
+                if (SelectedObject is RealSubstrate realSubstrate)
                 {
-                    RealSelectedRectangle.UpdateSubstrate(realSelectedRectangle, SelectedObject as RealSubstrate);
+                    RealSelectedRectangle.UpdateSubstrate(realSelectedRectangle, realSubstrate);
                 }
-                if (SelectedObject is ReciprocalSubstrate)
+                if (SelectedObject is ReciprocalSubstrate reciprocalSubstrate)
                 {
-                    ReciprocalSelectedRectangleSquare.UpdateSubstrate(reciprocalSelectedRectangleSquare, SelectedObject as ReciprocalSubstrate);
+                    ReciprocalSelectedRectangleSquare.UpdateSubstrate(reciprocalSelectedRectangleSquare, reciprocalSubstrate);
                 }
             }
         }
 
         private void UpdateA2sYAction(object obj)
         {
-            if (obj is RoutedEventArgs)
+            if (obj is RoutedEventArgs args)
             {
                 double newValue;
-                bool success = double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
+                bool success = double.TryParse((args.OriginalSource as TextBox).Text,
                     NumberStyles.Float,
                     CultureInfo.InvariantCulture,
                     out newValue);
@@ -189,23 +189,23 @@ namespace ProLEED.ViewModel
                 if ((Math.Round(newValue * 100, 8) % 1 == 0) && (newValue == Math.Round(A2s.Y / 1000, 2))) { return; }
                 A2s = new Vector(A2s.X, newValue * 1000);
                 UndoCount = undoStack.Peek().Insert(undoStack, new UndoVectorModel(A1s, A2s, A1, A2));
-                if (SelectedObject is RealSubstrate)
+                if (SelectedObject is RealSubstrate realSubstrate)
                 {
-                    RealSelectedRectangle.UpdateSubstrate(realSelectedRectangle, SelectedObject as RealSubstrate);
+                    RealSelectedRectangle.UpdateSubstrate(realSelectedRectangle, realSubstrate);
                 }
-                if (SelectedObject is ReciprocalSubstrate)
+                if (SelectedObject is ReciprocalSubstrate reciprocalSubstrate)
                 {
-                    ReciprocalSelectedRectangleSquare.UpdateSubstrate(reciprocalSelectedRectangleSquare, SelectedObject as ReciprocalSubstrate);
+                    ReciprocalSelectedRectangleSquare.UpdateSubstrate(reciprocalSelectedRectangleSquare, reciprocalSubstrate);
                 }
             }
         }
 
         private void UpdateA1XAction(object obj)
         {
-            if (obj is RoutedEventArgs)
+            if (obj is RoutedEventArgs args)
             {
                 double newValue;
-                double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
+                double.TryParse((args.OriginalSource as TextBox).Text,
                     NumberStyles.Float,
                     CultureInfo.InvariantCulture,
                     out newValue);
@@ -216,23 +216,23 @@ namespace ProLEED.ViewModel
                 if ((Math.Round(newValue * 100, 8) % 1 == 0) && (newValue == Math.Round(A1.X / 1000, 2))) { return; }
                 A1 = new Vector(newValue * 1000, A1.Y);
                 UndoCount = undoStack.Peek().Insert(undoStack, new UndoVectorModel(A1s, A2s, A1, A2));
-                if (SelectedObject is RealEllipse)
+                if (SelectedObject is RealEllipse realEllipse)
                 {
-                    RealSelectedRectangle.UpdateSuperlattice(realSelectedRectangle, SelectedObject as RealEllipse);
+                    RealSelectedRectangle.UpdateSuperlattice(realSelectedRectangle, realEllipse);
                 }
-                if (SelectedObject is ReciprocalEllipseSquare)
+                if (SelectedObject is ReciprocalEllipseSquare reciprocalEllipse)
                 {
-                    ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, SelectedObject as ReciprocalEllipseSquare);
+                    ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, reciprocalEllipse);
                 }
             }
         }
 
         private void UpdateA1YAction(object obj)
         {
-            if (obj is RoutedEventArgs)
+            if (obj is RoutedEventArgs args)
             {
                 double newValue;
-                bool success = double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
+                bool success = double.TryParse((args.OriginalSource as TextBox).Text,
                     NumberStyles.Float,
                     CultureInfo.InvariantCulture,
                     out newValue);
@@ -240,23 +240,23 @@ namespace ProLEED.ViewModel
                 if ((Math.Round(newValue * 100, 8) % 1 == 0) && (newValue == Math.Round(A1.Y / 1000, 2))) { return; }
                 A1 = new Vector(A1.X, newValue * 1000);
                 UndoCount = undoStack.Peek().Insert(undoStack, new UndoVectorModel(A1s, A2s, A1, A2));
-                if (SelectedObject is RealEllipse)
+                if (SelectedObject is RealEllipse realEllipse)
                 {
-                    RealSelectedRectangle.UpdateSuperlattice(realSelectedRectangle, SelectedObject as RealEllipse);
+                    RealSelectedRectangle.UpdateSuperlattice(realSelectedRectangle, realEllipse);
                 }
-                if (SelectedObject is ReciprocalEllipseSquare)
+                if (SelectedObject is ReciprocalEllipseSquare reciprocalEllipse)
                 {
-                    ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, SelectedObject as ReciprocalEllipseSquare);
+                    ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, reciprocalEllipse);
                 }
             }
         }
 
         private void UpdateA2XAction(object obj)
         {
-            if (obj is RoutedEventArgs)
+            if (obj is RoutedEventArgs args)
             {
                 double newValue;
-                bool success = double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
+                bool success = double.TryParse((args.OriginalSource as TextBox).Text,
                     NumberStyles.Float,
                     CultureInfo.InvariantCulture,
                     out newValue);
@@ -264,23 +264,23 @@ namespace ProLEED.ViewModel
                 if ((Math.Round(newValue * 100, 8) % 1 == 0) && (newValue == Math.Round(A2.X / 1000, 2))) { return; }
                 A2 = new Vector(newValue * 1000, A2.Y);
                 UndoCount = undoStack.Peek().Insert(undoStack, new UndoVectorModel(A1s, A2s, A1, A2));
-                if (SelectedObject is RealEllipse)
+                if (SelectedObject is RealEllipse realEllipse)
                 {
-                    RealSelectedRectangle.UpdateSuperlattice(realSelectedRectangle, SelectedObject as RealEllipse);
+                    RealSelectedRectangle.UpdateSuperlattice(realSelectedRectangle, realEllipse);
                 }
-                if (SelectedObject is ReciprocalEllipseSquare)
+                if (SelectedObject is ReciprocalEllipseSquare reciprocalEllipse)
                 {
-                    ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, SelectedObject as ReciprocalEllipseSquare);
+                    ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, reciprocalEllipse);
                 }
             }
         }
 
         private void UpdateA2YAction(object obj)
         {
-            if (obj is RoutedEventArgs)
+            if (obj is RoutedEventArgs args)
             {
                 double newValue;
-                bool success = double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
+                bool success = double.TryParse((args.OriginalSource as TextBox).Text,
                     NumberStyles.Float,
                     CultureInfo.InvariantCulture,
                     out newValue);
@@ -288,13 +288,13 @@ namespace ProLEED.ViewModel
                 if ((Math.Round(newValue * 100, 8) % 1 == 0) && (newValue == Math.Round(A2.Y / 1000, 2))) { return; }
                 A2 = new Vector(A2.X, newValue * 1000);
                 UndoCount = undoStack.Peek().Insert(undoStack, new UndoVectorModel(A1s, A2s, A1, A2));
-                if (SelectedObject is RealEllipse)
+                if (SelectedObject is RealEllipse realEllipse)
                 {
-                    RealSelectedRectangle.UpdateSuperlattice(realSelectedRectangle, SelectedObject as RealEllipse);
+                    RealSelectedRectangle.UpdateSuperlattice(realSelectedRectangle, realEllipse);
                 }
-                if (SelectedObject is ReciprocalEllipseSquare)
+                if (SelectedObject is ReciprocalEllipseSquare reciprocalEllipse)
                 {
-                    ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, SelectedObject as ReciprocalEllipseSquare);
+                    ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, reciprocalEllipse);
                 }
             }
         }
@@ -305,10 +305,10 @@ namespace ProLEED.ViewModel
         /// </summary>
         private void UpdateA1sLengthAction(object obj)
         {
-            if (obj is RoutedEventArgs)
+            if (obj is RoutedEventArgs args)
             {
                 double newValue;
-                double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
+                double.TryParse((args.OriginalSource as TextBox).Text,
                     NumberStyles.Float,
                     CultureInfo.InvariantCulture,
                     out newValue);
@@ -321,23 +321,23 @@ namespace ProLEED.ViewModel
                 // units, so only its magnitude changes.
                 A1s = new Vector(A1s.X, A1s.Y) * 1000 * newValue / A1s.Length;
                 UndoCount = undoStack.Peek().Insert(undoStack, new UndoVectorModel(A1s, A2s, A1, A2));
-                if (SelectedObject is RealSubstrate)
+                if (SelectedObject is RealSubstrate realSubstrate)
                 {
-                    RealSelectedRectangle.UpdateSubstrate(realSelectedRectangle, SelectedObject as RealSubstrate);
+                    RealSelectedRectangle.UpdateSubstrate(realSelectedRectangle, realSubstrate);
                 }
-                if (SelectedObject is ReciprocalSubstrate)
+                if (SelectedObject is ReciprocalSubstrate reciprocalSubstrate)
                 {
-                    ReciprocalSelectedRectangleSquare.UpdateSubstrate(reciprocalSelectedRectangleSquare, SelectedObject as ReciprocalSubstrate);
+                    ReciprocalSelectedRectangleSquare.UpdateSubstrate(reciprocalSelectedRectangleSquare, reciprocalSubstrate);
                 }
             }
         }
 
         private void UpdateA2sLengthAction(object obj)
         {
-            if (obj is RoutedEventArgs)
+            if (obj is RoutedEventArgs args)
             {
                 double newValue;
-                double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
+                double.TryParse((args.OriginalSource as TextBox).Text,
                     NumberStyles.Float,
                     CultureInfo.InvariantCulture,
                     out newValue);
@@ -346,13 +346,13 @@ namespace ProLEED.ViewModel
                 if ((Math.Round(newValue * 100, 8) % 1 == 0) && (newValue == Math.Round(A2s.Length / 1000, 2))) { return; }
                 A2s = new Vector(A2s.X, A2s.Y) * 1000 * newValue / A2s.Length;
                 UndoCount = undoStack.Peek().Insert(undoStack, new UndoVectorModel(A1s, A2s, A1, A2));
-                if (SelectedObject is RealSubstrate)
+                if (SelectedObject is RealSubstrate realSubstrate)
                 {
-                    RealSelectedRectangle.UpdateSubstrate(realSelectedRectangle, SelectedObject as RealSubstrate);
+                    RealSelectedRectangle.UpdateSubstrate(realSelectedRectangle, realSubstrate);
                 }
-                if (SelectedObject is ReciprocalSubstrate)
+                if (SelectedObject is ReciprocalSubstrate reciprocalSubstrate)
                 {
-                    ReciprocalSelectedRectangleSquare.UpdateSubstrate(reciprocalSelectedRectangleSquare, SelectedObject as ReciprocalSubstrate);
+                    ReciprocalSelectedRectangleSquare.UpdateSubstrate(reciprocalSelectedRectangleSquare, reciprocalSubstrate);
                 }
             }
         }
@@ -363,10 +363,10 @@ namespace ProLEED.ViewModel
         /// </summary>
         private void UpdateA1sAngleAction(object obj)
         {
-            if (obj is RoutedEventArgs)
+            if (obj is RoutedEventArgs args)
             {
                 double newValue;
-                bool success = double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
+                bool success = double.TryParse((args.OriginalSource as TextBox).Text,
                     NumberStyles.Float,
                     CultureInfo.InvariantCulture,
                     out newValue);
@@ -382,23 +382,23 @@ namespace ProLEED.ViewModel
                 // before the assignment, so it is preserved.
                 A1s = new Vector(A1s.Length * Math.Cos(Math.PI / 180 * newValue), A1s.Length * Math.Sin(Math.PI / 180 * newValue));
                 UndoCount = undoStack.Peek().Insert(undoStack, new UndoVectorModel(A1s, A2s, A1, A2));
-                if (SelectedObject is RealSubstrate)
+                if (SelectedObject is RealSubstrate realSubstrate)
                 {
-                    RealSelectedRectangle.UpdateSubstrate(realSelectedRectangle, SelectedObject as RealSubstrate);
+                    RealSelectedRectangle.UpdateSubstrate(realSelectedRectangle, realSubstrate);
                 }
-                if (SelectedObject is ReciprocalSubstrate)
+                if (SelectedObject is ReciprocalSubstrate reciprocalSubstrate)
                 {
-                    ReciprocalSelectedRectangleSquare.UpdateSubstrate(reciprocalSelectedRectangleSquare, SelectedObject as ReciprocalSubstrate);
+                    ReciprocalSelectedRectangleSquare.UpdateSubstrate(reciprocalSelectedRectangleSquare, reciprocalSubstrate);
                 }
             }
         }
 
         private void UpdateA2sAngleAction(object obj)
         {
-            if (obj is RoutedEventArgs)
+            if (obj is RoutedEventArgs args)
             {
                 double newValue;
-                bool success = double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
+                bool success = double.TryParse((args.OriginalSource as TextBox).Text,
                     NumberStyles.Float,
                     CultureInfo.InvariantCulture,
                     out newValue);
@@ -408,13 +408,13 @@ namespace ProLEED.ViewModel
                 if ((Math.Round(newValue, 8) % 1 == 0) && (newValue == Math.Round(A2sAngle, 2))) { return; }
                 A2s = new Vector(A2s.Length * Math.Cos(Math.PI / 180 * newValue), A2s.Length * Math.Sin(Math.PI / 180 * newValue));
                 UndoCount = undoStack.Peek().Insert(undoStack, new UndoVectorModel(A1s, A2s, A1, A2));
-                if (SelectedObject is RealSubstrate)
+                if (SelectedObject is RealSubstrate realSubstrate)
                 {
-                    RealSelectedRectangle.UpdateSubstrate(realSelectedRectangle, SelectedObject as RealSubstrate);
+                    RealSelectedRectangle.UpdateSubstrate(realSelectedRectangle, realSubstrate);
                 }
-                if (SelectedObject is ReciprocalSubstrate)
+                if (SelectedObject is ReciprocalSubstrate reciprocalSubstrate)
                 {
-                    ReciprocalSelectedRectangleSquare.UpdateSubstrate(reciprocalSelectedRectangleSquare, SelectedObject as ReciprocalSubstrate);
+                    ReciprocalSelectedRectangleSquare.UpdateSubstrate(reciprocalSelectedRectangleSquare, reciprocalSubstrate);
                 }
             }
         }
@@ -426,10 +426,10 @@ namespace ProLEED.ViewModel
         /// </summary>
         private void UpdateAsAngleAction(object obj)
         {
-            if (obj is RoutedEventArgs)
+            if (obj is RoutedEventArgs args)
             {
                 double newValue;
-                double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
+                double.TryParse((args.OriginalSource as TextBox).Text,
                     NumberStyles.Float,
                     CultureInfo.InvariantCulture,
                     out newValue);
@@ -439,13 +439,13 @@ namespace ProLEED.ViewModel
                 if ((Math.Round(newValue, 8) % 1 == 0) && (newValue == Math.Round(AsAngle, 2))) { return; }
                 A2s = new Vector(A2s.Length * Math.Cos(Math.PI / 180 * (newValue + A1sAngle)), A2s.Length * Math.Sin(Math.PI / 180 * (newValue + A1sAngle)));
                 UndoCount = undoStack.Peek().Insert(undoStack, new UndoVectorModel(A1s, A2s, A1, A2));
-                if (SelectedObject is RealSubstrate)
+                if (SelectedObject is RealSubstrate realSubstrate)
                 {
-                    RealSelectedRectangle.UpdateSubstrate(realSelectedRectangle, SelectedObject as RealSubstrate);
+                    RealSelectedRectangle.UpdateSubstrate(realSelectedRectangle, realSubstrate);
                 }
-                if (SelectedObject is ReciprocalSubstrate)
+                if (SelectedObject is ReciprocalSubstrate reciprocalSubstrate)
                 {
-                    ReciprocalSelectedRectangleSquare.UpdateSubstrate(reciprocalSelectedRectangleSquare, SelectedObject as ReciprocalSubstrate);
+                    ReciprocalSelectedRectangleSquare.UpdateSubstrate(reciprocalSelectedRectangleSquare, reciprocalSubstrate);
                 }
             }
         }
@@ -456,10 +456,10 @@ namespace ProLEED.ViewModel
         /// </summary>
         private void UpdateB1sLengthAction(object obj)
         {
-            if (obj is RoutedEventArgs)
+            if (obj is RoutedEventArgs args)
             {
                 double newValue;
-                double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
+                double.TryParse((args.OriginalSource as TextBox).Text,
                     NumberStyles.Float,
                     CultureInfo.InvariantCulture,
                     out newValue);
@@ -471,23 +471,23 @@ namespace ProLEED.ViewModel
                 // Rescales B1s in place of its direction, in the 10000-scaled units.
                 B1s = new Vector(B1s.X, B1s.Y) * 10000 * newValue / B1s.Length;
                 UndoCount = undoStack.Peek().Insert(undoStack, new UndoVectorModel(A1s, A2s, A1, A2));
-                if (SelectedObject is RealSubstrate)
+                if (SelectedObject is RealSubstrate realSubstrate)
                 {
-                    RealSelectedRectangle.UpdateSubstrate(realSelectedRectangle, SelectedObject as RealSubstrate);
+                    RealSelectedRectangle.UpdateSubstrate(realSelectedRectangle, realSubstrate);
                 }
-                if (SelectedObject is ReciprocalSubstrate)
+                if (SelectedObject is ReciprocalSubstrate reciprocalSubstrate)
                 {
-                    ReciprocalSelectedRectangleSquare.UpdateSubstrate(reciprocalSelectedRectangleSquare, SelectedObject as ReciprocalSubstrate);
+                    ReciprocalSelectedRectangleSquare.UpdateSubstrate(reciprocalSelectedRectangleSquare, reciprocalSubstrate);
                 }
             }
         }
 
         private void UpdateB2sLengthAction(object obj)
         {
-            if (obj is RoutedEventArgs)
+            if (obj is RoutedEventArgs args)
             {
                 double newValue;
-                double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
+                double.TryParse((args.OriginalSource as TextBox).Text,
                     NumberStyles.Float,
                     CultureInfo.InvariantCulture,
                     out newValue);
@@ -496,13 +496,13 @@ namespace ProLEED.ViewModel
                 if ((Math.Round(newValue * 1000, 8) % 1 == 0) && (newValue == Math.Round(B2s.Length / 10000, 3))) { return; }
                 B2s = new Vector(B2s.X, B2s.Y) * 10000 * newValue / B2s.Length;
                 UndoCount = undoStack.Peek().Insert(undoStack, new UndoVectorModel(A1s, A2s, A1, A2));
-                if (SelectedObject is RealSubstrate)
+                if (SelectedObject is RealSubstrate realSubstrate)
                 {
-                    RealSelectedRectangle.UpdateSubstrate(realSelectedRectangle, SelectedObject as RealSubstrate);
+                    RealSelectedRectangle.UpdateSubstrate(realSelectedRectangle, realSubstrate);
                 }
-                if (SelectedObject is ReciprocalSubstrate)
+                if (SelectedObject is ReciprocalSubstrate reciprocalSubstrate)
                 {
-                    ReciprocalSelectedRectangleSquare.UpdateSubstrate(reciprocalSelectedRectangleSquare, SelectedObject as ReciprocalSubstrate);
+                    ReciprocalSelectedRectangleSquare.UpdateSubstrate(reciprocalSelectedRectangleSquare, reciprocalSubstrate);
                 }
             }
         }
@@ -512,10 +512,10 @@ namespace ProLEED.ViewModel
         /// </summary>
         private void UpdateB1sAngleAction(object obj)
         {
-            if (obj is RoutedEventArgs)
+            if (obj is RoutedEventArgs args)
             {
                 double newValue;
-                bool success = double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
+                bool success = double.TryParse((args.OriginalSource as TextBox).Text,
                     NumberStyles.Float,
                     CultureInfo.InvariantCulture,
                     out newValue);
@@ -525,23 +525,23 @@ namespace ProLEED.ViewModel
                 if ((Math.Round(newValue, 8) % 1 == 0) && (newValue == Math.Round(B1sAngle, 2))) { return; }
                 B1s = new Vector(B1s.Length * Math.Cos(Math.PI / 180 * newValue), B1s.Length * Math.Sin(Math.PI / 180 * newValue));
                 UndoCount = undoStack.Peek().Insert(undoStack, new UndoVectorModel(A1s, A2s, A1, A2));
-                if (SelectedObject is RealSubstrate)
+                if (SelectedObject is RealSubstrate realSubstrate)
                 {
-                    RealSelectedRectangle.UpdateSubstrate(realSelectedRectangle, SelectedObject as RealSubstrate);
+                    RealSelectedRectangle.UpdateSubstrate(realSelectedRectangle, realSubstrate);
                 }
-                if (SelectedObject is ReciprocalSubstrate)
+                if (SelectedObject is ReciprocalSubstrate reciprocalSubstrate)
                 {
-                    ReciprocalSelectedRectangleSquare.UpdateSubstrate(reciprocalSelectedRectangleSquare, SelectedObject as ReciprocalSubstrate);
+                    ReciprocalSelectedRectangleSquare.UpdateSubstrate(reciprocalSelectedRectangleSquare, reciprocalSubstrate);
                 }
             }
         }
 
         private void UpdateB2sAngleAction(object obj)
         {
-            if (obj is RoutedEventArgs)
+            if (obj is RoutedEventArgs args)
             {
                 double newValue;
-                bool success = double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
+                bool success = double.TryParse((args.OriginalSource as TextBox).Text,
                     NumberStyles.Float,
                     CultureInfo.InvariantCulture,
                     out newValue);
@@ -551,13 +551,13 @@ namespace ProLEED.ViewModel
                 if ((Math.Round(newValue, 8) % 1 == 0) && (newValue == Math.Round(B2sAngle, 2))) { return; }
                 B2s = new Vector(B2s.Length * Math.Cos(Math.PI / 180 * newValue), B2s.Length * Math.Sin(Math.PI / 180 * newValue));
                 UndoCount = undoStack.Peek().Insert(undoStack, new UndoVectorModel(A1s, A2s, A1, A2));
-                if (SelectedObject is RealSubstrate)
+                if (SelectedObject is RealSubstrate realSubstrate)
                 {
-                    RealSelectedRectangle.UpdateSubstrate(realSelectedRectangle, SelectedObject as RealSubstrate);
+                    RealSelectedRectangle.UpdateSubstrate(realSelectedRectangle, realSubstrate);
                 }
-                if (SelectedObject is ReciprocalSubstrate)
+                if (SelectedObject is ReciprocalSubstrate reciprocalSubstrate)
                 {
-                    ReciprocalSelectedRectangleSquare.UpdateSubstrate(reciprocalSelectedRectangleSquare, SelectedObject as ReciprocalSubstrate);
+                    ReciprocalSelectedRectangleSquare.UpdateSubstrate(reciprocalSelectedRectangleSquare, reciprocalSubstrate);
                 }
             }
         }
@@ -568,10 +568,10 @@ namespace ProLEED.ViewModel
         /// </summary>
         private void UpdateBsAngleAction(object obj)
         {
-            if (obj is RoutedEventArgs)
+            if (obj is RoutedEventArgs args)
             {
                 double newValue;
-                double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
+                double.TryParse((args.OriginalSource as TextBox).Text,
                     NumberStyles.Float,
                     CultureInfo.InvariantCulture,
                     out newValue);
@@ -581,13 +581,13 @@ namespace ProLEED.ViewModel
                 if ((Math.Round(newValue, 8) % 1 == 0) && (newValue == Math.Round(BsAngle, 2))) { return; }
                 B2s = new Vector(B2s.Length * Math.Cos(Math.PI / 180 * (newValue + B1sAngle)), B2s.Length * Math.Sin(Math.PI / 180 * (newValue + B1sAngle)));
                 UndoCount = undoStack.Peek().Insert(undoStack, new UndoVectorModel(A1s, A2s, A1, A2));
-                if (SelectedObject is RealSubstrate)
+                if (SelectedObject is RealSubstrate realSubstrate)
                 {
-                    RealSelectedRectangle.UpdateSubstrate(realSelectedRectangle, SelectedObject as RealSubstrate);
+                    RealSelectedRectangle.UpdateSubstrate(realSelectedRectangle, realSubstrate);
                 }
-                if (SelectedObject is ReciprocalSubstrate)
+                if (SelectedObject is ReciprocalSubstrate reciprocalSubstrate)
                 {
-                    ReciprocalSelectedRectangleSquare.UpdateSubstrate(reciprocalSelectedRectangleSquare, SelectedObject as ReciprocalSubstrate);
+                    ReciprocalSelectedRectangleSquare.UpdateSubstrate(reciprocalSelectedRectangleSquare, reciprocalSubstrate);
                 }
             }
         }
@@ -598,10 +598,10 @@ namespace ProLEED.ViewModel
         /// </summary>
         private void UpdateA1LengthAction(object obj)
         {
-            if (obj is RoutedEventArgs)
+            if (obj is RoutedEventArgs args)
             {
                 double newValue;
-                double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
+                double.TryParse((args.OriginalSource as TextBox).Text,
                     NumberStyles.Float,
                     CultureInfo.InvariantCulture,
                     out newValue);
@@ -613,13 +613,13 @@ namespace ProLEED.ViewModel
                 UndoCount = undoStack.Peek().Insert(undoStack, new UndoVectorModel(A1s, A2s, A1, A2));
                 // Superlattice edits refresh the selection only when an ellipse is selected, not a
                 // substrate.
-                if (SelectedObject is RealEllipse)
+                if (SelectedObject is RealEllipse realEllipse)
                 {
-                    RealSelectedRectangle.UpdateSuperlattice(realSelectedRectangle, SelectedObject as RealEllipse);
+                    RealSelectedRectangle.UpdateSuperlattice(realSelectedRectangle, realEllipse);
                 }
-                if (SelectedObject is ReciprocalEllipseSquare)
+                if (SelectedObject is ReciprocalEllipseSquare reciprocalEllipse)
                 {
-                    ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, SelectedObject as ReciprocalEllipseSquare);
+                    ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, reciprocalEllipse);
                 }
             }
         }
@@ -630,10 +630,10 @@ namespace ProLEED.ViewModel
         /// </summary>
         private void UpdateA2LengthAction(object obj)
         {
-            if (obj is RoutedEventArgs)
+            if (obj is RoutedEventArgs args)
             {
                 double newValue;
-                double.TryParse((((RoutedEventArgs)obj).OriginalSource as TextBox).Text,
+                double.TryParse((args.OriginalSource as TextBox).Text,
                     NumberStyles.Float,
                     CultureInfo.InvariantCulture,
                     out newValue);
@@ -642,13 +642,13 @@ namespace ProLEED.ViewModel
                 if ((Math.Round(newValue * 100, 8) % 1 == 0) && (newValue == Math.Round(A2.Length / 1000, 2))) { return; }
                 A2 = new Vector(A2.X, A2.Y) * 1000 * newValue / A2.Length;
                 UndoCount = undoStack.Peek().Insert(undoStack, new UndoVectorModel(A1s, A2s, A1, A2));
-                if (SelectedObject is RealEllipse)
+                if (SelectedObject is RealEllipse realEllipse)
                 {
-                    RealSelectedRectangle.UpdateSuperlattice(realSelectedRectangle, SelectedObject as RealEllipse);
+                    RealSelectedRectangle.UpdateSuperlattice(realSelectedRectangle, realEllipse);
                 }
-                if (SelectedObject is ReciprocalEllipseSquare)
+                if (SelectedObject is ReciprocalEllipseSquare reciprocalEllipse)
                 {
-                    ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, SelectedObject as ReciprocalEllipseSquare);
+                    ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, reciprocalEllipse);
                 }
             }
         }

@@ -61,13 +61,13 @@ namespace ProLEED.ViewModel
 
                 // Keeps the selection rectangle of a selected real or reciprocal spot in step with
                 // the changed superlattice.
-                if (SelectedObject is RealEllipse)
+                if (SelectedObject is RealEllipse realEllipse)
                 {
-                    RealSelectedRectangle.UpdateSuperlattice(realSelectedRectangle, SelectedObject as RealEllipse);
+                    RealSelectedRectangle.UpdateSuperlattice(realSelectedRectangle, realEllipse);
                 }
-                if (SelectedObject is ReciprocalEllipseSquare)
+                if (SelectedObject is ReciprocalEllipseSquare reciprocalEllipse)
                 {
-                    ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, SelectedObject as ReciprocalEllipseSquare);
+                    ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, reciprocalEllipse);
                 }
             }
         }
@@ -99,13 +99,13 @@ namespace ProLEED.ViewModel
                 // The snapshot is recorded after A2 is recomputed, so it stores the new state.
                 UndoCount = undoStack.Peek().Insert(undoStack, new UndoVectorModel(A1s, A2s, A1, A2));
 
-                if (SelectedObject is RealEllipse)
+                if (SelectedObject is RealEllipse realEllipse)
                 {
-                    RealSelectedRectangle.UpdateSuperlattice(realSelectedRectangle, SelectedObject as RealEllipse);
+                    RealSelectedRectangle.UpdateSuperlattice(realSelectedRectangle, realEllipse);
                 }
-                if (SelectedObject is ReciprocalEllipseSquare)
+                if (SelectedObject is ReciprocalEllipseSquare reciprocalEllipse)
                 {
-                    ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, SelectedObject as ReciprocalEllipseSquare);
+                    ReciprocalSelectedRectangleSquare.UpdateSuperlattice(reciprocalSelectedRectangleSquare, reciprocalEllipse);
                 }
             }
         }
