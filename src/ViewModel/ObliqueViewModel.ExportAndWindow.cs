@@ -256,7 +256,7 @@ namespace ProLEED.ViewModel
         /// </summary>
         private void MouseRightButtonUpRealAction(object obj)
         {
-            if (obj is MouseButtonEventArgs args)
+            if (obj is MouseButtonEventArgs)
             {
                 LatticeOriginalAction(null);
             }
@@ -264,7 +264,7 @@ namespace ProLEED.ViewModel
 
         private void MouseRightButtonUpRecAction(object obj)
         {
-            if (obj is MouseButtonEventArgs args)
+            if (obj is MouseButtonEventArgs)
             {
                 DiffractionOriginalAction(null);
             }

@@ -714,10 +714,7 @@ namespace ProLEED.ViewModel
             {
                 // RealRectangle.Zoom returns the new scale and the unscaled offsets, and they are
                 // stored before the matrix is rebuilt from them.
-                var (scaleReal, offXReal, offYReal) = RealRectangle.Zoom(selectRealRectangle, realCanvas, MousePosition, MousePreviewPosition, ScaleReal, OffXReal, OffYReal);
-                ScaleReal = scaleReal;
-                OffXReal = offXReal;
-                OffYReal = offYReal;
+                (ScaleReal, OffXReal, OffYReal) = RealRectangle.Zoom(selectRealRectangle, realCanvas, MousePosition, MousePreviewPosition, ScaleReal, OffXReal, OffYReal);
 
                 realMatrixTransform.Matrix = new Matrix(ScaleReal, 0, 0, ScaleReal, OffXReal * ScaleReal, OffYReal * ScaleReal);
                 realCanvas.RenderTransform = realMatrixTransform;
@@ -745,10 +742,7 @@ namespace ProLEED.ViewModel
         {
             if (SelectedMenu == SelectMenu.Zoom && !IsMiddleMouseDown && !IsRightMouseDown && selectReciprocalRectangle.Visibility == Visibility.Visible)
             {
-                var (scaleRec, offXRec, offYRec) = ReciprocalRectangle.Zoom(selectReciprocalRectangle, reciprocalCanvas, MousePosition, MousePreviewPosition, ScaleRec, OffXRec, OffYRec);
-                ScaleRec = scaleRec;
-                OffXRec = offXRec;
-                OffYRec = offYRec;
+                (ScaleRec, OffXRec, OffYRec) = ReciprocalRectangle.Zoom(selectReciprocalRectangle, reciprocalCanvas, MousePosition, MousePreviewPosition, ScaleRec, OffXRec, OffYRec);
 
                 recMatrixTransform.Matrix = new Matrix(ScaleRec, 0, 0, ScaleRec, OffXRec * ScaleRec, OffYRec * ScaleRec);
                 reciprocalCanvas.RenderTransform = recMatrixTransform;

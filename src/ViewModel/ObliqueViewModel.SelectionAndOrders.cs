@@ -293,7 +293,7 @@ namespace ProLEED.ViewModel
                     // Selecting a plain image switches the "ColorTabControl" tab to index 5 and
                     // hides both selection rectangles. The control is looked up by name on the
                     // main window, and the cast throws if the element found is not a TabControl.
-                    case Image recipLEEDImage:
+                    case Image _:
                         var tabControl = (TabControl)Application.Current.MainWindow.FindName("ColorTabControl");
                         tabControl.SelectedIndex = 5;
 
