@@ -997,33 +997,33 @@ namespace ProLEED.ViewModel
                     // visible.
                     switch (SelectedObject)
                     {
-                        case RealSubstrate _:
-                            RealSelectedRectangle.MakeSubstrateVisible(realSelectedRectangle, (RealSubstrate)SelectedObject);
+                        case RealSubstrate realSubstrate:
+                            RealSelectedRectangle.MakeSubstrateVisible(realSelectedRectangle, realSubstrate);
                             ReciprocalSelectedRectangleSquare.Hide(reciprocalSelectedRectangleSquare);
                             break;
-                        case RealEllipse _:
-                            RealSelectedRectangle.MakeSuperlatticeVisible(realSelectedRectangle, (RealEllipse)SelectedObject);
+                        case RealEllipse realEllipse:
+                            RealSelectedRectangle.MakeSuperlatticeVisible(realSelectedRectangle, realEllipse);
                             ReciprocalSelectedRectangleSquare.Hide(reciprocalSelectedRectangleSquare);
                             break;
 
-                        case ReciprocalSubstrate _:
+                        case ReciprocalSubstrate reciprocalSubstrate:
                             // The backing fields are written directly, so only the reciprocal
                             // width/height fields are updated; the notifications that follow let
                             // bindings re-read the new values.
-                            reciprocalSubstrateWidth = ((ReciprocalSubstrate)SelectedObject).Width;
-                            reciprocalSubstrateHeight = ((ReciprocalSubstrate)SelectedObject).Height;
+                            reciprocalSubstrateWidth = reciprocalSubstrate.Width;
+                            reciprocalSubstrateHeight = reciprocalSubstrate.Height;
                             OnPropertyChanged("ReciprocalSubstrateWidth");
                             OnPropertyChanged("ReciprocalSubstrateHeight");
-                            ReciprocalSelectedRectangleSquare.MakeSubstrateVisible(reciprocalSelectedRectangleSquare, (ReciprocalSubstrate)SelectedObject);
+                            ReciprocalSelectedRectangleSquare.MakeSubstrateVisible(reciprocalSelectedRectangleSquare, reciprocalSubstrate);
                             RealSelectedRectangle.Hide(realSelectedRectangle);
                             break;
 
-                        case ReciprocalEllipseSquare _:
-                            reciprocalSuperlatticeWidth = ((ReciprocalEllipseSquare)SelectedObject).Width;
-                            reciprocalSuperlatticeHeight = ((ReciprocalEllipseSquare)SelectedObject).Height;
+                        case ReciprocalEllipseSquare reciprocalEllipse:
+                            reciprocalSuperlatticeWidth = reciprocalEllipse.Width;
+                            reciprocalSuperlatticeHeight = reciprocalEllipse.Height;
                             OnPropertyChanged("ReciprocalSuperlatticeWidth");
                             OnPropertyChanged("ReciprocalSuperlatticeHeight");
-                            ReciprocalSelectedRectangleSquare.MakeSuperlatticeVisible(reciprocalSelectedRectangleSquare, (ReciprocalEllipseSquare)SelectedObject);
+                            ReciprocalSelectedRectangleSquare.MakeSuperlatticeVisible(reciprocalSelectedRectangleSquare, reciprocalEllipse);
                             RealSelectedRectangle.Hide(realSelectedRectangle);
                             break;
 
