@@ -260,7 +260,7 @@ namespace ProLEED.ViewModel
                     {
                         switch (SelectedObject)
                         {
-                            case ReciprocalEllipseHex hexagon:
+                            case ReciprocalEllipseHex _:
                                 {
                                     ReciprocalSuperlatticeWidth *= 1.1;
                                     break;
@@ -357,7 +357,7 @@ namespace ProLEED.ViewModel
                         // lists in step.
                         switch (SelectedObject)
                         {
-                            case ReciprocalEllipseHex hexagon:
+                            case ReciprocalEllipseHex _:
                                 {
                                     ReciprocalSuperlatticeWidth /= 1.1;
                                     break;
