@@ -38,8 +38,8 @@ namespace ProLEED.Model
             J = j;
             SelectedDomain = selectedDomain;
 
-            // Domains E and F get a colour here, but SetPosition has no case for them, so their
-            // spots are never positioned on the canvas.
+            // Domains E and F get a colour here; they have no mirroring or swapping of their own,
+            // so SetPosition and the drags map them as domain A.
             switch (SelectedDomain)
             {
                 case Domain.A:
@@ -82,6 +82,7 @@ namespace ProLEED.Model
             switch (SelectedDomain)
             {
                 case Domain.A:
+                default:
                     Canvas.SetLeft(this, canvas.Width / 2 + I * b1.X + J * b2.X);
                     Canvas.SetTop(this, canvas.Height / 2 + J * b2.Y + I * b1.Y);
                     break;
@@ -129,6 +130,7 @@ namespace ProLEED.Model
             switch (SelectedDomain)
             {
                 case Domain.A:
+                default:
                     b1X = (mousePosition.X - J * b2.X) / I;
                     b1Y = (mousePosition.Y - J * b2.Y) / I;
                     break;
@@ -144,10 +146,6 @@ namespace ProLEED.Model
                     b1X = (mousePosition.Y - J * b2.X) / I;
                     b1Y = (-mousePosition.X - J * b2.Y) / I;
                     break;
-                default:
-                    b1X = 0;
-                    b1Y = 0;
-                    break;
             }
 
             return new Vector(b1X, b1Y);
@@ -158,8 +156,8 @@ namespace ProLEED.Model
         /// </summary>
         public Vector UpdateB2Vector(Vector b1, Point mousePosition)
         {
-            // With I == 0 only b2 contributes. Unknown domains give a zero vector here, whereas
-            // UpdateB1Vector falls back to the domain A mapping.
+            // With I == 0 only b2 contributes. Other domains fall back to the domain A mapping, as
+            // in UpdateB1Vector.
             if (I == 0)
             {
                 double b21X = mousePosition.X / J;
@@ -176,7 +174,7 @@ namespace ProLEED.Model
                     case Domain.D:
                         return new Vector(b21Y, -b21X);
                     default:
-                        return new Vector(0, 0);
+                        return new Vector(b21X, b21Y);
                 }
             }
 
@@ -186,6 +184,7 @@ namespace ProLEED.Model
             switch (SelectedDomain)
             {
                 case Domain.A:
+                default:
                     b2X = (mousePosition.X - I * b1.X) / J;
                     b2Y = (mousePosition.Y - I * b1.Y) / J;
                     break;
@@ -200,10 +199,6 @@ namespace ProLEED.Model
                 case Domain.D:
                     b2X = (mousePosition.Y - I * b1.X) / J;
                     b2Y = (-mousePosition.X - I * b1.Y) / J;
-                    break;
-                default:
-                    b2X = 0;
-                    b2Y = 0;
                     break;
             }
 
