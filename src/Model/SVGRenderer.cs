@@ -1,4 +1,6 @@
 using ProLEED.Model;
+using System;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Windows;
@@ -15,9 +17,10 @@ namespace ProLEED.Model
     /// element it opens, except the background methods, which can leave a group open, and the
     /// scalebar methods.
     /// </summary>
-    class SVGRenderer 
+    class SVGRenderer : IDisposable
     {
         private readonly System.Xml.XmlTextWriter m_writer;
+        private readonly CultureInfo m_culture = CultureInfo.CurrentCulture;
 
         public double Scale { get; private set; } = 1d;
         public double Width { get; private set; }
@@ -60,6 +63,9 @@ namespace ProLEED.Model
             // An empty suffix leaves width and height unitless, which SVG reads as user units
             // (pixels).
             string units = Units == SVGunits.mm ? "mm" : string.Empty;
+            // SVG numbers take a decimal point, so every number is written in the invariant
+            // culture until Dispose gives the user's culture back.
+            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
             Writer.WriteStartDocument();
             Writer.WriteDocType("svg", "-//W3C//DTD SVG 1.1//EN", "http://www.w3.org/Graphics/SVG/1.1/DTD/svg11.dtd", null);
             Writer.WriteStartElement("svg", "http://www.w3.org/2000/svg");
@@ -93,6 +99,15 @@ namespace ProLEED.Model
         {
             Writer.WriteEndDocument();
             Writer.Close();
+        }
+
+        /// <summary>
+        /// Closes the file also when writing failed before End, and gives back the user's culture.
+        /// </summary>
+        public void Dispose()
+        {
+            Writer.Close();
+            CultureInfo.CurrentCulture = m_culture;
         }
 
         /// <summary>

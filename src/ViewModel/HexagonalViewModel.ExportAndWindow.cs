@@ -239,7 +239,7 @@ namespace ProLEED.ViewModel
 
                         if (saveFileDialog.ShowDialog() == true)
                         {
-                            var svgRenderer = new SVGRenderer(ReciprocalCanvasWidth, ReciprocalCanvasHeight, saveFileDialog.FileName, exportSVGViewModel.IsClipped, exportSVGViewModel.ExportWidth, exportSVGViewModel.ExportSVGunits, exportSVGViewModel.GroupObjects);
+                            using var svgRenderer = new SVGRenderer(ReciprocalCanvasWidth, ReciprocalCanvasHeight, saveFileDialog.FileName, exportSVGViewModel.IsClipped, exportSVGViewModel.ExportWidth, exportSVGViewModel.ExportSVGunits, exportSVGViewModel.GroupObjects);
                             svgRenderer.Begin();
                             svgRenderer.SVGWriteReciprocalDefinitions();
 

@@ -605,7 +605,7 @@ namespace ProLEED.ViewModel
                         if (saveFileDialog.ShowDialog() == true)
                         {
                             // Instantiate the writer
-                            var svgRenderer = new SVGRenderer(RealCanvasWidth, RealCanvasHeight, saveFileDialog.FileName, exportSVGVM.IsClipped, exportSVGVM.ExportWidth, exportSVGVM.ExportSVGunits, exportSVGVM.GroupObjects);
+                            using var svgRenderer = new SVGRenderer(RealCanvasWidth, RealCanvasHeight, saveFileDialog.FileName, exportSVGVM.IsClipped, exportSVGVM.ExportWidth, exportSVGVM.ExportSVGunits, exportSVGVM.GroupObjects);
                             // Begin must come first, and EndGrouping must come before End, to
                             // close the file structure the renderer opens.
                             svgRenderer.Begin();

@@ -40,7 +40,7 @@ namespace ProLEED.ViewModel
                             // The canvas size is passed so the renderer can clip and scale against
                             // the on-screen coordinate space; ExportWidth and ExportSVGunits
                             // control the size written to the file.
-                            SVGRenderer svgRenderer = new SVGRenderer(ReciprocalCanvasWidth, ReciprocalCanvasHeight, dialog.FileName, exportSVGViewModel.IsClipped, exportSVGViewModel.ExportWidth, exportSVGViewModel.ExportSVGunits, exportSVGViewModel.GroupObjects);
+                            using SVGRenderer svgRenderer = new SVGRenderer(ReciprocalCanvasWidth, ReciprocalCanvasHeight, dialog.FileName, exportSVGViewModel.IsClipped, exportSVGViewModel.ExportWidth, exportSVGViewModel.ExportSVGunits, exportSVGViewModel.GroupObjects);
                             svgRenderer.Begin();
                             svgRenderer.SVGWriteReciprocalDefinitions();
 

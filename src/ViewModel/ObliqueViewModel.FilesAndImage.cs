@@ -515,7 +515,7 @@ namespace ProLEED.ViewModel
                     {
                         // The ExportSVGWindow options are read from its view model only after the
                         // dialog is confirmed. Cancelling either dialog writes nothing.
-                        SVGRenderer svgRenderer = new SVGRenderer(RealCanvasWidth, RealCanvasHeight, dialog.FileName, vm.IsClipped, vm.ExportWidth, vm.ExportSVGunits, vm.GroupObjects);
+                        using SVGRenderer svgRenderer = new SVGRenderer(RealCanvasWidth, RealCanvasHeight, dialog.FileName, vm.IsClipped, vm.ExportWidth, vm.ExportSVGunits, vm.GroupObjects);
 
                         // The call order sets the layer order in the SVG: background, substrate
                         // grid, substrate atoms, superlattice grid and atoms, unit cells, arrows,

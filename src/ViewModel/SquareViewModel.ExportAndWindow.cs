@@ -37,7 +37,7 @@ namespace ProLEED.ViewModel
                         {
                             // The canvas size and the option dialog's settings (clipping, width,
                             // units, grouping) set up the renderer before anything is written.
-                            var svg = new SVGRenderer(RealCanvasWidth, RealCanvasHeight, save.FileName, viewModel.IsClipped, viewModel.ExportWidth, viewModel.ExportSVGunits, viewModel.GroupObjects);
+                            using var svg = new SVGRenderer(RealCanvasWidth, RealCanvasHeight, save.FileName, viewModel.IsClipped, viewModel.ExportWidth, viewModel.ExportSVGunits, viewModel.GroupObjects);
 
                             // Elements are written in a fixed order, and SVG paints later elements
                             // over earlier ones. Reordering the calls below changes what overlaps
@@ -154,7 +154,7 @@ namespace ProLEED.ViewModel
 
                         if (save.ShowDialog() == true)
                         {
-                            var svg = new SVGRenderer(ReciprocalCanvasWidth, ReciprocalCanvasHeight, save.FileName, viewModel.IsClipped, viewModel.ExportWidth, viewModel.ExportSVGunits, viewModel.GroupObjects);
+                            using var svg = new SVGRenderer(ReciprocalCanvasWidth, ReciprocalCanvasHeight, save.FileName, viewModel.IsClipped, viewModel.ExportWidth, viewModel.ExportSVGunits, viewModel.GroupObjects);
 
                             svg.Begin();
 
